@@ -1,0 +1,9 @@
+namespace StoreLauncher
+{
+    /// <summary>
+    /// Abstract licence of one product, as LicenseInformationBase.ProductLicenses holds it.
+    /// </summary>
+    public abstract class ProductLicenseBase
+    {
+    }
+}

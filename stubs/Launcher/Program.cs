@@ -1,0 +1,1 @@
+namespace Launcher { internal static class Program { private static void Main(string[] args) { } } }
