@@ -4,25 +4,20 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.Media;
 
 using AEMobile.Android.GameFramework;
-using AEMobile.Android.GameFramework.Components;
 using AEMobile.Android.GameFramework.Input;
 using AEMobile.Android.GameFramework.UI;
-using AEMobile.Android.GameFramework.XNA;
-using AEMobile.Android.GameFramework.XNA.Audio;
 using AEMobile.Android.GameFramework.XNA.Graphics;
 using AEMobile.Android.GameFramework.XNA.GameServiceModels;
 using RallaVia;
 using RallaVia.GameClients;
 
 using Android.Content;
-using Android.Net;
 
 namespace BravaRa
 {

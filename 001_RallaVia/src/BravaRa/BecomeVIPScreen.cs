@@ -6,24 +6,20 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.GamerServices;
-using MelraRel.Android.GameFramework;
-using MelraRel.Android.GameFramework.Data;
-using MelraRel.Android.GameFramework.Input;
-using MelraRel.Android.GameFramework.UI;
-using MelraRel.Android.GameFramework.XNA;
-using MelraRel.Android.GameFramework.XNA.Graphics;
+using AEMobile.Android.GameFramework.Input;
+using AEMobile.Android.GameFramework.UI;
+using AEMobile.Android.GameFramework.XNA;
+using AEMobile.Android.GameFramework.XNA.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
 using System.Xml.Serialization;
 using System.ComponentModel;
 using Android.Content;
 using Android.App;
-using Android.Widget;
-using BravaRa.GameClients;
 using RallaVia;
 using RallaVia.Screens;
 using StoreLauncher;
 using RallaVia.GameClients;
-using MelraRel.Android.GameFramework.XNA.GameServiceModels;
+using AEMobile.Android.GameFramework.XNA.GameServiceModels;
 
 namespace BravaRa
 {
@@ -482,7 +478,7 @@ namespace BravaRa
 		}
 		public void MenuEntry_Sound()
 		{
-			MelraRel.Android.GameFramework.AudioManager.Current.PlaySoundEffect("button_click");
+			AEMobile.Android.GameFramework.AudioManager.Current.PlaySoundEffect("button_click");
 		}		
 		public void AddMenuEntry(MenuEntry item)
 		{

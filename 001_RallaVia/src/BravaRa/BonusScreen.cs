@@ -8,14 +8,7 @@ using Microsoft.Xna.Framework.Input.Touch;
 using System.ComponentModel;
 using AEMobile.Android.GameFramework;
 using AEMobile.Android.GameFramework.UI;
-using AEMobile.Android.GameFramework.Extensions;
 using AEMobile.Android.GameFramework.XNA.Graphics;
-using AEMobile.Android.GameFramework.GameConsole;
-using AEMobile.Android.GameFramework.Input;
-using AEMobile.Android.GameFramework.Storage;
-using AEMobile.Android.GameFramework.Resource.Handlers;
-using AEMobile.Android.GameFramework.GameConsole.GameClient;
-using AEMobile.Android.GameFramework.GameConsole.GameClient.Entities;
 using RallaVia.GameClients;
 
 namespace BravaRa

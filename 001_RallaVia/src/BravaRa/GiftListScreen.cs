@@ -4,7 +4,6 @@ using AEMobile.Android.GameFramework.UI;
 using AEMobile.Android.GameFramework.XNA.Graphics;
 using RallaVia;
 using RallaVia.GameClients;
-using Android.Content;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
@@ -13,7 +12,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Microsoft.Xna.Framework.Input.Touch;
-using AEMobile.Android.GameFramework.XNA.GameComponents;
 
 namespace BravaRa
 {

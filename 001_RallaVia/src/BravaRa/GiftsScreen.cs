@@ -5,7 +5,6 @@ using AEMobile.Android.GameFramework.UI;
 using AEMobile.Android.GameFramework.Input;
 using AEMobile.Android.GameFramework;
 using AEMobile.Android.GameFramework.XNA.Graphics;
-using AEMobile.Android.GameFramework.Content.Pipeline.Graphics;
 using RallaVia;
 using RallaVia.GameClients;
 using System;

@@ -2,23 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Android.App;
-using Android.Content;
-using Android.OS;
-using Android.Widget;
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input.Touch;
 
 using RallaVia;
-using RallaVia.Common;
 using RallaVia.GameClients;
 using RallaVia.Screens;
 using AEMobile.Android.GameFramework;
-using AEMobile.Android.GameFramework.Content;
 using AEMobile.Android.GameFramework.Input;
 using AEMobile.Android.GameFramework.UI;
-using AEMobile.Android.GameFramework.Utilities;
 using AEMobile.Android.GameFramework.XNA.Graphics;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;

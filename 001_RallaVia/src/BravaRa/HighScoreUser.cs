@@ -1,21 +1,4 @@
 using System;
-using Android.App;
-using Android.Content;
-using Android.OS;
-using Android.Runtime;
-using Android.Views;
-using Android.Widget;
-using Java.IO;
-using GM.Library.Android;
-using GM.Social;
-using GM.Animation;
-using GM.BonusGame.Data;
-using GM.BonusGame;
-using GM.Machine;
-using GM.DataCenter;
-using GM.DropdownList;
-using GM.LanguageTable;
-using GM.Data;
 
 namespace BravaRa
 {

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Linq.Expressions;
 using RallaVia.GameClients;
-using RallaVia.JsonData;
 using RallaVia.Screens;
 using AEMobile.Android.GameFramework;
 using AEMobile.Android.GameFramework.Input;
@@ -12,18 +11,11 @@ using AEMobile.Android.GameFramework.UI;
 using AEMobile.Android.GameFramework.XNA;
 using AEMobile.Android.GameFramework.XNA.Graphics;
 using Android.Content;
-using Android.Text;
-using Android.Text.Method;
-using Android.Widget;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 using Sfs2X.Entities;
-using Sfs2X.Entities.Data;
-using Sfs2X.Requests;
 
 namespace BravaRa {
 	public class HomeScreen : GameScreen {
@@ -154,7 +146,7 @@ namespace BravaRa {
 		public string Lobby_User_List_Refresh_String_3;
 		public bool Lobby_User_List_IsRefresh;
 		public List<User> Lobby_User_List;
-		public List<RallaVia.Structure.Slide> Lobby_User_Slide_List;
+		public List<Slide> Lobby_User_Slide_List;
 		public Color Color_SlidebgPressed = new Color(91, 158, 245);
 		public Color Color_SlideDisplayNameNormal = new Color(205, 228, 255);
 		public Color Color_SlideLevelNormal = new Color(230, 213, 152);
@@ -191,7 +183,7 @@ namespace BravaRa {
 		private bool IsToBonus;
 		public string ShowMessage_Title;
 		public string ShowMessage_Content;
-		public RallaVia.Structure.Slide Lobby_User_Slide_Pressed;
+		public Slide Lobby_User_Slide_Pressed;
 		private int isPurchaseCount_RefreshDelayDefault = 10000;
 
 		public HomeScreen() {
@@ -522,7 +514,7 @@ namespace BravaRa {
 			Lobby_User_List_Refresh_String_3 = "Last refresh" + DateTime.Now.ToString("HH:mm");
 			Lobby_User_List_IsRefresh = true;
 			Lobby_User_List = new List<User>();
-			Lobby_User_Slide_List = new List<RallaVia.Structure.Slide>();
+			Lobby_User_Slide_List = new List<Slide>();
 			Lobby_User_Slide_IntialPosition = new Vector2(19f, 314f);
 			Lobby_User_Slide_IntialWidth = 104;
 			Lobby_User_Slide_IntialHeight = 126;
@@ -705,7 +697,7 @@ namespace BravaRa {
 			if (Lobby_User_List.Count > 0) {
 				for (int i = 0; i < Lobby_User_List.Count; i++) {
 					User user = Lobby_User_List[i];
-					RallaVia.Structure.Slide slide = new RallaVia.Structure.Slide();
+					Slide slide = new Slide();
 					slide.Index = i;
 					slide.SlideWidth = Lobby_User_Slide_IntialWidth;
 					slide.SlideHeight = Lobby_User_Slide_IntialHeight;
@@ -744,7 +736,7 @@ namespace BravaRa {
 			IsReleased_Lobby_User = false;
 		}
 
-		public void Lobby_User_Slide_List_Pressed(RallaVia.Structure.Slide inLobby_User_Slide_Pressed) {
+		public void Lobby_User_Slide_List_Pressed(Slide inLobby_User_Slide_Pressed) {
 			Lobby_User_Slide_Pressed = inLobby_User_Slide_Pressed;
 		}
 
@@ -782,7 +774,7 @@ namespace BravaRa {
 		public void Lobby_User_Slide_List_IntialPosition_Refresh() {
 			if (Lobby_User_Slide_List != null && Lobby_User_Slide_List.Count > 0) {
 				for (int i = 0; i < Lobby_User_Slide_List.Count; i++) {
-					RallaVia.Structure.Slide slide = Lobby_User_Slide_List[i];
+					Slide slide = Lobby_User_Slide_List[i];
 					if (i == 0)
 						slide.IntialPosition = Lobby_User_Slide_IntialPosition;
 					else if (i%4 == 0)
@@ -830,7 +822,7 @@ namespace BravaRa {
 						// hidden rows can't be pressed.
 						if (!isPop && !IsMore && (location.Y >= 310f && location.Y <= 580f && Lobby_User_Slide_List != null) && Lobby_User_Slide_List.Count > 0) {
 							for (int index = 0; index < Lobby_User_Slide_List.Count; ++index) {
-								RallaVia.Structure.Slide slide = Lobby_User_Slide_List[index];
+								Slide slide = Lobby_User_Slide_List[index];
 								if (slide.IntialPosition.Y - Lobby_User_Slide_Position_Y_Shift >= 290 - Lobby_User_Slide_IntialHeight && slide.IntialPosition.Y - Lobby_User_Slide_Position_Y_Shift <= 560f && RallaVia.Config.isPointInRectangle(slide.IntialPosition - new Vector2(0.0f, Lobby_User_Slide_Position_Y_Shift) + new Vector2(slide.SlideWidth, slide.SlideHeight)/2f, 0.0f, slide.SlideWidth, slide.SlideHeight, location)) {
 									Lobby_User_Slide_Pressed = slide;
 									break;
@@ -1607,7 +1599,7 @@ namespace BravaRa {
 				spriteBatch.DrawString(this.MSSansSerif_12_Font, this.Lobby_User_List_Refresh_String_3, refreshStringPosition + new Vector2(0.0f, 28f), Color.WhiteSmoke, 0.0f, this.MSSansSerif_12_Font.MeasureString(this.Lobby_User_List_Refresh_String_3)/2f, 1f, SpriteEffects.None, 1f);
 				for (int index = 0; index < this.Lobby_User_Slide_List.Count; ++index) {
 					User lobbyUser = this.Lobby_User_List[index];
-					RallaVia.Structure.Slide slide = this.Lobby_User_Slide_List[index];
+					Slide slide = this.Lobby_User_Slide_List[index];
 					bool isVip = false;
 					try {
 						if (lobbyUser.GetVariable("vip") != null)

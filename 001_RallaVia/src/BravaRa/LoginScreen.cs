@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Storage;
 using Microsoft.Xna.Framework.Input.Touch;
 using AEMobile.Android.GameFramework;
 using AEMobile.Android.GameFramework.Input;
@@ -19,7 +18,6 @@ using Microsoft.Xna.Framework.Media;
 using RallaVia;
 using RallaVia.GameClients;
 using RallaVia.Screens;
-using AEMobile.Android.GameFramework.Graphics;
 
 namespace BravaRa
 {

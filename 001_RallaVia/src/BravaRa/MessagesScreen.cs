@@ -14,20 +14,12 @@ using AEMobile.Android.GameFramework.Input;
 using AEMobile.Android.GameFramework.XNA;
 
 using Android.App;
-using Android.OS;
 using Android.Content;
-using Android.Net;
-using Android.Widget;
-using Android.Views;
 
 using RallaVia;
 using RallaVia.GameClients;
 using AEMobile.Android.GameFramework.XNA.GameServiceModels;
-using AEMobile.Android.GameFramework.XNA.WebGameServiceModels;
-using Newtonsoft.Json.Linq;
-using Newtonsoft.Json;
 
-using Android.Content.Res;
 #endregion
 
 

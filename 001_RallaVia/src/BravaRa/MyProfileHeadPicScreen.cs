@@ -18,11 +18,9 @@ using AEMobile.Android.GameFramework.XNA.Graphics;
 using RallaVia;
 using RallaVia.GameClients;
 
-using Java.IO;
 
 using Android.App;
 using Android.Content;
-using Android.OS;
 
 #endregion Using Statements
 

@@ -9,20 +9,16 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
 using Android.App;
-using Android.Content;
-using Android.Content.PM;
-using Android.Views;
 
-using Newtonsoft.Json;
 
 using RallaVia;
 using RallaVia.GameClients;
 
-using MelraRel.Android.GameFramework;
-using MelraRel.Android.GameFramework.Input;
-using MelraRel.Android.GameFramework.UI;
-using MelraRel.Android.GameFramework.XNA;
-using MelraRel.Android.GameFramework.XNA.Graphics;
+using AEMobile.Android.GameFramework;
+using AEMobile.Android.GameFramework.Input;
+using AEMobile.Android.GameFramework.UI;
+using AEMobile.Android.GameFramework.XNA;
+using AEMobile.Android.GameFramework.XNA.Graphics;
 
 
 namespace BravaRa

@@ -6,24 +6,12 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
 using AEMobile.Android.GameFramework;
-using AEMobile.Android.GameFramework.Renderers;
 using AEMobile.Android.GameFramework.UI;
-using AEMobile.Android.GameFramework.Context;
-using AEMobile.Android.GameFramework.Context.Serializers;
-using AEMobile.Android.GameFramework.Components;
 using AEMobile.Android.GameFramework.Input;
 using AEMobile.Android.GameFramework.XNA.Graphics;
-using AEMobile.Android.GameFramework.Devices.Sensors;
-using AEMobile.Android.GameFramework.Storage;
-using AEMobile.Android.GameFramework.Devices.Pickers;
-using AEMobile.Android.GameFramework.FormFactor.Components;
-using AEMobile.Android.GameFramework.FormFactor.Collections;
-using AEMobile.Android.GameFramework.Devices.Notifications;
-using AEMobile.Android.GameFramework.FormFactor.Devices.Notifications;
 using RallaVia;
 using RallaVia.GameClients;
 using GameClients = RallaVia.GameClients;
-using Android.App;
 using System.ComponentModel;
 
 namespace BravaRa

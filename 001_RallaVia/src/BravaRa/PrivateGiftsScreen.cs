@@ -10,13 +10,8 @@ using Microsoft.Xna.Framework.Input.Touch;
 using AEMobile.Android.GameFramework;
 using AEMobile.Android.GameFramework.UI;
 using AEMobile.Android.GameFramework.Input;
-using AEMobile.Android.GameFramework.Localization;
-using AEMobile.Android.GameFramework.Extensions;
 using AEMobile.Android.GameFramework.XNA.Graphics;
-using AEMobile.Android.GameFramework.XNA.GamerServices;
-using AEMobile.Android.GameFramework.XNA.Media;
 using RallaVia.GameClients;
-using RallaVia.Enum;
 using RallaVia;
 #endregion
 

@@ -6,10 +6,10 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
-using MelraRel.Android.GameFramework;
-using MelraRel.Android.GameFramework.XNA.Graphics;
-using MelraRel.Android.GameFramework.UI;
-using MelraRel.Android.GameFramework.Input;
+using AEMobile.Android.GameFramework;
+using AEMobile.Android.GameFramework.XNA.Graphics;
+using AEMobile.Android.GameFramework.UI;
+using AEMobile.Android.GameFramework.Input;
 using RallaVia;
 using RallaVia.GameClients;
 

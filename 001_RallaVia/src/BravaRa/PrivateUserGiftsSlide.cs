@@ -1,5 +1,4 @@
 namespace BravaRa {
-    using AEMobile.Android.GameFramework.XNA;
     using Microsoft.Xna.Framework;
     
     

@@ -4,11 +4,7 @@ using AEMobile.Android.GameFramework;
 using AEMobile.Android.GameFramework.UI;
 using AEMobile.Android.GameFramework.Input;
 using AEMobile.Android.GameFramework.UI.Control;
-using AEMobile.Android.GameFramework.Network;
-using AEMobile.Android.GameFramework.Resource;
-using AEMobile.Android.GameFramework.Extension;
 using Microsoft.Xna.Framework;
-using Newtonsoft.Json;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
@@ -18,7 +14,6 @@ using Microsoft.Xna.Framework.Media;
 using Point = Microsoft.Xna.Framework.Point;
 using RallaVia;
 using RallaVia.GameClients;
-using RallaVia.GameClients.Networks.Responses;
 using AEMobile.Android.GameFramework.XNA.Graphics;
 
 namespace BravaRa

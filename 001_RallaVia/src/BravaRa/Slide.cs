@@ -1,7 +1,6 @@
 using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using AEMobile.Android.GameFramework;
 
 namespace BravaRa
 {

@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO.IsolatedStorage;
-using SlotsS.public_tools;
 using System.Runtime.Serialization.Json;
 
-using Com.AEMobile.GameData;
-using Com.AEMobile.GameData.Information;
-using Com.AEMobile.GameData.Information.ObvelorInformation;
 
 using RallaVia.GameClients;
 

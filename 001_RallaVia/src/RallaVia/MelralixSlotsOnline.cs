@@ -13,13 +13,11 @@ using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.Media;
 
 using AEMobile.Android.GameFramework;
-using AEMobile.Android.GameFramework.UI;
 using AEMobile.Android.GameFramework.XNA;
 using AEMobile.Android.GameFramework.XNA.GameServiceModels;
 
 using RallaVia.Screens;
 using RallaVia.GameClients;
-using RallaVia.Resources;
 using RallaVia.Share;
 using RallaVia.State;
 
@@ -31,7 +29,6 @@ using System.IO.IsolatedStorage;
 using Android.App;
 using Android.Content;
 
-using Newtonsoft.Json;
 
 using StoreLauncher;
 

@@ -1,7 +1,5 @@
 using System.Net.Http;
-using Microsoft.Xna.Framework.GamerServices;
 using StoreLauncher;
-using Newtonsoft.Json.Linq;
 
 namespace RallaVia
 {

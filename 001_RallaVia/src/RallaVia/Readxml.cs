@@ -7,11 +7,8 @@ using System.Xml.Schema;
 using System.IO.IsolatedStorage;
 using System.IO;
 using System.Globalization;
-using Android.Widget;
 using RallaVia;
 using Microsoft.Xna.Framework;
-using Newtonsoft.Json;
-using Android.App;
 
 namespace RallaVia
 {

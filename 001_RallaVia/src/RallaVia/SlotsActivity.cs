@@ -9,14 +9,10 @@ using Android.Content;
 using Android.Widget;
 using AEMobile.Android.GameFramework.XNA.Ad.Helpers; 
 using BravaRa;
-using AEMobile.Android.GameFramework.XNA;
 using System.IO; 
-using Java.IO;
-using Android.Net;
 using Android.Graphics;  
 using Billing;
 using Microsoft.Xna.Framework.Input.Touch;
-using Android.Provider;
 
 namespace RallaVia
 {

@@ -11,11 +11,8 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
 
 using AEMobile.Android.GameFramework;
-using AEMobile.Android.GameFramework.XNA;
 using AEMobile.Android.GameFramework.XNA.GameCenter.Models;
-using AEMobile.Android.GameFramework.XNA.Sprites;
 
-using RallaVia_Utility;
 using BravaRa;
 
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO.IsolatedStorage;
@@ -9,50 +10,30 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
 using AEMobile.Android.GameFramework;
-using AEMobile.Android.GameFramework.UI;
 using AEMobile.Android.GameFramework.XNA;
-using AEMobile.Android.GameFramework.XNA.UI;
-using AEMobile.Android.GameFramework.XNA.GameCenter;
 using RallaVia.GameClients;
 using Sfs2X.Core;
 using Sfs2X.Entities.Invitation;
 using Sfs2X.Entities.Data;
 using Sfs2X.Requests;
-using Sfs2X.Logging;
 using Microsoft.Xna.Framework.Media;
 using System.Net;
-using Android.Graphics;
 using Android.Telephony;
 using System.Xml;
 using AEMobile.Android.GameFramework.XNA.GameCenter.Models;
-using AEMobile.Android.GameFramework.XNA.DownloadXml;
 using RallaVia.Screens;
 using RallaVia;
 
 using BravaRa;
 using AEMobile.Android.GameFramework.XNA.GameServiceModels;
 using System.Drawing;
-using Android.Net;
 using Java.Net;
-using Java.IO;
-using Java.Security.Cert;
-using Java.Security;
-using Javax.Net.Ssl;
 using System.Globalization;
-using Newtonsoft.Json.Converters;
-using Newtonsoft.Json;
-using SmartFoxClientAPI2.AEMobile.Android.DIan;
-using Android.App;
 using Android.Content;
-using Microsoft.Xna.Framework.GamerServices;
 
 using Sfs2X;
-using SmartFoxClientAPI2.AEMobile.Android.DIan;
-using Sfs2X.Util;
 using Sfs2X.Entities;
 using Sfs2X.Entities.Variables;
-using Android.Content.Res;
-using Android.Util;
 
 namespace RallaVia.GameClients
 {

@@ -4,19 +4,14 @@ using System.ComponentModel;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.Media;
 
 using AEMobile.Android.GameFramework;
-using AEMobile.Android.GameFramework.Grids;
-using AEMobile.Android.GameFramework.Renderers;
 using AEMobile.Android.GameFramework.UI;
-using AEMobile.Android.GameFramework.IO;
 using AEMobile.Android.GameFramework.UI.Control;
 
-using RallaVia.Model;
 using RallaVia.Sprites;
 
 namespace RallaVia.Screens

@@ -14,7 +14,6 @@ using AEMobile.Android.GameFramework.UI;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.Input;
-using AEMobile.Android.GameFramework.XNA;
 using AEMobile.Android.GameFramework.Input;
 
 namespace RallaVia.Screens

@@ -2,15 +2,11 @@ using System;
 using System.ComponentModel;
 using Microsoft.Xna.Framework;
 using AEMobile.Android.GameFramework;
-using AEMobile.Android.GameFramework.Locale;
-using AEMobile.Android.GameFramework.Services;
-using AEMobile.Android.GameFramework.Settings;
 using AEMobile.Android.GameFramework.UI;
 using AEMobile.Android.GameFramework.UI.Control;
 
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
-using GameHelper_XNA;
 using Microsoft.Xna.Framework.Input;
 using RallaVia.State;
 using RallaVia.Chongxie;

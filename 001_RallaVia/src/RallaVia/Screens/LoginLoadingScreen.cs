@@ -1,10 +1,5 @@
-using Android.Content; 
-using AEMobile.Android.GameFramework;
-using AEMobile.Android.GameFramework.UI;
-using AEMobile.Android.GameFramework.UI.Control;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
-using AEMobile.Android.GameFramework.XNA.Graphics;
 
 namespace RallaVia.Screens
 {

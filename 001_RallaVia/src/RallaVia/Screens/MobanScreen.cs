@@ -14,8 +14,7 @@ using System.Linq;
 using RallaVia.Sprites;
 using RallaVia.State;
 using BravaRa;
-using Newtonsoft.Json;
-using RallaVia.Slots.paytable;
+using Slots.paytable;
 using RallaVia.GameClients;
 
 namespace RallaVia.Screens

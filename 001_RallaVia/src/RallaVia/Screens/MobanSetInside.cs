@@ -1,6 +1,5 @@
 using System;
 using AEMobile.Android.GameFramework;
-using AEMobile.Android.GameFramework.Input;
 using AEMobile.Android.GameFramework.UI;
 using AEMobile.Android.GameFramework.UI.Control;
 using Android.Content;
@@ -8,7 +7,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.Media;
-using Android.Graphics;
 
 namespace RallaVia.Screens
 {

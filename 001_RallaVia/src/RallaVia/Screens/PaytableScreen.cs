@@ -1,5 +1,4 @@
 using System;
-using AEMobile.Android.GameFramework;
 using AEMobile.Android.GameFramework.Input;
 using AEMobile.Android.GameFramework.UI;
 using AEMobile.Android.GameFramework.UI.Control;

@@ -1,6 +1,5 @@
 using System;
 using AEMobile.Android.GameFramework;
-using AEMobile.Android.GameFramework.Input;
 using AEMobile.Android.GameFramework.UI;
 using AEMobile.Android.GameFramework.UI.Control;
 using Microsoft.Xna.Framework;

@@ -1,13 +1,8 @@
 using System;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
-using AEMobile.Android.GameFramework.XNA.Graphics;
 using AEMobile.Android.GameFramework.UI;
-using AEMobile.Android.GameFramework;
 using AEMobile.Android.GameFramework.UI.Control;
-using AEMobile.Android.GameFramework.Action;
-using AEMobile.Android.GameFramework.XNA.Audio;
-using AEMobile.Android.GameFramework.UI.State;
 
 namespace RallaVia.Screens
 {

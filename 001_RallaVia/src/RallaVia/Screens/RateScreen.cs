@@ -1,16 +1,10 @@
 using System;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
-using AEMobile.Android.GameFramework.XNA.Graphics;
 using AEMobile.Android.GameFramework.UI;
 using AEMobile.Android.GameFramework;
 using AEMobile.Android.GameFramework.UI.Control;
-using AEMobile.Android.GameFramework.Action;
-using AEMobile.Android.GameFramework.XNA.Audio;
-using AEMobile.Android.GameFramework.UI.State;
 using System.Diagnostics;
-using Microsoft.Xna.Framework.GamerServices;
-using Android.Content;
 
 namespace RallaVia.Screens
 {

@@ -5,9 +5,6 @@ using AEMobile.Android.GameFramework.XNA.Graphics;
 using AEMobile.Android.GameFramework.UI;
 using AEMobile.Android.GameFramework;
 using AEMobile.Android.GameFramework.UI.Control;
-using AEMobile.Android.GameFramework.Action;
-using AEMobile.Android.GameFramework.XNA.Audio;
-using AEMobile.Android.GameFramework.UI.State;
 using RallaVia.GameClients;
 
 namespace RallaVia.Screens

@@ -1,18 +1,11 @@
 using System;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
-using AEMobile.Android.GameFramework.XNA.Graphics;
 using AEMobile.Android.GameFramework.UI;
 using AEMobile.Android.GameFramework;
 using AEMobile.Android.GameFramework.UI.Control;
-using AEMobile.Android.GameFramework.Action;
-using AEMobile.Android.GameFramework.XNA.Audio;
-using AEMobile.Android.GameFramework.UI.State;
-using Android.Content;
 using RallaVia;
-using MonoGame.Framework;
 using RallaVia.GameClients;
-using Android.Provider;
 
 namespace RallaVia.Screens
 {

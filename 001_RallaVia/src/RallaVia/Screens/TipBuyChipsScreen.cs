@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
-using MelraRel.Android.GameFramework;
-using MelraRel.Android.GameFramework.UI;
-using MelraRel.Android.GameFramework.UI.Control;
-using MelraRel.Android.GameFramework.XNA;
-using MelraRel.Android;
+using AEMobile.Android.GameFramework;
+using AEMobile.Android.GameFramework.UI;
+using AEMobile.Android.GameFramework.UI.Control;
+using AEMobile.Android.GameFramework.XNA;
 using System.ComponentModel;
 namespace RallaVia.Screens
 {

@@ -4,15 +4,13 @@ using Android.Content;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
-using MelraRel.Android.GameFramework;
-using MelraRel.Android.GameFramework.UI;
-using MelraRel.Android.GameFramework.UI.Control;
+using AEMobile.Android.GameFramework;
+using AEMobile.Android.GameFramework.UI;
+using AEMobile.Android.GameFramework.UI.Control;
 using System.ComponentModel;
-using MelraRel.Android.GameFramework.Generic;
 using RallaVia.GameClients;
 using System.Net;
 
@@ -244,7 +242,7 @@ namespace RallaVia.Screens
         {
             if (e.Error == null)
             {
-                MelraRel.Android.GameFramework.Compress.Unzip(e.Result, "Resource");
+                AEMobile.Android.GameFramework.Compress.Unzip(e.Result, "Resource");
                 MobanData.JuanZhou11.Clear();
                 MobanData.JuanZhou12.Clear();
                 MobanData.JuanZhou13.Clear();
@@ -275,7 +273,7 @@ namespace RallaVia.Screens
                 // This payload arrives as a string and is decrypted into zip bytes before it is
                 // unpacked; the steps after that match client_OpenReadCompleted.
                 byte[] data = MelralixSlotsOnline.Decrypt("asixteenbyteskey", e.Result);
-                MelraRel.Android.GameFramework.Compress.Unzip(data, "Resource");
+                AEMobile.Android.GameFramework.Compress.Unzip(data, "Resource");
 
                 // 解析动态资源包
                 MobanData.JuanZhou11.Clear();

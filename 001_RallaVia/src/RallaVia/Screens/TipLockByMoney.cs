@@ -1,7 +1,6 @@
 using AEMobile.Android.GameFramework;
 using AEMobile.Android.GameFramework.UI;
 using AEMobile.Android.GameFramework.UI.Control;
-using Android.Content;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;

@@ -7,7 +7,6 @@ using AEMobile.Android.GameFramework;
 using AEMobile.Android.GameFramework.Sprite;
 using AEMobile.Android.GameFramework.UI.Control;
 using AEMobile.Android.GameFramework.UI;
-using AEMobile.Android.GameFramework.Utils;
 using AEMobile.Android.GameFramework.XNA;
 using AEMobile.Android.GameFramework.XNA.Graphics;
 using BravaRa;

@@ -3,7 +3,6 @@ using AEMobile.Android.GameFramework.UI;
 using AEMobile.Android.GameFramework.UI.Control;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
-using AEMobile.Android.GameFramework;
 
 namespace RallaVia.Share
 {

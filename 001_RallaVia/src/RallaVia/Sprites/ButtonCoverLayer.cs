@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using AEMobile.Android.GameFramework;
 using AEMobile.Android.GameFramework.Sprite;
 
 namespace RallaVia.Sprites

@@ -1,9 +1,7 @@
 using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using AEMobile.Android.GameFramework;
 using AEMobile.Android.GameFramework.Sprite;
-using AEMobile.Android.GameFramework.XNA;
 using AEMobile.Android.GameFramework.XNA.Graphics;
 
 namespace RallaVia.Sprites

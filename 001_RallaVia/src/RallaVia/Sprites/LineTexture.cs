@@ -1,9 +1,6 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
-using AEMobile.Android.GameFramework;
 using AEMobile.Android.GameFramework.Sprite;
-using AEMobile.Android.GameFramework.XNA;
-using AEMobile.Android.GameFramework.XNA.Graphics; 
 
 namespace RallaVia.Sprites
 {

@@ -1,8 +1,6 @@
 using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using AEMobile.Android.GameFramework;
-using AEMobile.Android.GameFramework.XNA.Graphics;
 using AEMobile.Android.GameFramework.Sprite;
 
 namespace RallaVia.Sprites
