@@ -84,6 +84,7 @@ namespace RallaVia
             IsFixedTimeStep = true;
 
             Graphics.DeviceCreated += Graphics_DeviceCreated;
+            Exiting += Current_Closing;
 
             changeGraphicsSize(DisplayOrientation.Portrait);
         }

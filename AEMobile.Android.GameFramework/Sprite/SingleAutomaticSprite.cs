@@ -1,0 +1,7 @@
+namespace AEMobile.Android.GameFramework.Sprite
+{
+    /// <summary>A sprite that animates itself through its sheet (see Sprite).</summary>
+    public class SingleAutomaticSprite : Sprite
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace AEMobile.Android.GameFramework.XNA.GameCenter.Models
+{
+    public class Server
+    {
+        public string Host { get; set; }
+    }
+}
