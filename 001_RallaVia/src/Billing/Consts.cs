@@ -41,7 +41,6 @@ namespace Billing
 
         // Response bundle keys.
         public const string BILLING_RESPONSE_RESPONSE_CODE = "RESPONSE_CODE";
-        public const string BILLING_RESPONSE_REQUEST_ID = "REQUEST_ID";
         public const string NOTIFICATION_ID = "notification_id";
         public const string INAPP_SIGNED_DATA = "inapp_signed_data";
     }
