@@ -1,3 +1,6 @@
+// The games the tests start share the server port 9933 that the client names: one test at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace RallaVia.Tests
 {
     using System;
