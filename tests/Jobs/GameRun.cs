@@ -13,8 +13,9 @@ namespace RallaVia.Tests.Jobs
     /// <summary>
     /// One run of the game as the README's start command makes it: the stand-in server, then the game through the
     /// Android launcher, driven as a user drives it (xdotool touches and keys on its window, answers on its console).
+    /// What only some jobs need lives in GameRun.<Area>.cs beside it.
     /// </summary>
-    public sealed class GameRun : IDisposable
+    public sealed partial class GameRun : IDisposable
     {
         public static readonly string Root = FindRoot();
         private static readonly string Bin = Path.Combine("bin", new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar)).Parent.Name, "net10.0");
