@@ -109,6 +109,7 @@ namespace RallaVia.Share
                         using (var isfs = new System.IO.IsolatedStorage.IsolatedStorageFileStream("screenshot.png", System.IO.FileMode.Create, sf))
                         {
                             texture = t;
+                            t.SaveAsPng(isfs, t.Width, t.Height);
                             screen.Popup(new ShareScreen(texture));
                             if (button != null)
                                 button.Visible = true;

@@ -1,0 +1,68 @@
+namespace RallaVia.Tests.Jobs
+{
+    using System;
+    using System.Collections.Generic;
+    using System.IO;
+    using System.Linq;
+    using System.Text;
+    using System.Threading;
+    using Xunit;
+
+    /// <summary>The steps of the share, settings, help and more-games jobs: the guest's way in, the device's stored files.</summary>
+    public sealed partial class GameRun
+    {
+        /// <summary>Logs in as a guest and takes the daily bonus, as a new user does; ends on HomeScreen, ready for touches.</summary>
+        public void GuestHome()
+        {
+            WaitFor("screen: LoginScreen");
+            Touch(134, 258);
+            WaitFor("screen: BonusScreen");
+            int from = Output.Length;
+            Touch(163, 631);
+            WaitAfter(from, "screen: HomeScreen");
+            Thread.Sleep(3000);
+        }
+
+        /// <summary>Waits for a console line containing text among the lines written from index from on.</summary>
+        public string WaitAfter(int from, string text, int seconds = 30)
+        {
+            DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+            while (DateTime.UtcNow < end)
+            {
+                string line = Output.Skip(from).FirstOrDefault(l => l.Contains(text));
+                if (line != null) return line;
+                Thread.Sleep(100);
+            }
+            Assert.Fail("No \"" + text + "\" within " + seconds + " s. Console:\n" + string.Join("\n", Output.TakeLast(40)));
+            return null;
+        }
+
+        /// <summary>Whether the game has closed within the time given.</summary>
+        public bool Exited(int seconds)
+        {
+            return game.WaitForExit(seconds * 1000);
+        }
+
+        /// <summary>A file of the game's isolated storage (under XDG_DATA_HOME = Data), or null.</summary>
+        public string StoredFile(string name)
+        {
+            return Directory.EnumerateFiles(Data, name, SearchOption.AllDirectories).FirstOrDefault(f => f.Contains("IsolatedStorage"));
+        }
+
+        /// <summary>The values of one of the game's StateManager stores as saved on the device: key to its serialised text.</summary>
+        public Dictionary<string, string> StoredState(string store)
+        {
+            Dictionary<string, string> values = new Dictionary<string, string>();
+            using (BinaryReader reader = new BinaryReader(File.OpenRead(StoredFile(store + ".dat"))))
+            {
+                for (int count = reader.ReadInt32(); count > 0; count--)
+                {
+                    string key = reader.ReadString();
+                    reader.ReadString();
+                    values[key] = Encoding.UTF8.GetString(reader.ReadBytes(reader.ReadInt32()));
+                }
+            }
+            return values;
+        }
+    }
+}
