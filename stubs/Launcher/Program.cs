@@ -50,6 +50,9 @@ namespace Launcher
         private static readonly MethodInfo AddEvent = typeof(TouchPanel).GetMethod("AddEvent", BindingFlags.Static | BindingFlags.NonPublic,
             null, new[] { typeof(int), typeof(TouchLocationState), typeof(Vector2), typeof(bool) }, null);
 
+        [System.Runtime.InteropServices.DllImport("libSDL2-2.0.so.0")]
+        private static extern uint SDL_GetMouseState(out int x, out int y);
+
         private bool down;
         private Vector2 last;
 
@@ -61,7 +64,11 @@ namespace Launcher
         public override void Update(GameTime gameTime)
         {
             MouseState mouse = Mouse.GetState();
-            Vector2 at = new Vector2(mouse.X, mouse.Y);
+            // Mouse.GetState's position comes from SDL's global mouse state, which X11 does not refresh while a button is
+            // held (a drag would never move); SDL's state of the window follows every motion event.
+            int x, y;
+            SDL_GetMouseState(out x, out y);
+            Vector2 at = new Vector2(x, y);
             bool pressed = mouse.LeftButton == ButtonState.Pressed;
             if (pressed != down || (pressed && at != last))
             {

@@ -124,16 +124,16 @@ namespace RallaVia.Screens
 
         protected override void LoadContent()
         {
+            // These download cursors are static and outlive the screen, so they are rewound to the
+            // first downloadable slot each time the screen loads.
+            downLoadIndex = 2;
+            downLoadStringIndex = 2;
             // Machine data may not have arrived yet. In that case LoadContent_Later must be called
             // once it does, and Update and HandleInput stay idle until IsLoadContent_Later is set.
             if (GameClients.GameClient.IsMachines_Get)
             {
                 LoadContent_Later();
             }
-            // These download cursors are static and outlive the screen, so they are rewound to the
-            // first downloadable slot each time the screen loads.
-            downLoadIndex = 2;
-            downLoadStringIndex = 2;
             TransformMatrix = Config.MatrixDisplay;
             base.LoadContent();
         }
