@@ -440,7 +440,10 @@ namespace BravaRa
                     }
                 }
 
-                Stream s = e.Result;
+                // Buffered, as the phone's WebClient gave it, so that the cache below can read it again.
+                Stream s = new MemoryStream();
+                e.Result.CopyTo(s);
+                s.Position = 0;
                 Texture2D temp = Texture2D.FromStream(this.graphicsDevice, s);
                 if (null != temp)
                 {

@@ -1,3 +1,4 @@
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -13,6 +14,16 @@ namespace AEMobile.Android.GameFramework.XNA.Graphics
 
         /// <summary>The matrix of the batch the framework began last, so a moved layer can begin its own on top of it.</summary>
         internal Matrix Transform { get; private set; }
+
+        private static readonly FieldInfo BeginCalled = typeof(SpriteBatch).GetField("_beginCalled", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        /// <summary>Ends the batch begun last; as the Android platform's batch did, an End with no batch begun does nothing
+        /// (screens such as MyProfileScreen end their batch twice).</summary>
+        public new void End()
+        {
+            if ((bool)BeginCalled.GetValue(this))
+                base.End();
+        }
 
         internal void BeginWith(Matrix transform)
         {
