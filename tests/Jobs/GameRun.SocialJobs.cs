@@ -43,6 +43,21 @@ namespace RallaVia.Tests.Jobs
                 return doc.RootElement.GetProperty("Users").GetProperty(id.ToString()).Clone();
         }
 
+        /// <summary>Waits until the server's state file holds what the test looks for in one of its lists (Messages, Gifts, Orders).</summary>
+        public void WaitForServer(string list, Func<JsonElement[], bool> done, string what)
+        {
+            DateTime end = DateTime.UtcNow.AddSeconds(15);
+            JsonElement[] items;
+            do
+            {
+                Thread.Sleep(200);
+                using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(Path.Combine(Data, "server.json"))))
+                    items = doc.RootElement.GetProperty(list).EnumerateArray().Select(e => e.Clone()).ToArray();
+            }
+            while (!done(items) && DateTime.UtcNow < end);
+            Assert.True(done(items), "The server shows no " + what + ": " + string.Join(", ", items));
+        }
+
         /// <summary>The ids of the server's users other than those given.</summary>
         public long OtherUser(params long[] known)
         {

@@ -1,6 +1,7 @@
 namespace RallaVia.Tests.Jobs
 {
     using System.Linq;
+    using System.Threading;
     using System.Text.Json;
     using Sfs2X.Entities.Data;
     using Xunit;
@@ -79,6 +80,104 @@ namespace RallaVia.Tests.Jobs
 
                 other.WaitForVariable(me, "i", "7");
                 Assert.Equal("7", run.ServerUser(me).GetProperty("Icon").GetString());
+            }
+        }
+
+        [Fact]
+        public void Messages_ReadOpenTheSenderDeleteAndDeleteAll_TheUnreadCountDrops()
+        {
+            using (GameRun run = new GameRun())
+            using (GameRun.Player other = new GameRun.Player(7004))
+            {
+                run.LoginAsGuest();
+                long me = run.OtherUser(other.Id);
+                foreach (string text in new[] { "Hello", "Are you there?" })
+                {
+                    ISFSObject m = SFSObject.NewInstance();
+                    m.PutUtfString("t", me.ToString());
+                    m.PutUtfString("m", text);
+                    other.Ask("sendm", m, "success");
+                }
+                run.Touch(440, 670);
+                run.WaitFor("screen: MessagesScreen");
+                Thread.Sleep(1000);
+                run.Touch(200, 120);
+                run.WaitForServer("Messages", l => l.Count(m => !m.GetProperty("Read").GetBoolean()) == 1, "one unread message");
+                run.Touch(270, 215);
+                run.WaitFor("screen: ProfileScreen");
+                run.Back();
+                run.WaitForCount("screen: MessagesScreen", 2);
+                run.Touch(40, 215);
+                run.WaitForServer("Messages", l => l.Length == 1 && l[0].GetProperty("Text").GetString() == "Hello", "the first message alone");
+                run.Touch(432, 50);
+                run.WaitFor("Do you want to delete all the messages?");
+                run.Answer("1");
+                run.WaitForServer("Messages", l => l.Length == 0, "empty inbox");
+            }
+        }
+
+        [Fact]
+        public void ReceivedGifts_OpenAGiftAndCollectCoins_ThenSeeWhoSentIt()
+        {
+            using (GameRun run = new GameRun())
+            using (GameRun.Player other = new GameRun.Player(7005))
+            {
+                run.LoginAsGuest();
+                long me = run.OtherUser(other.Id);
+                ISFSObject gift = Obj("t", me);
+                gift.PutInt("g", 2);
+                other.Ask("newbuygift", gift, "success");
+                ISFSObject chips = Obj("u", me);
+                chips.PutInt("a", 777);
+                other.Ask("giftChips", chips, "success");
+                run.Touch(385, 665);
+                run.WaitFor("screen: PrivateUserGiftsScreen");
+                Thread.Sleep(2000);
+                run.Touch(90, 150);
+                run.WaitFor("screen: PrivateUserGiftOpenScreen");
+                Thread.Sleep(2000);
+                run.Touch(45, 420);
+                run.WaitForServer("Gifts", l => l.Single().GetProperty("Opened").GetBoolean(), "opened gift");
+                run.Touch(235, 150);
+                run.WaitForCount("screen: PrivateUserGiftOpenScreen", 2);
+                Thread.Sleep(2000);
+                run.Touch(110, 420);
+                run.WaitForServer("Orders", l => l.Length == 0, "settled coin gift");
+                Assert.Equal(70000 + 777, run.ServerUser(me).GetProperty("Chips").GetInt64());
+                run.WaitForCount("screen: PrivateUserGiftsScreen", 3);
+                Thread.Sleep(1000);
+                run.Touch(90, 170);
+                run.WaitFor("screen: PrivateUserGiftFromsScreen");
+            }
+        }
+
+        [Fact]
+        public void SendAGift_FromAPlayersProfile_TheReceiverSeesIt()
+        {
+            using (GameRun run = new GameRun())
+            using (GameRun.Player other = new GameRun.Player(7006))
+            {
+                run.LoginAsGuest();
+                long me = run.OtherUser(other.Id);
+                run.Touch(195, 385);
+                run.WaitFor("screen: ProfileScreen");
+                run.Touch(355, 180);
+                run.WaitFor("screen: PrivateUserGiftsScreen");
+                Thread.Sleep(1000);
+                run.Touch(65, 735);
+                run.WaitFor("screen: PrivateGiftsScreen");
+                Thread.Sleep(1000);
+                run.Touch(100, 270);
+                run.WaitFor("screen: PrivateGiftListScreen");
+                Thread.Sleep(1000);
+                run.Touch(95, 310);
+                run.Touch(115, 690);
+                run.WaitFor("[Success] Sent successfully.");
+
+                ISFSObject received = other.Ask("usergift", Obj("u", other.Id)).GetSFSArray("a").GetSFSObject(0);
+                Assert.Equal(me, received.GetLong("i"));
+                Assert.Equal(1, received.GetInt("g"));
+                Assert.Equal(70000 - 500, run.ServerUser(me).GetProperty("Chips").GetInt64());
             }
         }
     }
