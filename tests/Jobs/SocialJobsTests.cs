@@ -180,5 +180,22 @@ namespace RallaVia.Tests.Jobs
                 Assert.Equal(70000 - 500, run.ServerUser(me).GetProperty("Chips").GetInt64());
             }
         }
+
+        [Fact]
+        public void HighScores_OnlineAndHistoryTabs_ARowOpensThatPlayersProfile()
+        {
+            using (GameRun run = new GameRun())
+            using (GameRun.Player other = new GameRun.Player(7007))
+            {
+                run.LoginAsGuest();
+                run.Touch(190, 40);
+                run.WaitFor("screen: HighScoreScreen");
+                Thread.Sleep(1500);
+                run.Touch(190, 100);
+                Thread.Sleep(1500);
+                run.Touch(150, 320);
+                run.WaitFor("screen: ProfileScreen");
+            }
+        }
     }
 }
