@@ -197,5 +197,32 @@ namespace RallaVia.Tests.Jobs
                 run.WaitFor("screen: ProfileScreen");
             }
         }
+
+        [Fact]
+        public void InviteFriends_FromTheFriendsInviteTab_TheFriendGetsTheInvitation()
+        {
+            using (GameRun run = new GameRun())
+            using (GameRun.Player other = new GameRun.Player(7008))
+            {
+                run.LoginAsGuest();
+                run.Touch(195, 385);
+                run.WaitFor("screen: ProfileScreen");
+                run.Touch(30, 720);
+                run.WaitFor("[Success] Add friend successfully.");
+                run.Answer("1");
+                run.Back();
+                run.WaitForCount("screen: HomeScreen", 3);
+                run.Touch(310, 40);
+                run.WaitFor("screen: FriendsScreen");
+                run.Touch(270, 100);
+                Thread.Sleep(2000);
+                run.Touch(75, 250);
+                run.Touch(270, 735);
+                run.WaitFor("[Alert] Invite Complete");
+
+                ISFSObject inbox = other.Ask("getm", SFSObject.NewInstance());
+                Assert.Equal("i", inbox.GetSFSArray("m").GetSFSObject(0).GetUtfString("t"));
+            }
+        }
     }
 }
