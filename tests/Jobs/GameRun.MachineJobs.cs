@@ -96,7 +96,7 @@ namespace RallaVia.Tests.Jobs
             }
         }
 
-        public JsonElement Player()
+        public JsonElement Me()
         {
             return ServerState().GetProperty("Users").EnumerateObject().Single().Value;
         }

@@ -45,14 +45,14 @@ namespace RallaVia.Tests.Jobs
                 run.TouchUntil(PlayX, PlayY, "screen: LevelLockScreen");
                 run.TouchUntil(299, 492, "screen: ChooseGameScreen");
                 run.WaitFor("http GET http://packs.slots-game.example/cake.pack");
-                JsonElement me = run.Player();
+                JsonElement me = run.Me();
                 Assert.Equal(70000 - 50000, me.GetProperty("Chips").GetInt64());
                 Assert.Equal(new[] { 4 }, me.GetProperty("Unlocked").EnumerateArray().Select(e => e.GetInt32()));
 
                 run.NextPage();
                 run.TouchUntil(PlayX, PlayY, "screen: LevelLockScreen");
                 run.TouchUntil(299, 492, "screen: IAPPaymentScreen");
-                me = run.Player();
+                me = run.Me();
                 Assert.Equal(20000, me.GetProperty("Chips").GetInt64());
                 Assert.Single(me.GetProperty("Unlocked").EnumerateArray());
             }
@@ -86,7 +86,7 @@ namespace RallaVia.Tests.Jobs
                 JsonElement jackpots = state.GetProperty("Jackpots");
                 Assert.Equal(100000 + 100 / 20, jackpots.GetProperty("vampire").GetInt64());
                 Assert.Equal(100000 + 7500 / 20, jackpots.GetProperty("et").GetInt64());
-                long chips = run.Player().GetProperty("Chips").GetInt64();
+                long chips = run.Me().GetProperty("Chips").GetInt64();
                 Assert.True(chips >= 70000 - 100 - 7500 && (chips - 62400) % 100 == 0, "chips " + chips);
             }
         }
@@ -133,7 +133,7 @@ namespace RallaVia.Tests.Jobs
                 run.TouchUntil(TileX, TileY, "screen: MobanScreen");
                 // 1500 on 5 lines is 7500.
                 run.TouchUntil(SpinX, SpinY, "screen: BrokeScreen");
-                Assert.Equal(0, run.Player().GetProperty("Spins").GetInt32());
+                Assert.Equal(0, run.Me().GetProperty("Spins").GetInt32());
                 run.BackUntil("screen: MobanScreen");
                 Thread.Sleep(500);
                 // 100 on 5 lines is 500.
@@ -141,14 +141,14 @@ namespace RallaVia.Tests.Jobs
                 run.Touch(SpinX, SpinY);
                 WaitForSpins(run, 1);
                 Assert.DoesNotContain(run.Output.SkipWhile(l => l != "screen: BrokeScreen").Skip(1), l => l == "screen: BrokeScreen");
-                Assert.True(run.Player().GetProperty("Chips").GetInt64() >= 4500);
+                Assert.True(run.Me().GetProperty("Chips").GetInt64() >= 4500);
             }
         }
 
         private static void WaitForSpins(GameRun run, int spins)
         {
-            for (int i = 0; i < 100 && run.Player().GetProperty("Spins").GetInt32() < spins; i++) Thread.Sleep(100);
-            Assert.Equal(spins, run.Player().GetProperty("Spins").GetInt32());
+            for (int i = 0; i < 100 && run.Me().GetProperty("Spins").GetInt32() < spins; i++) Thread.Sleep(100);
+            Assert.Equal(spins, run.Me().GetProperty("Spins").GetInt32());
         }
     }
 }
