@@ -66,7 +66,7 @@ namespace RallaVia.Tests.Jobs
         }
 
         /// <summary>Another player: a SmartFox client logged in to the same server as a numeric user, in the lobby.</summary>
-        public sealed class Player : IDisposable
+        public sealed partial class Player : IDisposable
         {
             private readonly SmartFox sfs = new SmartFox();
             private readonly List<KeyValuePair<string, ISFSObject>> replies = new List<KeyValuePair<string, ISFSObject>>();
