@@ -42,13 +42,13 @@ namespace RallaVia.Tests.Jobs
                     run.Touch(143, 510);   // Start: before the first round and after a lost one, for a red jewel
                     run.Touch(46, 414);    // Big
                     Thread.Sleep(2600);    // the card shows for 2 s; then Collect shows if it was not lost
-                    run.Touch(195, 642);   // Collect
+                    run.Touch(195, 642);   // Collect: the game closes, back on ChooseGameScreen
                     Thread.Sleep(700);
-                    award = run.Output.Skip(mark).FirstOrDefault(l => l.Contains("[Success] Award "));
+                    if (run.Output.Skip(mark).Any(l => l.Contains("screen: ChooseGameScreen")))
+                        award = run.WaitForAfter(mark, "[Success] Award ");
                 }
                 Assert.NotNull(award);
                 run.Answer("1");
-                run.WaitFor("screen: ChooseGameScreen");
 
                 long won = long.Parse(Regex.Match(award, @"Award (\d+) coins successfully\.").Groups[1].Value);
                 Assert.True(won >= 10000);
