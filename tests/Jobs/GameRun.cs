@@ -20,7 +20,7 @@ namespace RallaVia.Tests.Jobs
         public static readonly string Root = FindRoot();
         private static readonly string Bin = Path.Combine("bin", new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar)).Parent.Name, "net10.0");
 
-        private readonly Process server;
+        private Process server;
         private readonly Process game;
         private readonly List<string> output = new List<string>();
         private string window;

@@ -750,6 +750,9 @@ namespace BravaRa
                 // OldId.
                 GameService.user.Id = GameService.user.OldId.ToString();
 
+                // A new GameClient starts from a cleared id and user info, so it is made before
+                // they are set for the new session.
+                Config.gameClient = new GameClient(this.Context as MelralixSlotsOnline);
                 GameClient.AEUserID = Convert.ToInt32(GameService.user.Id);
 
                 GameClient.IntialUserInfo = new UserInfo();
@@ -761,9 +764,7 @@ namespace BravaRa
 
                 // router
                 Navigate(new HomeScreen());
-                // A new GameClient is created here before connecting. LoadingDelay is reset to 0
-                // for the new session.
-                Config.gameClient = new GameClient(this.Context as MelralixSlotsOnline);
+                // LoadingDelay is reset to 0 for the new session.
                 GameClient.isRetry = false;
                 GameClient.isResume = false;
                 LoadingDelay = 0;

@@ -1279,7 +1279,13 @@ namespace RallaVia.GameClients
         private void OnLoginOut(BaseEvent e)
         {
             SFSObject sfsObject = (SFSObject)e.Params["data"];
-         
+            // The screens that logged out go on to disconnect once the logout is answered.
+            if (homeScreen != null)
+                homeScreen.IsExitGame_LoginOut_Sucessful = true;
+            if (friendsScreen != null)
+                friendsScreen.IsExitGame_LoginOut_Sucessful = true;
+            if (socialScreen != null)
+                socialScreen.IsExitGame_LoginOut_Sucessful = true;
 
         }
 

@@ -1,0 +1,93 @@
+namespace RallaVia.Tests.Jobs
+{
+    using System;
+    using System.IO;
+    using System.Linq;
+    using System.Net.NetworkInformation;
+    using System.Text.Json;
+    using System.Threading;
+    using Xunit;
+
+    /// <summary>The login jobs' own steps: the server stopped and started again, the game's end, its link to the server and the server's users.</summary>
+    public sealed partial class GameRun
+    {
+        /// <summary>Waits for a line that contains text among the lines from the index from on (e.g. Output.Length before a step).</summary>
+        public string WaitForAfter(int from, string text, int seconds = 60)
+        {
+            DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+            while (DateTime.UtcNow < end)
+            {
+                string line = Output.Skip(from).FirstOrDefault(l => l.Contains(text));
+                if (line != null) return line;
+                Thread.Sleep(100);
+            }
+            Assert.Fail("No new \"" + text + "\" within " + seconds + " s. Console:\n" + string.Join("\n", Output.TakeLast(40)));
+            return null;
+        }
+
+        /// <summary>Stops the stand-in server, as a server going down does.</summary>
+        public void StopServer()
+        {
+            server.Kill(true);
+            server.WaitForExit(10000);
+        }
+
+        /// <summary>Starts the stand-in server again on the same ports and state file.</summary>
+        public void StartServer()
+        {
+            int from = Output.Length;
+            string arguments = server.StartInfo.Arguments;
+            server = Start("Server", arguments.Substring(arguments.IndexOf(" --") + 1), null);
+            WaitForAfter(from, "server ready");
+        }
+
+        /// <summary>Whether the game's process ends within the time given.</summary>
+        public bool Ends(int seconds)
+        {
+            return game.WaitForExit(seconds * 1000);
+        }
+
+        /// <summary>The game's open connections to the SmartFox port.</summary>
+        public int Connections
+        {
+            get
+            {
+                return IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections()
+                    .Count(c => c.RemoteEndPoint.Port == 9933 && c.State == TcpState.Established);
+            }
+        }
+
+        /// <summary>Waits until the server's users meet the condition; gives them.</summary>
+        public JsonElement[] UsersWhen(Func<JsonElement[], bool> condition, int seconds = 30)
+        {
+            DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+            JsonElement[] users = Users;
+            while (!condition(users) && DateTime.UtcNow < end)
+            {
+                Thread.Sleep(200);
+                users = Users;
+            }
+            return users;
+        }
+
+        /// <summary>The users in the server's state file.</summary>
+        public JsonElement[] Users
+        {
+            get
+            {
+                for (int tries = 0; ; tries++)
+                {
+                    try
+                    {
+                        using (JsonDocument state = JsonDocument.Parse(File.ReadAllText(Path.Combine(Data, "server.json"))))
+                            return state.RootElement.GetProperty("Users").EnumerateObject().Select(u => u.Value.Clone()).ToArray();
+                    }
+                    catch (Exception) when (tries < 20)
+                    {
+                        Thread.Sleep(100);
+                    }
+                }
+            }
+        }
+    }
+}
