@@ -99,6 +99,23 @@ namespace RallaVia.Tests.Jobs
         }
 
         [Fact]
+        public void FacebookConnect_FromAGuest_AnsweredCancel_SignsInWithFacebookApartFromTheGuest()
+        {
+            using (GameRun run = new GameRun())
+            {
+                Guest(run);
+                GetBonus(run);
+                MoreBottomEntry(run);
+                run.WaitFor("[Alert] Are you sure to bundle facebook?");
+                run.Answer("Cancel");
+                JsonElement[] users = run.UsersWhen(u => u.Length == 2);
+                Assert.Equal(2, users.Length);
+                Assert.Single(users, u => Has(u, "Facebook", false) && u.GetProperty("Chips").GetInt64() == 70000);
+                Assert.Single(users, u => Has(u, "Facebook", true) && u.GetProperty("Id").GetInt64() == 100000);
+            }
+        }
+
+        [Fact]
         public void Logout_FromHome_GoesBackToLoginScreenDisconnected()
         {
             using (GameRun run = new GameRun())

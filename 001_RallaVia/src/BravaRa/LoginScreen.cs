@@ -1199,9 +1199,8 @@ namespace BravaRa
         #region "Facebook Bundle"
         public void Bundle_Confirm(IAsyncResult inIAsyncResult)
         {
-            // Any answer other than a completed result skips the bundle and goes straight to the
-            // home screen.
-            if (inIAsyncResult.IsCompleted)
+            // Any answer other than OK skips the bundle and goes straight to the home screen.
+            if (Guide.EndShowMessageBox(inIAsyncResult) == 0)
                 {
                     #region 快速點擊遮罩
                     // Blocks further login taps and shows the full-screen spinner until
