@@ -27,18 +27,18 @@ namespace RallaVia.Tests.Jobs
                 run.Answer("Big win on Vampire!");
                 int from = run.Output.Length;
                 run.Touch(280, 648);                      // Share
-                run.WaitAfter(from, "GameService: shared to facebook: Big win on Vampire!");
-                run.WaitAfter(from, "screen: MobanScreen");
+                run.WaitForAfter(from, "GameService: shared to facebook: Big win on Vampire!");
+                run.WaitForAfter(from, "screen: MobanScreen");
 
                 run.Touch(446, 32);
-                run.WaitAfter(from, "screen: ShareScreen");
+                run.WaitForAfter(from, "screen: ShareScreen");
                 run.Touch(156, 638);
-                run.WaitAfter(from, "screen: PublicShareScreen");
+                run.WaitForAfter(from, "screen: PublicShareScreen");
                 run.Touch(49, 648);                       // Back
                 run.WaitFor("screen: SocialScreen");
                 from = run.Output.Length;
                 run.Touch(82, 540);                       // the social screen's Share
-                run.WaitAfter(from, "screen: ShareScreen");
+                run.WaitForAfter(from, "screen: ShareScreen");
             }
         }
 
@@ -55,7 +55,7 @@ namespace RallaVia.Tests.Jobs
                 run.Touch(231, 441);                      // vibration
                 int from = run.Output.Length;
                 run.Back();
-                run.WaitAfter(from, "screen: HomeScreen");
+                run.WaitForAfter(from, "screen: HomeScreen");
                 run.Back();
                 run.WaitFor("screen: QuitGameScreen");
                 run.Touch(220, 556);                      // Yes
@@ -77,7 +77,7 @@ namespace RallaVia.Tests.Jobs
                 run.WaitFor("screen: HelpScreen");
                 int from = run.Output.Length;
                 run.Back();
-                run.WaitAfter(from, "screen: HomeScreen");
+                run.WaitForAfter(from, "screen: HomeScreen");
             }
         }
 

@@ -19,22 +19,8 @@ namespace RallaVia.Tests.Jobs
             WaitFor("screen: BonusScreen");
             int from = Output.Length;
             Touch(163, 631);
-            WaitAfter(from, "screen: HomeScreen");
+            WaitForAfter(from, "screen: HomeScreen");
             Thread.Sleep(3000);
-        }
-
-        /// <summary>Waits for a console line containing text among the lines written from index from on.</summary>
-        public string WaitAfter(int from, string text, int seconds = 30)
-        {
-            DateTime end = DateTime.UtcNow.AddSeconds(seconds);
-            while (DateTime.UtcNow < end)
-            {
-                string line = Output.Skip(from).FirstOrDefault(l => l.Contains(text));
-                if (line != null) return line;
-                Thread.Sleep(100);
-            }
-            Assert.Fail("No \"" + text + "\" within " + seconds + " s. Console:\n" + string.Join("\n", Output.TakeLast(40)));
-            return null;
         }
 
         /// <summary>Whether the game has closed within the time given.</summary>

@@ -10,20 +10,6 @@ namespace RallaVia.Tests.Jobs
     /// <summary>Steps of the store jobs (guess big or small, store, VIP, rate and like).</summary>
     public sealed partial class GameRun
     {
-        /// <summary>Waits for a console line containing text among the lines after the first <paramref name="after"/>.</summary>
-        public string WaitForAfter(int after, string text, int seconds = 60)
-        {
-            DateTime end = DateTime.UtcNow.AddSeconds(seconds);
-            while (DateTime.UtcNow < end)
-            {
-                string line = Output.Skip(after).FirstOrDefault(l => l.Contains(text));
-                if (line != null) return line;
-                Thread.Sleep(100);
-            }
-            Assert.Fail("No \"" + text + "\" within " + seconds + " s. Console:\n" + string.Join("\n", Output.TakeLast(40)));
-            return null;
-        }
-
         /// <summary>Guest login, the daily bonus taken: the user is on a new HomeScreen, once its 2 s loading pop is gone.</summary>
         public void GuestOnHome()
         {

@@ -20,7 +20,7 @@ namespace RallaVia.Tests.Jobs
         public static readonly string Root = FindRoot();
         private static readonly string Bin = Path.Combine("bin", new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar)).Parent.Name, "net10.0");
 
-        private readonly Process server;
+        private Process server;
         private readonly Process game;
         private readonly List<string> output = new List<string>();
         private string window;
@@ -50,10 +50,16 @@ namespace RallaVia.Tests.Jobs
         /// <summary>Waits until a line of the server's or the game's console contains text; gives that line.</summary>
         public string WaitFor(string text, int seconds = 60)
         {
+            return WaitForAfter(0, text, seconds);
+        }
+
+        /// <summary>The same among the lines from the index from on (e.g. Output.Length before a step).</summary>
+        public string WaitForAfter(int from, string text, int seconds = 60)
+        {
             DateTime end = DateTime.UtcNow.AddSeconds(seconds);
             while (DateTime.UtcNow < end)
             {
-                string line = Output.FirstOrDefault(l => l.Contains(text));
+                string line = Output.Skip(from).FirstOrDefault(l => l.Contains(text));
                 if (line != null) return line;
                 if (game != null && game.HasExited) break;
                 Thread.Sleep(100);
