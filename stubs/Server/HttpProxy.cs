@@ -1,4 +1,4 @@
-// Stand-in for the game's web hosts, reached as an HTTP proxy: the server list, machine resource packs and pictures.
+// Stand-in for the game's web hosts, reached as an HTTP proxy: the server list, the maker's game list, machine resource packs and pictures.
 namespace Server
 {
     using System;
@@ -19,6 +19,8 @@ namespace Server
         public const string ConfigHost = "config.slots-game.example";
         public const string ConfigPath = "/GameCenterConfig/MelralixSlotOnline.xml";
         public const string PackHost = "packs.slots-game.example";
+        public const string GameServiceHost = "gameservice.slots-game.example";
+        public const string AppListPath = "/GameService/GetAEAppList";
 
         private static readonly string[] PictureExtensions = { ".png", ".jpg", ".jpeg", ".gif", ".bmp" };
 
@@ -90,6 +92,9 @@ namespace Server
             type = "text/xml";
             if (url.Host == ConfigHost && path == ConfigPath)
                 return Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<ServerConfig><Servers><Server><Host>127.0.0.1</Host></Server></Servers></ServerConfig>");
+            type = "application/json";
+            if (url.Host == GameServiceHost && path == AppListPath)
+                return File.ReadAllBytes(Path.Combine(root, "stubs", "Server", "Data", "apps.json"));
             type = "text/plain";
             string machine = path.Length > 6 ? path.Substring(1, path.Length - 6) : "";
             if (url.Host == PackHost && path.EndsWith(".pack") && isMachine(machine))

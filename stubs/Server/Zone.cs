@@ -323,6 +323,20 @@ namespace Server
             }
         }
 
+        public void SendBuddies(long userId, ISFSArray buddies, bool wholeList)
+        {
+            lock (gate)
+            {
+                ZoneUser user;
+                if (!users.TryGetValue(userId, out user)) return;
+                for (int i = 0; i < buddies.Count; i++)
+                    buddies.GetSFSObject(i).PutBool("o", users.ContainsKey(long.Parse(buddies.GetSFSObject(i).GetUtfString("n"))));
+                ISFSObject message = Message(wholeList ? "buddies" : "buddy");
+                message.PutSFSArray("b", buddies);
+                user.Session.Send(message);
+            }
+        }
+
         public bool IsOnline(long userId)
         {
             lock (gate) return users.ContainsKey(userId);

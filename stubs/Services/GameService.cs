@@ -1,7 +1,10 @@
-// Stand-in for the maker's sign-in and social web service: a guest account kept on this device and a local Facebook test account, with no network.
+// Stand-in for the maker's sign-in and social web service: a guest account kept on this device and a local Facebook test account; the maker's game list comes from the stand-in server.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net.Http;
+using System.Text.Json;
+using System.Threading.Tasks;
 using AEMobile.Android.GameFramework.XNA.GameServiceModels;
 using Android.OS;
 using Microsoft.Xna.Framework.Graphics;
@@ -18,6 +21,7 @@ namespace AEMobile.Android.GameFramework.XNA
     {
         private const long FacebookTestId = 100000;
         private const string FacebookTestName = "Facebook Test User";
+        private const string AppListUrl = "http://gameservice.slots-game.example/GameService/GetAEAppList";
 
         private static readonly StateManager store = new StateManager("GameService");
         private static readonly Handler handler = new Handler();
@@ -84,10 +88,23 @@ namespace AEMobile.Android.GameFramework.XNA
             Reply(callback, null);
         }
 
-        /// <summary>The maker's other games: none.</summary>
+        /// <summary>The maker's games, as the web service lists them (reached through http_proxy, as every web host of the game).</summary>
         public static void GetAEAppList_WS(Action<GameServiceResult> callback)
         {
-            Reply(callback, new AEAppList { apps = new List<AEApp>() });
+            Task.Run(async () =>
+            {
+                GameServiceResult result = new GameServiceResult();
+                try
+                {
+                    using (HttpClient client = new HttpClient())
+                        result.State = JsonSerializer.Deserialize<AEAppList>(await client.GetStringAsync(AppListUrl));
+                }
+                catch (Exception ex)
+                {
+                    result.Error = ex;
+                }
+                handler.Post(() => callback(result));
+            });
         }
 
         /// <summary>The networks' app keys are not needed: the test account shares without them.</summary>

@@ -210,6 +210,13 @@ namespace Sfs2X
                     Dispatch(SFSEvent.PUBLIC_MESSAGE, new Hashtable {
                         { "room", room }, { "sender", UserManager.GetUserById(m.GetInt("u")) }, { "message", m.GetUtfString("m") }, { "data", m.GetSFSObject("d") } });
                     break;
+                case "buddies":
+                    BuddyManager.Clear();
+                    ReadBuddies(m.GetSFSArray("b"), false);
+                    break;
+                case "buddy":
+                    ReadBuddies(m.GetSFSArray("b"), true);
+                    break;
                 case "ext":
                     Dispatch(SFSEvent.EXTENSION_RESPONSE, new Hashtable { { "cmd", m.GetUtfString("cmd") }, { "params", m.GetSFSObject("d") } });
                     break;
@@ -223,6 +230,7 @@ namespace Sfs2X
             LastJoinedRoom = null;
             RoomManager.Clear();
             UserManager.Clear();
+            BuddyManager.Clear();
         }
 
         private void LeftRoom(Room room)
@@ -260,6 +268,29 @@ namespace Sfs2X
             }
             SetVariables(user.variables, o.GetSFSObject("v"));
             return user;
+        }
+
+        /// <summary>Reads buddies {n, nn, o, v} into the buddy list; news of a buddy raises its online state and variables updates.</summary>
+        private void ReadBuddies(ISFSArray list, bool news)
+        {
+            for (int i = 0; i < list.Count; i++)
+            {
+                ISFSObject o = list.GetSFSObject(i);
+                Buddy buddy = BuddyManager.GetBuddyByName(o.GetUtfString("n"));
+                if (buddy == null)
+                {
+                    buddy = new Buddy { Name = o.GetUtfString("n") };
+                    BuddyManager.AddBuddy(buddy);
+                }
+                bool wasOnline = buddy.IsOnline;
+                buddy.NickName = o.GetUtfString("nn");
+                buddy.IsOnline = o.GetBool("o");
+                List<string> changed = new List<string>((string[])SetVariables(buddy.variables, o.GetSFSObject("v")).ToArray(typeof(string)));
+                if (news && buddy.IsOnline != wasOnline)
+                    Dispatch(SFSBuddyEvent.BUDDY_ONLINE_STATE_UPDATE, new Hashtable { { "buddy", buddy }, { "isItMe", false } });
+                if (news && changed.Count > 0)
+                    Dispatch(SFSBuddyEvent.BUDDY_VARIABLES_UPDATE, new Hashtable { { "buddy", buddy }, { "isItMe", false }, { "changedVars", changed } });
+            }
         }
 
         /// <summary>Sets the variables (a null value removes one) and returns the names that changed.</summary>

@@ -45,6 +45,41 @@ namespace Server.Game
             if (add)
                 me.Buddies.Add(id);
             Success(me, add ? "addBuddy" : "removeBuddy");
+            SendBuddyList(me);
+        }
+
+        /// <summary>A buddy as the SmartFox buddy list holds it: the user's id, name and the named user variables as buddy variables ($cp, $l, $t, $i, $vip).</summary>
+        private ISFSObject BuddyOf(UserState u, IEnumerable<string> names)
+        {
+            ISFSObject v = SFSObject.NewInstance();
+            foreach (string name in names)
+            {
+                switch (name)
+                {
+                    case "i": v.PutUtfString("$i", u.Icon); break;
+                    case "l": v.PutInt("$l", u.Level); break;
+                    case "cp": v.PutInt("$cp", (int)Math.Min(u.Chips, int.MaxValue)); break;
+                    case "vip": v.PutBool("$vip", IsVip(u)); break;
+                    case "t": v.PutUtfString("$t", u.Title); break;
+                }
+            }
+            return Obj("n", u.Id.ToString(), "nn", u.Name, "v", v);
+        }
+
+        private void SendBuddyList(UserState me)
+        {
+            ISFSArray list = Arr(me.Buddies.Select(Find).Where(u => u != null).Select(u => BuddyOf(u, new[] { "i", "l", "cp", "vip", "t" })));
+            outbox.Add(() => zone.SendBuddies(me.Id, list, true));
+        }
+
+        /// <summary>Tells the online users who have u as a buddy of u's online state and the named variables that changed.</summary>
+        private void BuddyNews(UserState u, params string[] names)
+        {
+            foreach (UserState follower in state.Users.Values.Where(o => o.Buddies.Contains(u.Id)))
+            {
+                ISFSArray news = Arr(new[] { BuddyOf(u, names) });
+                outbox.Add(() => zone.SendBuddies(follower.Id, news, false));
+            }
         }
 
         private void GetBuddy(UserState me)

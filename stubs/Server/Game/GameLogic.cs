@@ -92,6 +92,7 @@ namespace Server.Game
             {
                 UserState u = state.Users[userId];
                 SetVars(u, "n", "i", "l", "cp", "vip", "t");
+                SendBuddyList(u);
                 Send(u, "userinfo", UserInfo(u, u, true));
                 u.PendingBonus = 0;
                 Send(u, "machines", MachineList(u));
@@ -100,8 +101,8 @@ namespace Server.Game
 
         public void Logout(long userId)
         {
-            // A user's state outlives the session: it is only saved.
-            Run(delegate { });
+            // A user's state outlives the session: it is only saved, and the user's buddies see the user go offline.
+            Run(delegate { BuddyNews(state.Users[userId]); });
         }
 
         public void Handle(long userId, string cmd, ISFSObject p, string roomName)
@@ -212,6 +213,7 @@ namespace Server.Game
                 }
             }
             outbox.Add(() => zone.SetUserVariables(u.Id, vars));
+            BuddyNews(u, names);
         }
 
         /// <summary>The path at or above the program's (or the working) folder that exists, e.g. Data/machines.json beside the program or in stubs/Server.</summary>
@@ -260,6 +262,7 @@ namespace Server.Game
                     case string v: o.PutUtfString(key, v); break;
                     case int[] v: o.PutIntArray(key, v); break;
                     case ISFSArray v: o.PutSFSArray(key, v); break;
+                    case ISFSObject v: o.PutSFSObject(key, v); break;
                 }
             }
             return o;

@@ -18,6 +18,9 @@ namespace Server.Game
         /// <summary>Sets a room variable (such as j, the jackpot) and tells the users in the room.</summary>
         void SetRoomVariable(string roomName, string name, object value);
 
+        /// <summary>Sends the user buddies {n user id, nn nickname, v buddy variables}, each with its online state: the whole buddy list, or news of buddies in it.</summary>
+        void SendBuddies(long userId, ISFSArray buddies, bool wholeList);
+
         bool IsOnline(long userId);
 
         IEnumerable<long> UsersInRoom(string roomName);

@@ -1,4 +1,4 @@
-// Stand-in for the SmartFox 2X client's Buddy (the buddy list stays empty: the game never initialises it).
+// Stand-in for the SmartFox 2X client's Buddy: another user in my buddy list, as the server sends it.
 namespace Sfs2X.Entities
 {
     using System.Collections.Generic;

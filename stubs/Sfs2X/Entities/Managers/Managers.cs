@@ -41,5 +41,9 @@ namespace Sfs2X.Entities.Managers
         private readonly List<Buddy> buddies = new List<Buddy>();
 
         public List<Buddy> BuddyList { get { return new List<Buddy>(buddies); } }
+
+        internal Buddy GetBuddyByName(string name) { return buddies.Find(b => b.Name == name); }
+        internal void AddBuddy(Buddy buddy) { buddies.Add(buddy); }
+        internal void Clear() { buddies.Clear(); }
     }
 }
