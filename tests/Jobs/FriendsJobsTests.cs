@@ -26,12 +26,12 @@ namespace RallaVia.Tests.Jobs
                 {
                     int from = run.Output.Length;
                     run.Touch(x, 385);
-                    run.WaitAfter(from, "screen: ProfileScreen");
+                    run.WaitForAfter(from, "screen: ProfileScreen");
                     run.Touch(30, 720);                       // add friend
-                    run.WaitAfter(from, "[Success] Add friend successfully.");
+                    run.WaitForAfter(from, "[Success] Add friend successfully.");
                     run.Answer("1");
                     run.Back();
-                    run.WaitAfter(from, "screen: HomeScreen");
+                    run.WaitForAfter(from, "screen: HomeScreen");
                 }
                 run.Touch(274, 259);                          // online friends
                 run.WaitFor("screen: FriendsScreen");
