@@ -21,7 +21,7 @@ namespace RallaVia.Tests.Jobs
             using (GameRun.Player ann = new GameRun.Player(7201))
             using (GameRun.Player bob = new GameRun.Player(7302))
             {
-                run.LoginAsGuest();
+                run.GuestHome();
                 foreach (int x in new[] { 195, 313 })         // the two players' lobby tiles
                 {
                     int from = run.Output.Length;
@@ -55,7 +55,7 @@ namespace RallaVia.Tests.Jobs
         {
             using (GameRun run = new GameRun())
             {
-                run.LoginAsGuest();
+                run.GuestHome();
                 run.Touch(52, 676);                       // my avatar
                 run.WaitFor("screen: MyProfileScreen");
                 run.Touch(428, 174);                      // games

@@ -8,21 +8,9 @@ namespace RallaVia.Tests.Jobs
     using System.Threading;
     using Xunit;
 
-    /// <summary>The steps of the share, settings, help and more-games jobs: the guest's way in, the device's stored files.</summary>
+    /// <summary>The steps of the share, settings, help and more-games jobs: the device's stored files.</summary>
     public sealed partial class GameRun
     {
-        /// <summary>Logs in as a guest and takes the daily bonus, as a new user does; ends on HomeScreen, ready for touches.</summary>
-        public void GuestHome()
-        {
-            WaitFor("screen: LoginScreen");
-            Touch(134, 258);
-            WaitFor("screen: BonusScreen");
-            int from = Output.Length;
-            Touch(163, 631);
-            WaitForAfter(from, "screen: HomeScreen");
-            Thread.Sleep(3000);
-        }
-
         /// <summary>Whether the game has closed within the time given.</summary>
         public bool Exited(int seconds)
         {

@@ -59,21 +59,7 @@ namespace RallaVia.Tests.Jobs
         /// <summary>The users in the server's state file.</summary>
         public JsonElement[] Users
         {
-            get
-            {
-                for (int tries = 0; ; tries++)
-                {
-                    try
-                    {
-                        using (JsonDocument state = JsonDocument.Parse(File.ReadAllText(Path.Combine(Data, "server.json"))))
-                            return state.RootElement.GetProperty("Users").EnumerateObject().Select(u => u.Value.Clone()).ToArray();
-                    }
-                    catch (Exception) when (tries < 20)
-                    {
-                        Thread.Sleep(100);
-                    }
-                }
-            }
+            get { return ServerState().GetProperty("Users").EnumerateObject().Select(u => u.Value).ToArray(); }
         }
     }
 }

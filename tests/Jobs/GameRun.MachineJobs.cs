@@ -79,26 +79,5 @@ namespace RallaVia.Tests.Jobs
                 + Window + " 240 300 sleep 0.03 mousemove --window " + Window + " 160 300 sleep 0.03 mouseup 1");
             Thread.Sleep(1500);
         }
-
-        /// <summary>The stand-in server's saved record of the (only) player, and the jackpot pools, from GameRun.Data/server.json.</summary>
-        public JsonElement ServerState()
-        {
-            for (int attempt = 0; ; attempt++)
-            {
-                try
-                {
-                    return JsonDocument.Parse(File.ReadAllText(Path.Combine(Data, "server.json"))).RootElement;
-                }
-                catch (Exception) when (attempt < 20)
-                {
-                    Thread.Sleep(100);
-                }
-            }
-        }
-
-        public JsonElement Me()
-        {
-            return ServerState().GetProperty("Users").EnumerateObject().Single().Value;
-        }
     }
 }

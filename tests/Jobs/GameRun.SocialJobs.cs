@@ -12,22 +12,9 @@ namespace RallaVia.Tests.Jobs
     using Sfs2X.Requests;
     using Xunit;
 
-    /// <summary>The social jobs' steps: a guest login to HomeScreen, the server's users, and another player.</summary>
+    /// <summary>The social jobs' steps: the server's users, and another player.</summary>
     public sealed partial class GameRun
     {
-        /// <summary>Logs in as a guest and closes the daily bonus: HomeScreen with the lobby.</summary>
-        public void LoginAsGuest()
-        {
-            WaitFor("screen: LoginScreen");
-            Thread.Sleep(500);
-            Touch(134, 258);
-            WaitFor("screen: BonusScreen");
-            Thread.Sleep(500);
-            Back();
-            WaitForCount("screen: HomeScreen", 2);
-            Thread.Sleep(3000);
-        }
-
         /// <summary>Waits until the consoles hold a line with text count times.</summary>
         public void WaitForCount(string text, int count, int seconds = 30)
         {
@@ -39,8 +26,7 @@ namespace RallaVia.Tests.Jobs
         /// <summary>A user of the stand-in server as its state file keeps it.</summary>
         public JsonElement ServerUser(long id)
         {
-            using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(Path.Combine(Data, "server.json"))))
-                return doc.RootElement.GetProperty("Users").GetProperty(id.ToString()).Clone();
+            return ServerState().GetProperty("Users").GetProperty(id.ToString());
         }
 
         /// <summary>Waits until the server's state file holds what the test looks for in one of its lists (Messages, Gifts, Orders).</summary>
@@ -51,8 +37,7 @@ namespace RallaVia.Tests.Jobs
             do
             {
                 Thread.Sleep(200);
-                using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(Path.Combine(Data, "server.json"))))
-                    items = doc.RootElement.GetProperty(list).EnumerateArray().Select(e => e.Clone()).ToArray();
+                items = ServerState().GetProperty(list).EnumerateArray().ToArray();
             }
             while (!done(items) && DateTime.UtcNow < end);
             Assert.True(done(items), "The server shows no " + what + ": " + string.Join(", ", items));
@@ -61,8 +46,7 @@ namespace RallaVia.Tests.Jobs
         /// <summary>The ids of the server's users other than those given.</summary>
         public long OtherUser(params long[] known)
         {
-            using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(Path.Combine(Data, "server.json"))))
-                return doc.RootElement.GetProperty("Users").EnumerateObject().Select(p => long.Parse(p.Name)).Single(id => !known.Contains(id));
+            return ServerState().GetProperty("Users").EnumerateObject().Select(p => long.Parse(p.Name)).Single(id => !known.Contains(id));
         }
 
         /// <summary>Another player: a SmartFox client logged in to the same server as a numeric user, in the lobby.</summary>

@@ -7,6 +7,7 @@ namespace RallaVia.Tests.Jobs
     using System.Linq;
     using System.Net;
     using System.Net.Sockets;
+    using System.Text.Json;
     using System.Threading;
     using Xunit;
 
@@ -66,6 +67,45 @@ namespace RallaVia.Tests.Jobs
             }
             Assert.Fail("No \"" + text + "\" within " + seconds + " s. Console:\n" + string.Join("\n", Output.TakeLast(40)));
             return null;
+        }
+
+        /// <summary>The stand-in server's saved state (its users, orders, jackpot pools), from GameRun.Data/server.json.</summary>
+        public JsonElement ServerState()
+        {
+            for (int attempt = 0; ; attempt++)
+            {
+                try
+                {
+                    return JsonDocument.Parse(File.ReadAllText(Path.Combine(Data, "server.json"))).RootElement;
+                }
+                catch (Exception) when (attempt < 20)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+        }
+
+        /// <summary>The server's record of the player, when the player is its only user.</summary>
+        public JsonElement Me()
+        {
+            return ServerState().GetProperty("Users").EnumerateObject().Single().Value;
+        }
+
+        /// <summary>
+        /// A guest login with the daily bonus taken: on the new HomeScreen, once its loading pop (about 2 s, when
+        /// touches do nothing and Back logs out) is gone.
+        /// </summary>
+        public void GuestHome()
+        {
+            WaitFor("screen: LoginScreen");
+            Thread.Sleep(500);
+            Touch(134, 258);
+            WaitFor("screen: BonusScreen");
+            Thread.Sleep(500);
+            int from = Output.Length;
+            Touch(163, 631);
+            WaitForAfter(from, "screen: HomeScreen");
+            Thread.Sleep(3000);
         }
 
         /// <summary>A touch at a point of the 480x800 screen.</summary>

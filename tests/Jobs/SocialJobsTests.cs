@@ -22,7 +22,7 @@ namespace RallaVia.Tests.Jobs
             using (GameRun run = new GameRun())
             using (GameRun.Player other = new GameRun.Player(7001))
             {
-                run.LoginAsGuest();
+                run.GuestHome();
                 long me = run.OtherUser(other.Id);
                 run.Touch(195, 385);
                 run.WaitFor("screen: ProfileScreen");
@@ -49,7 +49,7 @@ namespace RallaVia.Tests.Jobs
             using (GameRun run = new GameRun())
             using (GameRun.Player other = new GameRun.Player(7002))
             {
-                run.LoginAsGuest();
+                run.GuestHome();
                 long me = run.OtherUser(other.Id);
                 run.Touch(52, 676);
                 run.WaitFor("screen: MyProfileScreen");
@@ -68,7 +68,7 @@ namespace RallaVia.Tests.Jobs
             using (GameRun run = new GameRun())
             using (GameRun.Player other = new GameRun.Player(7003))
             {
-                run.LoginAsGuest();
+                run.GuestHome();
                 long me = run.OtherUser(other.Id);
                 run.Touch(52, 676);
                 run.WaitFor("screen: MyProfileScreen");
@@ -89,7 +89,7 @@ namespace RallaVia.Tests.Jobs
             using (GameRun run = new GameRun())
             using (GameRun.Player other = new GameRun.Player(7004))
             {
-                run.LoginAsGuest();
+                run.GuestHome();
                 long me = run.OtherUser(other.Id);
                 foreach (string text in new[] { "Hello", "Are you there?" })
                 {
@@ -122,7 +122,7 @@ namespace RallaVia.Tests.Jobs
             using (GameRun run = new GameRun())
             using (GameRun.Player other = new GameRun.Player(7005))
             {
-                run.LoginAsGuest();
+                run.GuestHome();
                 long me = run.OtherUser(other.Id);
                 ISFSObject gift = Obj("t", me);
                 gift.PutInt("g", 2);
@@ -157,7 +157,7 @@ namespace RallaVia.Tests.Jobs
             using (GameRun run = new GameRun())
             using (GameRun.Player other = new GameRun.Player(7006))
             {
-                run.LoginAsGuest();
+                run.GuestHome();
                 long me = run.OtherUser(other.Id);
                 run.Touch(195, 385);
                 run.WaitFor("screen: ProfileScreen");
@@ -187,7 +187,7 @@ namespace RallaVia.Tests.Jobs
             using (GameRun run = new GameRun())
             using (GameRun.Player other = new GameRun.Player(7007))
             {
-                run.LoginAsGuest();
+                run.GuestHome();
                 run.Touch(190, 40);
                 run.WaitFor("screen: HighScoreScreen");
                 Thread.Sleep(1500);
@@ -204,7 +204,7 @@ namespace RallaVia.Tests.Jobs
             using (GameRun run = new GameRun())
             using (GameRun.Player other = new GameRun.Player(7008))
             {
-                run.LoginAsGuest();
+                run.GuestHome();
                 run.Touch(195, 385);
                 run.WaitFor("screen: ProfileScreen");
                 run.Touch(30, 720);

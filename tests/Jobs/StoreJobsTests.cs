@@ -13,7 +13,7 @@ namespace RallaVia.Tests.Jobs
     {
         private static long Chips(GameRun run)
         {
-            return run.ServerUser().GetProperty("Chips").GetInt64();
+            return run.Me().GetProperty("Chips").GetInt64();
         }
 
         private static void ServerChipsBecome(GameRun run, long expected)
@@ -27,7 +27,7 @@ namespace RallaVia.Tests.Jobs
         {
             using (GameRun run = new GameRun())
             {
-                run.GuestOnHome();
+                run.GuestHome();
                 long chips = Chips(run);
                 run.Touch(47, 259);        // Play now
                 run.WaitFor("screen: TipNewMachineArrived");
@@ -61,7 +61,7 @@ namespace RallaVia.Tests.Jobs
         {
             using (GameRun run = new GameRun())
             {
-                run.GuestOnHome();
+                run.GuestHome();
                 long chips = Chips(run);
                 run.Touch(432, 35);        // Store
                 run.WaitFor("screen: IAPPaymentScreen");
@@ -81,7 +81,7 @@ namespace RallaVia.Tests.Jobs
         {
             using (GameRun run = new GameRun())
             {
-                run.GuestOnHome();
+                run.GuestHome();
                 run.Touch(72, 35);         // More
                 Thread.Sleep(500);
                 run.Touch(47, 205);        // Become VIP
@@ -93,7 +93,7 @@ namespace RallaVia.Tests.Jobs
                 Thread.Sleep(1000);
 
                 Assert.DoesNotContain(run.Output, l => l.Contains("Buy vip successfully"));
-                Assert.Equal(0, run.ServerUser().GetProperty("VipDate").GetInt64());
+                Assert.Equal(0, run.Me().GetProperty("VipDate").GetInt64());
             }
         }
 
@@ -102,7 +102,7 @@ namespace RallaVia.Tests.Jobs
         {
             using (GameRun run = new GameRun())
             {
-                run.GuestOnHome();
+                run.GuestHome();
                 long chips = Chips(run);
                 run.Touch(72, 35);         // More
                 Thread.Sleep(500);
@@ -119,7 +119,7 @@ namespace RallaVia.Tests.Jobs
                 long coins = long.Parse(Regex.Match(reward, @"You earned (\d+) free coins").Groups[1].Value);
                 Assert.True(coins > 0);
                 ServerChipsBecome(run, chips + coins);
-                Assert.Equal(new[] { 1 }, run.ServerUser().GetProperty("Rewards").EnumerateArray().Select(r => r.GetInt32()));
+                Assert.Equal(new[] { 1 }, run.Me().GetProperty("Rewards").EnumerateArray().Select(r => r.GetInt32()));
             }
         }
     }
