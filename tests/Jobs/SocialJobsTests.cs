@@ -63,23 +63,25 @@ namespace RallaVia.Tests.Jobs
         }
 
         [Fact]
-        public void ChangeAvatar_PickIconSevenAndOk_TheNewAvatarShows()
+        public void ChangeAvatar_PickAnotherIconAndOk_TheNewAvatarShows()
         {
             using (GameRun run = new GameRun())
             using (GameRun.Player other = new GameRun.Player(7003))
             {
                 run.GuestHome();
                 long me = run.OtherUser(other.Id);
+                // A new user already has one of the ten icons: pick icon 7, or icon 3 where 7 is the one it has.
+                string icon = run.ServerUser(me).GetProperty("Icon").GetString() == "7" ? "3" : "7";
                 run.Touch(52, 676);
                 run.WaitFor("screen: MyProfileScreen");
                 run.Touch(85, 150);
                 run.WaitFor("screen: MyProfileHeadPicScreen");
-                run.Touch(305, 452);
+                run.Touch(305, icon == "7" ? 452 : 332);
                 run.Touch(362, 706);
                 run.WaitForCount("screen: MyProfileScreen", 2);
 
-                other.WaitForVariable(me, "i", "7");
-                Assert.Equal("7", run.ServerUser(me).GetProperty("Icon").GetString());
+                other.WaitForVariable(me, "i", icon);
+                Assert.Equal(icon, run.ServerUser(me).GetProperty("Icon").GetString());
             }
         }
 
