@@ -181,6 +181,7 @@ namespace BravaRa
         public string Friends_ToInvite_Game_List = "";
         
         private string Friends_Filter_String = "";
+        private volatile bool Friends_Filter_Select_Pending;
 
         public Vector2 PreLocationPosition;
         public Vector2 LocationPosition;
@@ -1269,7 +1270,7 @@ namespace BravaRa
                              {
                                  Friends_Invite_Filter_String = tempInput;
                              }
-                             Friends_Filter_Select();
+                             Friends_Filter_Select_Pending = true;
                          });
                      }
                      else
@@ -1284,7 +1285,7 @@ namespace BravaRa
                              {
                                  Friends_Invite_Filter_String = "";
                              }
-                             Friends_Filter_Select();
+                             Friends_Filter_Select_Pending = true;
                          });
                      }
                  }
@@ -1300,7 +1301,7 @@ namespace BravaRa
                          {
                              Friends_Invite_Filter_String = "";
                          }
-                         Friends_Filter_Select();
+                         Friends_Filter_Select_Pending = true;
                      });
                  }
              }, null);
@@ -1548,6 +1549,12 @@ namespace BravaRa
         public override void Update(TimeSpan elapsedTime, TimeSpan totalTime)
         {
             base.Update(elapsedTime, totalTime);
+
+            if (Friends_Filter_Select_Pending)
+            {
+                Friends_Filter_Select_Pending = false;
+                Friends_Filter_Select();
+            }
 
             ProcessUpdate(elapsedTime);
 
@@ -1953,7 +1960,7 @@ namespace BravaRa
                 // Scissor rectangles are in device pixels, so the logical band (Y 144, height 656)
                 // is scaled by the device factors. The batch uses TransformMatrix to match the
                 // touch mapping.
-                spriteBatch.GraphicsDevice.ScissorRectangle = new Microsoft.Xna.Framework.Rectangle(0, 144, (int)(480f * Config.widthMin), (int)(656f * AEMobile.Android.GameFramework.AEGame.min));
+                spriteBatch.GraphicsDevice.ScissorRectangle = new Microsoft.Xna.Framework.Rectangle(0, (int)(144f * AEMobile.Android.GameFramework.AEGame.min), (int)(480f * Config.widthMin), (int)(656f * AEMobile.Android.GameFramework.AEGame.min));
                 spriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, new RasterizerState() { ScissorTestEnable = true }, null, TransformMatrix);
 
                 if (Friends_Play_Slide_List != null && Friends_Play_Slide_List.Count > 0)
