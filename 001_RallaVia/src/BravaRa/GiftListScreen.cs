@@ -418,6 +418,7 @@ namespace BravaRa
             // The slides are rebuilt in the same order as gifts.Gift_List. Draw and the buy
             // handlers rely on slide Index and list position matching the gift index.
             Gift_Slide_List.Clear();
+            Gift_Slide_Selected = null;
             if (gifts.Gift_List != null && gifts.Gift_List.Count > 0)
             {
                 for (int i = 0; i < gifts.Gift_List.Count; i++)
@@ -861,6 +862,10 @@ namespace BravaRa
         /// </summary>
         private void LeftMenuEntry_Selected(object sender, EventArgs e)
         {
+            if (GameClient.Gifts_List == null || GameClient.Gifts_List.Count <= 0)
+            {
+                return;
+            }
             GameClient.Gifts_List_Select -= 1;
             if (GameClient.Gifts_List_Select < 0)
                 GameClient.Gifts_List_Select = GameClient.Gifts_List.Count - 1;
@@ -870,6 +875,10 @@ namespace BravaRa
 
         private void RightMenuEntry_Selected(object sender, EventArgs e)
         {
+            if (GameClient.Gifts_List == null || GameClient.Gifts_List.Count <= 0)
+            {
+                return;
+            }
             GameClient.Gifts_List_Select += 1;
             if (GameClient.Gifts_List_Select >= GameClient.Gifts_List.Count)
                 GameClient.Gifts_List_Select = 0;
