@@ -1212,12 +1212,11 @@ namespace BravaRa
                         }
 
                         #region HighScore_Online_Slide_List_Position_Y_Shift_Enable
-                        // This region check uses LocationPosition, which still holds the previous
-                        // touch, and not the new press point. A press only arms scrolling if the
-                        // last known touch was inside the list band.
+                        // This region check uses the new press point. A press only arms scrolling
+                        // if it lands inside the list band.
                         if (!this.isPop && !this.IsTypeShow_MenuEntry
                          && HighScore_Type_Selected == "Online"
-                         && LocationPosition.Y > 200 && LocationPosition.Y < 725)
+                         && Position.Y > 200 && Position.Y < 725)
                         {
                             HighScore_Online_Slide_List_Position_Y_Shift_Enable = true;
                         }
@@ -1262,7 +1261,7 @@ namespace BravaRa
                         #region HighScore_History_Slide_List_Position_Y_Shift_Enable
                         if (!this.isPop && !this.IsTypeShow_MenuEntry
                          && HighScore_Type_Selected == "History"
-                         && LocationPosition.Y > 200 && LocationPosition.Y < 725)
+                         && Position.Y > 200 && Position.Y < 725)
                         {
                             HighScore_History_Slide_List_Position_Y_Shift_Enable = true;
                         }
@@ -1300,7 +1299,7 @@ namespace BravaRa
                         #region HighScore_Friends_Slide_List_Position_Y_Shift_Enable
                         if (!this.isPop && !this.IsTypeShow_MenuEntry
                          && HighScore_Type_Selected == "Friends"
-                         && LocationPosition.Y > 200 && LocationPosition.Y < 725)
+                         && Position.Y > 200 && Position.Y < 725)
                         {
                             HighScore_Friends_Slide_List_Position_Y_Shift_Enable = true;
                         }
