@@ -115,6 +115,7 @@ namespace BravaRa
 		/// set.
 		/// </summary>
 		public Texture2D Photo_Upload = null;
+		private Action pendingPhoto = null;
 		#endregion
 		
 		//SlideLayer Start
@@ -410,6 +411,7 @@ namespace BravaRa
 			// selecting an icon.
 			Headpic_CIcon11_Button.Pressed += new EventHandler<TouchEventArgs>(Headpic_CIcon11_Button_Pressed);
 			Headpic_CIcon11_Button.Released += new EventHandler<TouchEventArgs>(Headpic_CIcon11_Button_Released);
+			UserInfo_Change_HeadPic_Layer.AddChild(Headpic_CIcon11_Button);
 			// If the user info or its ID is not available, the exception is swallowed and HeadPic
 			// is left unset or partly set. The refresh methods below assume it exists.
 			try {
@@ -680,7 +682,7 @@ namespace BravaRa
 		
 		/// <summary>
 		/// Decodes the image at path into Photo_Upload and makes it the selected custom avatar
-		/// (code 11). The texture is created inside Task.Run, so these fields change outside the
+		/// (code 11). The texture is created on the next Update, so these fields change inside the
 		/// update loop.
 		/// </summary>
 		public void handle(string path)
@@ -689,8 +691,11 @@ namespace BravaRa
 			// This buffer is replaced by the result of StreamToBytes on the next line.
 			byte[] bFile = new byte[(int)(1024*1024)];
 			bFile = StreamToBytes(file);
+			if (bFile == null) {
+				return;
+			}
 			System.IO.Stream stream_Get = BytesToStream(bFile);
-			Task.Run(() => {
+			pendingPhoto = () => {
 				Photo_Upload = Texture2D.FromStream((Context as AEGame).GraphicsDevice, stream_Get);
 				Headpic_CIcon11_Button.Background = Photo_Upload;
 				Headpic_CIcon11_Button.BackgroundOn = Photo_Upload;
@@ -702,7 +707,7 @@ namespace BravaRa
 				Headpic_CIcon11_Button.Background = Photo_Upload;
 				Headpic_CIcon11_Button.BackgroundOn = Photo_Upload;
 				TakePhoto = false;
-			});
+			};
 		}
 		private System.IO.Stream BytesToStream( byte[] bytes)
 		{
@@ -826,6 +831,10 @@ namespace BravaRa
 		
 		public void ProcessUpdate(TimeSpan elapsedTime)
 		{
+			Action photoAction = System.Threading.Interlocked.Exchange(ref pendingPhoto, null);
+			if (photoAction != null) {
+				photoAction();
+			}
 			if (IsExitScreen == true) {
 				ExitScreen();
 			}
