@@ -330,7 +330,7 @@ namespace BravaRa
 
             // Non-VIP users see the VIP button, and VIP users see the extend button in the same
             // place. Both open the same screen.
-            if (GameClient.IntialUserInfo.IsVip == false)
+            if (GameClient.IntialUserInfo == null || GameClient.IntialUserInfo.IsVip == false)
             {
                 VIP_MenuEntry = new MenuEntry(Vip);
                 VIP_MenuEntry.Name = "VIP_MenuEntry";
@@ -1901,7 +1901,6 @@ namespace BravaRa
                 #endregion AEGame_Slide
             }
 
-            spriteBatch.End();
             spriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, null, null, Config.MatrixDisplay);
             #region AEGame_Point
 
