@@ -172,11 +172,21 @@ namespace RallaVia.Tests.Jobs
                 run.Touch(100, 270);
                 run.WaitFor("screen: PrivateGiftListScreen");
                 Thread.Sleep(1000);
+                run.Touch(95, 310);                       // Coffee, then the next category: the choice is not carried over
+                run.Touch(432, 228);
+                Thread.Sleep(1000);
+                run.Touch(115, 690);
+                run.WaitFor("[Alert] Please select a gift.");
+                run.Answer("1");
+                run.Touch(58, 228);                       // back to Drinks
+                Thread.Sleep(1000);
                 run.Touch(95, 310);
                 run.Touch(115, 690);
                 run.WaitFor("[Success] Sent successfully.");
 
-                ISFSObject received = other.Ask("usergift", Obj("u", other.Id)).GetSFSArray("a").GetSFSObject(0);
+                ISFSArray gifts = other.Ask("usergift", Obj("u", other.Id)).GetSFSArray("a");
+                Assert.Equal(1, gifts.Size());
+                ISFSObject received = gifts.GetSFSObject(0);
                 Assert.Equal(me, received.GetLong("i"));
                 Assert.Equal(1, received.GetInt("g"));
                 Assert.Equal(70000 - 500, run.ServerUser(me).GetProperty("Chips").GetInt64());

@@ -336,9 +336,10 @@ namespace BravaRa
             {
                 return;
             }
-            // The old slides and their textures are discarded. Any slide index held by
-            // PrivateGift_Slide_Pressed or PrivateGift_Slide_Selected now refers to the new list.
+            // The old slides and their textures are discarded, and the selection is cleared. Any
+            // slide index held by PrivateGift_Slide_Pressed now refers to the new list.
             PrivateGift_Slide_List.Clear();
+            PrivateGift_Slide_Selected = null;
             if (privateGifts.Gift_List != null && privateGifts.Gift_List.Count > 0)
             {
                 for (var i = 0; i < privateGifts.Gift_List.Count; i++)
