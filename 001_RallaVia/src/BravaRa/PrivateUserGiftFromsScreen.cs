@@ -149,7 +149,7 @@ namespace BravaRa
 
         public override void UnloadContent()
         {
-            RallaVia.GameClients.GameClient.highScoreScreen = null;
+            RallaVia.GameClients.GameClient.privateUserGiftFromsScreen = null;
 
             base.UnloadContent();
 
