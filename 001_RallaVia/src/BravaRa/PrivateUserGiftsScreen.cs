@@ -253,8 +253,8 @@ namespace BravaRa
             this.PrivateUserGift_Slide_List_Position_Y_Shift_Enable = false;
             this.PrivateUserGift_Slide_List_Position_Y_Shift = 0;
             this.PrivateUserGift_Slide_List_Position_Y_Shift_Max = 0;
-            // Keep this value in step with the 674 used in
-            // privateUserGift_Slide_List_Position_Y_Shift_Max_Refresh and the bar drawn at y=675.
+            // Keep this value in step with the bar drawn at y=675.
+            // privateUserGift_Slide_List_Position_Y_Shift_Max_Refresh reads it for the scroll limit.
             if (IsMe == false)
             {
                 PrivateUserGift_Slide_LocationPositionY_Max = 674f;
@@ -625,10 +625,11 @@ namespace BravaRa
         }
 
         /// <summary>
-        /// Furthest the grid may scroll: the height of the grid content minus the 674-pixel view,
-        /// floored at 0. Example: 20 gifts end on row 7, whose top is 106+6*139 = 940, so
-        /// 940-106+113 = 947 and 947-674 = 273. With 7 gifts (3 rows), 391-674 is below 0, so the
-        /// result is 0 and the grid cannot scroll.
+        /// Furthest the grid may scroll: the height of the grid content minus the visible band
+        /// from the grid origin to PrivateUserGift_Slide_LocationPositionY_Max, floored at 0.
+        /// Example with the band ending at 674: 20 gifts end on row 7, whose top is 106+6*139 =
+        /// 940, so 940-106+113 = 947 and 947-(674-106) = 379. With 7 gifts (3 rows), 391-568 is
+        /// below 0, so the result is 0 and the grid cannot scroll.
         /// </summary>
         public void privateUserGift_Slide_List_Position_Y_Shift_Max_Refresh()
         {
@@ -638,7 +639,7 @@ namespace BravaRa
             {
                 PrivateUserGift_Slide_List_Position_Y_Shift_Max = PrivateUserGift_Slide_List[PrivateUserGift_Slide_List.Count - 1].IntialPosition.Y - PrivateUserGift_Slide_List[0].IntialPosition.Y + PrivateUserGift_Slide_List[PrivateUserGift_Slide_List.Count - 1].SlideHeight;
             }
-            PrivateUserGift_Slide_List_Position_Y_Shift_Max -= 674;
+            PrivateUserGift_Slide_List_Position_Y_Shift_Max -= PrivateUserGift_Slide_LocationPositionY_Max - PrivateUserGift_Slide_List_IntialPosition.Y;
             if (PrivateUserGift_Slide_List_Position_Y_Shift_Max <= 0)
                 PrivateUserGift_Slide_List_Position_Y_Shift_Max = 0;
         }
@@ -1180,7 +1181,7 @@ namespace BravaRa
                             }
                         }
 
-                        if (inAEGameSlide.WebTexture2D_Pic.Logic_Texture2D != null)
+                        if (inAEGameSlide.WebTexture2D_Pic != null && inAEGameSlide.WebTexture2D_Pic.Logic_Texture2D != null)
                         {
                             if (inAEGame.Type == "open")
                             {
