@@ -799,6 +799,7 @@ namespace BravaRa
                 AEGame_Achievements_List_Refresh_Complete = true;
             }
 
+            refreshTime = 0;
             AEGame_Achievements_List_Refresh_Complete_Refresh_Delay = 1000 * 60;
         }
 
@@ -863,6 +864,7 @@ namespace BravaRa
                 AEGame_Data_Temp.AEGame_Achievements_List_Sucessful = true;
                 AEGame_Data_Temp.AEGame_Achievements_List = inAchievement;
                 AEGame_Achievements_List_Refresh_AEGameID_List.Remove(AEGame_Data_Temp.AEGame_Id);
+                refreshTime = 0;
             }
             else
             {
@@ -1900,8 +1902,8 @@ namespace BravaRa
             }
 
             // Every 60 s this re-queues the games whose achievements have not loaded yet. The
-            // per-request sender below stops after 4 requests in total, because refreshTime only
-            // grows.
+            // per-request sender below stops after 4 requests without a reply. refreshTime is
+            // reset when a reply arrives or when the games are re-queued.
             AEGame_Achievements_List_GetServer_List_Refresh(elapsedTime, totalTime);
             if (refreshTime < 4)
             {
@@ -2253,7 +2255,7 @@ namespace BravaRa
                                 // starts at y 208 and is 463 tall. The scissor rectangle is in
                                 // device pixels, so the virtual sizes are multiplied by the
                                 // display scale factors.
-                                spriteBatch.GraphicsDevice.ScissorRectangle = new Rectangle(0, 208, Convert.ToInt32(480f * RallaVia.Config.widthMin), Convert.ToInt32((463f) * AEGame.min));
+                                spriteBatch.GraphicsDevice.ScissorRectangle = new Rectangle(0, Convert.ToInt32(208f * AEGame.min), Convert.ToInt32(480f * RallaVia.Config.widthMin), Convert.ToInt32((463f) * AEGame.min));
                                 spriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, new RasterizerState() { ScissorTestEnable = true }, null, base.TransformMatrix);
                                 if (Slide_Slide_List_Temp.Count >= 2)
                                 {
