@@ -574,13 +574,14 @@ namespace BravaRa
             base.Update(elapsedTime, totalTime);
 
             // OnDeactivated leaves this flag behind. Its presence means the screen is coming back
-            // from deactivation, so content is loaded again, and the flag is cleared first so this
-            // happens only once per return.
+            // from deactivation, so content is loaded again if it was unloaded, and the flag is
+            // cleared first so this happens only once per return.
             if (StateManager.Shared.Get<String>("fromSocial") != null)
             {
                 // clear flag
                 StateManager.Shared.Set<String>("fromSocial", null);
-                this.LoadContent();
+                if (GameClient.socialScreen != this)
+                    this.LoadContent();
             }
 
 
