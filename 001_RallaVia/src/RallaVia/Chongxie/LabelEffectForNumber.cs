@@ -52,17 +52,18 @@ namespace RallaVia.Chongxie
                     if (changeNumber > 0)
                     {
                         // Text must parse as an int here or int.Parse throws during Draw.
-                        Text = (int.Parse(Text) + unitNumber).ToString();
-                        // changeNumber is counted down by unitNumber each tick; it has to be a
-                        // multiple of unitNumber, otherwise it steps past zero and never equals
-                        // zero, so counting does not stop.
-                        changeNumber -= unitNumber;
+                        int step = Math.Min(unitNumber, changeNumber);
+                        Text = (int.Parse(Text) + step).ToString();
+                        // changeNumber is counted down by unitNumber each tick; the last step is
+                        // limited to what remains, so it reaches zero and counting stops.
+                        changeNumber -= step;
                         isChangeText = true;
                     }
                     else if (changeNumber < 0)
                     {
-                        Text = (int.Parse(Text) - unitNumber).ToString();
-                        changeNumber += unitNumber;
+                        int step = Math.Min(unitNumber, -changeNumber);
+                        Text = (int.Parse(Text) - step).ToString();
+                        changeNumber += step;
                         isChangeText = true;
                     }
                     if (changeNumber == 0)
