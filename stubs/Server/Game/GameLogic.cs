@@ -152,6 +152,8 @@ namespace Server.Game
                     // There is no Tapjoy offer wall behind the stand-in, so no points are ever earned.
                     case "tapjoy": Success(me, "tapjoy", o => o.PutInt("m", 0)); break;
                     case "unlock": Unlock(me, p); break;
+                    // unlockbacth carries nothing: it is confirmed, so the game marks it done and stops asking.
+                    case "unlockbacth": Send(me, cmd, SFSObject.NewInstance()); break;
                     case "spin": case "spintest": Spin(me, p, cmd, roomName); break;
                     case "jackpot": JackpotNews(p.GetInt("j"), p.GetUtfString("jackpotname") ?? me.Name, roomName); break;
                     // keepconnection, lose, getlevel and unrecognised commands get no reply.

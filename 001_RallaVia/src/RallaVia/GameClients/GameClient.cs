@@ -1174,6 +1174,9 @@ namespace RallaVia.GameClients
                 sfsObject.PutInt("i", Amount);//unlock
                 smartFox.Send(new ExtensionRequest(type, sfsObject));
                 break;
+                case "unlockbacth":
+                smartFox.Send(new ExtensionRequest(type, sfsObject));
+                break;
             }
            
         }
@@ -1325,12 +1328,18 @@ namespace RallaVia.GameClients
             {
                 #region get params
                 myID = Convert.ToInt32(user.Name);
-                myLevelThisGame = Convert.ToInt32(((UserVariable)user.GetVariable("l")).Value);
-                myLevelThisGame++;
+                if (user.GetVariable("l") != null)
+                {
+                    myLevelThisGame = Convert.ToInt32(((UserVariable)user.GetVariable("l")).Value);
+                    myLevelThisGame++;
+                }
 
-                myIcon = ((UserVariable)user.GetVariable("i")).Value.ToString();
-                myCurrentPoint = Convert.ToInt32(((UserVariable)user.GetVariable("cp")).Value);
-                myIsVip = Convert.ToBoolean(((UserVariable)user.GetVariable("vip")).Value);
+                if (user.GetVariable("i") != null)
+                    myIcon = ((UserVariable)user.GetVariable("i")).Value.ToString();
+                if (user.GetVariable("cp") != null)
+                    myCurrentPoint = Convert.ToInt32(((UserVariable)user.GetVariable("cp")).Value);
+                if (user.GetVariable("vip") != null)
+                    myIsVip = Convert.ToBoolean(((UserVariable)user.GetVariable("vip")).Value);
 
                 #endregion
             }
@@ -2819,7 +2828,8 @@ namespace RallaVia.GameClients
                     {
                         awardJackpotPoint = Convert.ToInt64("10000");
                     }
-                    screen.AwardJackpot(awardJackpotPoint);
+                    if (screen != null)
+                        screen.AwardJackpot(awardJackpotPoint);
                     Config.radioAwardName = dataObject.GetUtfString("jackpotname");
                     if (awardRegion == "")
                         Config.radioAwardRegion = " just won jackpot with";
