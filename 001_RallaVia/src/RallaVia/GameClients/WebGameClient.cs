@@ -141,15 +141,15 @@ namespace RallaVia.GameClients
                 //升序比较（value应该在value_1的前面一级别所循环）
                 if (inAEGame_Acheivements_Order == 0 && value > value_1)
                 {
-                    // With ascending order, the lowest level whose threshold the value exceeds is
-                    // kept: value 50 over thresholds 10 (level 1) and 30 (level 2) gives 1.
-                    if (rs == -1 || rs >= tempAEAppAcheivements_AEGameProperty[i].l)
+                    // With ascending order, the highest level whose threshold the value exceeds is
+                    // kept: value 50 over thresholds 10 (level 1) and 30 (level 2) gives 2.
+                    if (rs == -1 || rs <= tempAEAppAcheivements_AEGameProperty[i].l)
                     {
                         rs = tempAEAppAcheivements_AEGameProperty[i].l;
                     }
                 }
                 //降序比较（value应该在value_1的前面一级别所循环）
-                if (inAEGame_Acheivements_Order == 1 && value < value_1 && (rs == -1 || rs >= tempAEAppAcheivements_AEGameProperty[i].l) && tempAEAppAcheivements_AEGameProperty[i].l >= 0)
+                if (inAEGame_Acheivements_Order == 1 && value < value_1 && (rs == -1 || rs <= tempAEAppAcheivements_AEGameProperty[i].l) && tempAEAppAcheivements_AEGameProperty[i].l >= 0)
                 {
                     rs = tempAEAppAcheivements_AEGameProperty[i].l;
                 }
