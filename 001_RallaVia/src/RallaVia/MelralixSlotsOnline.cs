@@ -1063,7 +1063,7 @@ namespace RallaVia
         public void Bundle_Confirm(IAsyncResult inIAsyncResult)
         
         {
-            if (inIAsyncResult.IsCompleted)
+            if (Guide.EndShowMessageBox(inIAsyncResult) == 0)
             {
                 GameService.Bundle(GameService.user, FacebookBindle);
             }
