@@ -226,7 +226,7 @@ namespace RallaVia.Screens
             big_button.Released += new EventHandler<TouchEventArgs>(big_button_Released);
 
             big_button.Background = big_texture;
-            if (MelralixSlotsOnline.guessGameState.step == 1)
+            if (MelralixSlotsOnline.guessGameState.step == 1 || MelralixSlotsOnline.guessGameState.playNumber == 8)
             {
                 big_button.Visible = false;
             }
@@ -238,7 +238,7 @@ namespace RallaVia.Screens
             small_button.Released += new EventHandler<TouchEventArgs>(small_button_Released);
 
             small_button.Background = small_texture;
-            if (MelralixSlotsOnline.guessGameState.step == 1)
+            if (MelralixSlotsOnline.guessGameState.step == 1 || MelralixSlotsOnline.guessGameState.playNumber == 8)
             {
                 small_button.Visible = false;
             }
