@@ -121,8 +121,8 @@ namespace RallaVia.Screens
             recommendMenuEntry.Position = Vector2.Zero;
             recommendMenuEntry.Released += recommendMenuEntry_Released;
             buttonLayer.AddChild(recommendMenuEntry);
-            // These handlers are attached on every load and never detached in UnloadContent. A
-            // manager that outlives this screen keeps calling them.
+            // These handlers are attached on every load and detached in UnloadContent, because the
+            // manager outlives this screen.
             RecommendGameManager.Current.Refreshed += Current_Refreshed;
             RecommendGameManager.Current.Failed += Current_Failed;
             // Until Refreshed fires, the entry shows the bundled Textures\spide image.
@@ -165,6 +165,8 @@ namespace RallaVia.Screens
         /// </summary>
         public override void UnloadContent()
         {
+            RecommendGameManager.Current.Refreshed -= Current_Refreshed;
+            RecommendGameManager.Current.Failed -= Current_Failed;
             base.UnloadContent();
         }
         public override void Update(TimeSpan elapsedTime, TimeSpan totalTime)
