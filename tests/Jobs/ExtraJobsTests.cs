@@ -63,6 +63,7 @@ namespace RallaVia.Tests.Jobs
                 var stored = run.StoredState("ApplicationSettings");
                 Assert.Contains(">false<", stored["IsPlaySounds"]);
                 Assert.Contains(">false<", stored["IsShake"]);
+                Assert.False(stored.ContainsKey("Coin"));  // opening the settings leaves the saved coins alone
             }
         }
 

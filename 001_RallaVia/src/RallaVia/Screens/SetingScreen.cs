@@ -46,9 +46,6 @@ namespace RallaVia.Screens
             AddLayer(buttonLayer);
             AddLayer(labelLayer);
 
-            // Each time this screen loads, the saved coin balance is overwritten with 1000.
-            StateManager.Shared.Set<Int64>("Coin", 1000);
-
             background1 = LoadSync<Texture2D>("background1", "Textures\\Classic\\bg_paytableblack");
             background_Texture = LoadSync<Texture2D>("background_Texture", "Textures\\GameSet\\bg_setting");
             button_Shake_Texture = LoadSync<Texture2D>("button_Shake_Texture", "Textures\\GameSet\\btn_shake");
