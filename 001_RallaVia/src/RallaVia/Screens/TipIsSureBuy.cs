@@ -212,6 +212,8 @@ namespace RallaVia.Screens
 
         public override void UnloadContent()
         {
+            RecommendGameManager.Current.Refreshed -= new RecommendGameManager.RefreshHandle(Current_Refreshed);
+            RecommendGameManager.Current.Failed -= Current_Failed;
             base.UnloadContent();
         }
 
