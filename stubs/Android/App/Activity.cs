@@ -50,6 +50,12 @@ namespace Android.App
             return (T)content?.FindViewById(id);
         }
 
+        /// <summary>Runs action on the main thread, in its loop's next turn.</summary>
+        public void RunOnUiThread(Action action)
+        {
+            Android.OS.Looper.Post(action);
+        }
+
         /// <summary>No other app is installed here: the intent is written to the console, nothing opens and no result comes back.</summary>
         public void StartActivityForResult(Intent intent, int requestCode)
         {

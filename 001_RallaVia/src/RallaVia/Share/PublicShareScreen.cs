@@ -453,8 +453,11 @@ namespace RallaVia.Share
                 StateManager.Shared.Set<string>("fromPublicShare", null);
 
                 this.ShareTexture = LoadSync<Texture2D>("public_share_texture", @"Textures\Social\Social\Social\public_share");
-                LoadContent();
-                SetSecordInfo(this.ShareTexture, "", "en-US", "");
+                if (uiLayer == null)
+                {
+                    LoadContent();
+                }
+                SetSecordInfo(this.ShareTexture, this.ShareMessage, this.CurrentCulture, this.gameUrl);
             }
 
             // Sharing goes one network at a time. Each share callback sets canshare, and this poll
@@ -571,17 +574,20 @@ namespace RallaVia.Share
                         }
                     }
                     loadingLayer.Visible = false;
+                    // errorMessage is set above in this callback, so the check runs here once the
+                    // result is known.
+                    if (errorMessage != "")
+                    {
+                        Microsoft.Xna.Framework.Game.Activity.RunOnUiThread(() =>
+                        {
+                            var dialog = new AlertDialog.Builder(Microsoft.Xna.Framework.Game.Activity);
+                            dialog.SetTitle("Alert");
+                            dialog.SetMessage(getMessage(type) + " " + errorMessage);
+                            dialog.SetPositiveButton("OK", OkClicked);
+                            dialog.Show();
+                        });
+                    }
                 });
-                // errorMessage is set inside the callback. This check only sees it if the callback
-                // has already run by the time CheckSocialAuthorize returns.
-                if (errorMessage != "")
-                {
-                    var dialog = new AlertDialog.Builder(Microsoft.Xna.Framework.Game.Activity);
-                    dialog.SetTitle("Alert");
-                    dialog.SetMessage(getMessage(type) + " " + errorMessage);
-                    dialog.SetPositiveButton("OK", OkClicked);
-                    dialog.Show();
-                }
             }
         }
 
