@@ -11,6 +11,7 @@ using AEMobile.Android.GameFramework.XNA.Ad.Helpers;
 using BravaRa;
 using System.IO; 
 using Android.Graphics;  
+using Android.Provider;
 using Billing;
 using Microsoft.Xna.Framework.Input.Touch;
 
@@ -99,8 +100,8 @@ namespace RallaVia
                     ContentResolver cr = this.ContentResolver;
                     Bitmap bitmap_data = BitmapFactory.DecodeStream(cr.OpenInputStream(imageUri));
 
-                    // Only the URI path is kept; the decoded bitmap is not stored.
-                    photoPath = imageUri.Path; 
+                    // Only the file path is kept; the decoded bitmap is not stored.
+                    photoPath = getFilePathFromUri(imageUri); 
                 }
                 //拍照完毕后的操作  
                 else if (MyProfileHeadPicScreen.Current.photoType == "Camera")
@@ -120,6 +121,21 @@ namespace RallaVia
         private void cropImageUri(Intent data)
         {
 
+        }
+
+        private string getFilePathFromUri(Android.Net.Uri uri)
+        {
+            string[] proj = { MediaStore.Images.Media.InterfaceConsts.Data };
+            using (var cursor = ContentResolver.Query(uri, proj, null, null, null))
+            {
+                if (cursor != null && cursor.MoveToFirst())
+                {
+                    int index = cursor.GetColumnIndex(proj[0]);
+                    if (index >= 0 && cursor.GetString(index) != null)
+                        return cursor.GetString(index);
+                }
+            }
+            return uri.Path;
         }
 
         public static void createInterstitialAd()

@@ -9,5 +9,11 @@ namespace Android.Content
         {
             return File.OpenRead(uri.Path);
         }
+
+        /// <summary>No content provider runs here (no media store), so no query has a provider to answer it: null, as Android gives then.</summary>
+        public Android.Database.ICursor Query(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder)
+        {
+            return null;
+        }
     }
 }

@@ -4,5 +4,17 @@ namespace Android.Provider
     public static class MediaStore
     {
         public const string ExtraOutput = "output";
+
+        public static class Images
+        {
+            public static class Media
+            {
+                public static class InterfaceConsts
+                {
+                    /// <summary>The column that holds a media file's path.</summary>
+                    public const string Data = "_data";
+                }
+            }
+        }
     }
 }
