@@ -897,7 +897,7 @@ namespace BravaRa
             #endregion
             spriteBatch.End();
 
-            spriteBatch.GraphicsDevice.ScissorRectangle = new Rectangle(0, 76, (int)(480f * Config.widthMin), (int)(426f * AEGame.min));
+            spriteBatch.GraphicsDevice.ScissorRectangle = new Rectangle(0, (int)(76f * AEGame.min), (int)(480f * Config.widthMin), (int)(426f * AEGame.min));
 
             #region AEGame
             spriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, new RasterizerState() { ScissorTestEnable = true }, null, this.TransformMatrix);

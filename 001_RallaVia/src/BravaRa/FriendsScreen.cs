@@ -2100,7 +2100,7 @@ namespace BravaRa
             {
                 // Invite band runs from Y 202 with height 482, which clips cards under the
                 // select-all button and above the bottom panel.
-                spriteBatch.GraphicsDevice.ScissorRectangle = new Rectangle(0, 202, (int)(480f * Config.widthMin), (int)(482f * AEMobile.Android.GameFramework.AEGame.min));
+                spriteBatch.GraphicsDevice.ScissorRectangle = new Rectangle(0, (int)(202f * AEMobile.Android.GameFramework.AEGame.min), (int)(480f * Config.widthMin), (int)(482f * AEMobile.Android.GameFramework.AEGame.min));
                 spriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, new RasterizerState() { ScissorTestEnable = true }, null, TransformMatrix);
 
                 if (Friends_Invite_Slide_List != null && Friends_Invite_Slide_List.Count > 0)

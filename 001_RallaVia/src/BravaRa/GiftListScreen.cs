@@ -1206,7 +1206,7 @@ namespace BravaRa
             #region *** 滑动界面图层 Start ***
             // The scissor clips the grid to the list window in screen pixels. The scale factors
             // convert the 421x356 layout size, so cells scrolled past the edges are cut off.
-            spriteBatch.GraphicsDevice.ScissorRectangle = new Rectangle(29, 240, (int)(421f * Config.widthMin), (int)(356f * AEGame.min));
+            spriteBatch.GraphicsDevice.ScissorRectangle = new Rectangle((int)(29f * Config.widthMin), (int)(240f * AEGame.min), (int)(421f * Config.widthMin), (int)(356f * AEGame.min));
 
             spriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, new RasterizerState() { ScissorTestEnable = true }, null, TransformMatrix);
 

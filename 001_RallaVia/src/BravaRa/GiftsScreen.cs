@@ -807,7 +807,7 @@ namespace BravaRa
 
 
             //绘制背景裁剪图片        
-			spriteBatch.GraphicsDevice.ScissorRectangle = new Rectangle(29, 199, (int)(421 * Config.widthMin), (int)(520 * AEGame.min));
+			spriteBatch.GraphicsDevice.ScissorRectangle = new Rectangle((int)(29 * Config.widthMin), (int)(199 * AEGame.min), (int)(421 * Config.widthMin), (int)(520 * AEGame.min));
             spriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, new RasterizerState() { ScissorTestEnable = true }, null, TransformMatrix);
 
             if (Gifts_Slide_List != null && Gifts_Slide_List.Count > 0)

@@ -2259,7 +2259,7 @@ namespace BravaRa
                 // The scissor clips list rows to the band starting at y = 200. Because scissor
                 // rectangles are in device pixels, the width and height are scaled by the device
                 // factors and not by TransformMatrix.
-                spriteBatch.GraphicsDevice.ScissorRectangle = new Rectangle(0, 200, (Int32)(480 * Config.widthMin), (Int32)(596 * AEGame.min));
+                spriteBatch.GraphicsDevice.ScissorRectangle = new Rectangle(0, (Int32)(200 * AEGame.min), (Int32)(480 * Config.widthMin), (Int32)(596 * AEGame.min));
                 // This batch is the only one that turns on the scissor rasterizer state. The
                 // header and footer batches before and after it therefore draw unclipped over the
                 // list edges.

@@ -1025,7 +1025,7 @@ namespace BravaRa
             spriteBatch.End();
             // The scissor rectangle clips the slides to the grid panel, so rows that are scrolled
             // partly out are cut at its edges.
-            spriteBatch.GraphicsDevice.ScissorRectangle = new Rectangle(29, 240, (int)(421 * Config.widthMin), (int)(412 * AEGame.min));
+            spriteBatch.GraphicsDevice.ScissorRectangle = new Rectangle((int)(29 * Config.widthMin), (int)(240 * AEGame.min), (int)(421 * Config.widthMin), (int)(412 * AEGame.min));
             spriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, new RasterizerState() { ScissorTestEnable = true }, null, TransformMatrix);
             #region PrivateGift_Slide_List
             // 绘制所有 Slide

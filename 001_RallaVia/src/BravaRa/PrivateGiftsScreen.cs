@@ -1067,7 +1067,7 @@ namespace BravaRa
             #region ScissorTestEnable
             // The scissor keeps drawn gifts inside the 520-pixel list window. The Y values are
             // scaled by AEGame.min and the width by Config.widthMin to match the screen scale.
-            spriteBatch.GraphicsDevice.ScissorRectangle = new Rectangle(29, (int)(199 * AEGame.min), (int)(421 * Config.widthMin), (int)(520 * AEGame.min));
+            spriteBatch.GraphicsDevice.ScissorRectangle = new Rectangle((int)(29 * Config.widthMin), (int)(199 * AEGame.min), (int)(421 * Config.widthMin), (int)(520 * AEGame.min));
             #endregion
             // A separate Begin is needed because the scissor test only applies through this
             // rasterizer state.

@@ -987,7 +987,7 @@ namespace BravaRa
             // while the sprite positions go through TransformMatrix.
             spriteBatch.GraphicsDevice.ScissorRectangle = new Rectangle(
                 0,
-                75,
+                (int)(75 * AEMobile.Android.GameFramework.AEGame.min),
                 (int)(480 * RallaVia.Config.widthMin),
                 (int)(725 * AEMobile.Android.GameFramework.AEGame.min));
 
@@ -1082,7 +1082,7 @@ namespace BravaRa
             spriteBatch.End();
             spriteBatch.GraphicsDevice.ScissorRectangle = new Rectangle(
                 0,
-                75,
+                (int)(75 * AEMobile.Android.GameFramework.AEGame.min),
                 (int)(480 * RallaVia.Config.widthMin),
                 (int)(725 * AEMobile.Android.GameFramework.AEGame.min));
 

@@ -2322,7 +2322,7 @@ namespace BravaRa
                                 // Row 2 draws only the achievements section background, placed one
                                 // row height below the row. Its clip rectangle is taller than the
                                 // others by the 318 scaled units.
-                                spriteBatch.GraphicsDevice.ScissorRectangle = new Rectangle(0, 208, Convert.ToInt32(480f * RallaVia.Config.widthMin), Convert.ToInt32((463f) * AEGame.min) + Convert.ToInt32(318f * AEGame.min));
+                                spriteBatch.GraphicsDevice.ScissorRectangle = new Rectangle(0, Convert.ToInt32(208f * AEGame.min), Convert.ToInt32(480f * RallaVia.Config.widthMin), Convert.ToInt32((463f) * AEGame.min) + Convert.ToInt32(318f * AEGame.min));
                                 spriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, new RasterizerState() { ScissorTestEnable = true }, null, base.TransformMatrix);
                                 if (Slide_Slide_List_Temp.Count >= 3)
                                 {
