@@ -527,7 +527,7 @@ namespace BravaRa
                 switch (location.State)
                 {
                     case TouchLocationState.Pressed:
-                        if (!this.isPop && this.LocationPosition.Y > 76 && this.LocationPosition.Y < 800)
+                        if (!this.isPop && vector2.Y > 76 && vector2.Y < 800)
                         {
                             this.AEGame_Slide_List_Position_Y_Shift_Enable = true;
                         }

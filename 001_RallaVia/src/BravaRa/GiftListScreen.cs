@@ -601,9 +601,9 @@ namespace BravaRa
 
                         #region *** 滑动判断 Start ***
 
-                        // Enabling scrolling here checks LocationPosition, which still holds the
-                        // previous touch. It is set to this touch only at the end of this case.
-                        if (!isPop && LocationPosition.Y > 227f && LocationPosition.Y < 568f)
+                        // Enabling scrolling here checks the press point. LocationPosition is
+                        // set to it at the end of this case.
+                        if (!isPop && position.Y > 227f && position.Y < 568f)
                         {
                             Gift_Slide_List_Position_Y_Shift_Enable = true;
                         }

@@ -425,9 +425,9 @@ namespace BravaRa
                 switch (location.State)
                 {
                     case TouchLocationState.Pressed:
-						// The scroll gate here tests the position stored by the previous touch
-						// event. This touch's position is saved at the end of the case.
-						if (!isPop && LocationPosition.Y > 188 && LocationPosition.Y < 712) {
+						// The scroll gate here tests this press's position, which is saved at
+						// the end of the case.
+						if (!isPop && pos_Click_Transformed_Real.Y > 188 && pos_Click_Transformed_Real.Y < 712) {
 							Gifts_Slide_List_Position_Y_Shift_Enable = true;
 						} else {
 							Gifts_Slide_List_Position_Y_Shift_Enable = false;

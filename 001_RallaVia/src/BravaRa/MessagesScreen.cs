@@ -1575,9 +1575,8 @@ namespace BravaRa
                     case TouchLocationState.Pressed:
                         {
                             #region Check MessageLayer_List Pressed (Touch Down)
-                            // Uses the position from the previous touch, so scrolling is enabled
-                            // only when the last contact was inside the list area.
-                            if (!isPop && LocationPosition.Y > MessageSlide_List_IntialPosition.Y && LocationPosition.Y < 800)
+                            // Scrolling is enabled only when the press lands inside the list area.
+                            if (!isPop && location.Y > MessageSlide_List_IntialPosition.Y && location.Y < 800)
                             {
                                 MessageSlide_List_Position_Y_Shift_Enable = true;
                             }

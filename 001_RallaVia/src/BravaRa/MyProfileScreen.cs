@@ -911,7 +911,7 @@ namespace BravaRa
                         // Touches that begin between y 212 and 635 arm swipe detection. Whether
                         // the gesture becomes a page swipe or a list scroll is decided in the
                         // Moved case.
-                        if (IsPop == false && LocationPosition.Y > 212 && LocationPosition.Y < 317 + 318)
+                        if (IsPop == false && point_Scale.Y > 212 && point_Scale.Y < 317 + 318)
                         {
                             AEGame_Slide_Flag = false;
                             AEGame_SlideX = 0;
@@ -921,7 +921,7 @@ namespace BravaRa
                             IsPressed_AEGame_Slide = true;
                         }
 
-                        if (IsPop == false && LocationPosition.Y > 212 && LocationPosition.Y < 317 + 318 && AEGame_Slide_List != null && AEGame_Slide_List.Count > 0)
+                        if (IsPop == false && point_Scale.Y > 212 && point_Scale.Y < 317 + 318 && AEGame_Slide_List != null && AEGame_Slide_List.Count > 0)
                         {
                             for (int Index = 0; Index < AEGame_Slide_List.Count; Index++)
                             {
@@ -936,7 +936,7 @@ namespace BravaRa
                             }
                         }
 
-                        if (IsPop == false && LocationPosition.Y > 212 && LocationPosition.Y < 317 + 318 )
+                        if (IsPop == false && point_Scale.Y > 212 && point_Scale.Y < 317 + 318 )
                         {
                             // A press on the page starts a vertical list interaction on the
                             // selected game, unless a horizontal swipe is already active. The

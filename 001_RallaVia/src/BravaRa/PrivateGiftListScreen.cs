@@ -526,7 +526,7 @@ namespace BravaRa
                     case TouchLocationState.Pressed:
                         #region PrivateGift_Slide_List Pressed
                         // Enable
-                        if (!isPop && LocationPosition.Y > 227 && LocationPosition.Y < 568)
+                        if (!isPop && inverted_Position.Y > 227 && inverted_Position.Y < 568)
                         {
                             PrivateGift_Slide_List_Position_Y_Shift_Enable = true;
                         }

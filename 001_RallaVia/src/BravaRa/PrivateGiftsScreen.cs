@@ -582,7 +582,7 @@ namespace BravaRa
                 {
                     case TouchLocationState.Pressed:
                         #region 清除原有動畫設定
-                        if (!isPop && LocationPosition.Y > 188.0f && LocationPosition.Y < (188.0f + 520.0f + 4.0f))
+                        if (!isPop && PosFinger.Y > 188.0f && PosFinger.Y < (188.0f + 520.0f + 4.0f))
                         {
                             PrivateGifts_Slide_List_Position_Y_Shift_Enable = true;
                         }

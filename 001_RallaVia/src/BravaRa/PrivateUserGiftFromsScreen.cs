@@ -499,8 +499,8 @@ namespace BravaRa
                             #region 列表滑动//
 
                             if (!isPop
-                                && LocationPosition.Y > 75
-                                && LocationPosition.Y < 800)
+                                && p.Y > 75
+                                && p.Y < 800)
                             {
                                 GiftFroms_Slide_List_Position_Y_Shift_Enable = true;
                             }

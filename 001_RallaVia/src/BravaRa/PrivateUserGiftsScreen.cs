@@ -669,9 +669,8 @@ namespace BravaRa
 
                         if (this.isPop == false)
                         {
-                            // Uses the previous finger position, so whether a press starts a
-                            // scroll depends on where the last touch ended.
-                            if (this.LocationPosition.Y > 76 && this.LocationPosition.Y < PrivateUserGift_Slide_LocationPositionY_Max)
+                            // A press starts a scroll only where it lands inside the grid band.
+                            if (touchPosition.Y > 76 && touchPosition.Y < PrivateUserGift_Slide_LocationPositionY_Max)
                             {
                                 PrivateUserGift_Slide_List_Position_Y_Shift_Enable = true;
                             }

@@ -1060,10 +1060,9 @@ namespace BravaRa
                     case TouchLocationState.Pressed:
                         if (!IsPop)
                         {
-                            // This band test reads LocationPosition before it is updated at the
-                            // end of this case, so it uses the position stored by the previous
-                            // touch event. The band from y 212 to y 645 is the page area.
-                            if (LocationPosition.Y > 212 && LocationPosition.Y < 645)
+                            // This band test uses the press point. The band from y 212 to y 645
+                            // is the page area.
+                            if (TouchLocationVector2.Y > 212 && TouchLocationVector2.Y < 645)
                             {
                                 AEGame_Slide_Flag = false;
                                 AEGame_SlideX = 0;
@@ -1074,7 +1073,7 @@ namespace BravaRa
                                 AEGame_Slide_Flag = true;
                                 IsPressed_AEGame_Slide = true;
                             }
-                            if (LocationPosition.Y > 212 && LocationPosition.Y < 645)
+                            if (TouchLocationVector2.Y > 212 && TouchLocationVector2.Y < 645)
                             {
                                 if (AEGame_Slide_List != null && AEGame_Slide_List.Count > 0)
                                 {
@@ -1096,7 +1095,7 @@ namespace BravaRa
                                     }
                                 }
                             }
-                            if (LocationPosition.Y > 212 && LocationPosition.Y < 645)
+                            if (TouchLocationVector2.Y > 212 && TouchLocationVector2.Y < 645)
                             {
                                 AEGame_Slide AEGame_Slide_Select_Temp = AEGame_Slide_Select;
                                 // The selected page may take a vertical scroll only when no
