@@ -746,6 +746,7 @@ namespace BravaRa
                 AEGame_Achievements_List_Refresh_Complete = true;
             // 6000 * 1000 is 6,000,000 ms. In effect the list of games still missing achievements
             // is rebuilt only once per screen visit, or again only after a very long delay.
+            refreshTime = 0;
             AEGame_Achievements_List_Refresh_Complete_Refresh_Delay = 6000 * 1000;
         }
         public void AEGame_Achievements_List_GetServer_Refresh(TimeSpan elapsedTime, TimeSpan totalTime)
@@ -769,7 +770,7 @@ namespace BravaRa
             {
                 AEGame_Achievements_List_GetServer(UserInfo_Me.UserID, AEGame_Achievements_AEGameID);
                 // Each request increments refreshTime. ProcessUpdate stops calling this method
-                // once the count reaches 4, so one visit sends at most four achievement requests.
+                // once the count reaches 4, so at most four requests go without a reply.
                 refreshTime += 1;
                 AEGame_Achievements_List_Refresh_Delay = 1 * 1000;
             }
@@ -798,6 +799,7 @@ namespace BravaRa
                 // Removing the id here takes the game out of the request queue, so it is not
                 // fetched again.
                 AEGame_Achievements_List_Refresh_AEGameID_List.Remove(AEGame_Achievements.AEGame_Id);
+                refreshTime = 0;
             }
             else
             {
@@ -1488,8 +1490,8 @@ namespace BravaRa
             #endregion AEGame_Slide
 
             AEGame_Achievements_List_GetServer_List_Refresh(elapsedTime, totalTime);
-            // This caps achievement requests at four per load of the screen; LoadContent resets
-            // refreshTime to 0.
+            // This caps achievement requests at four without a reply; a reply, the re-queue and
+            // LoadContent reset refreshTime to 0.
             if(refreshTime <4)
             {
                 AEGame_Achievements_List_GetServer_Refresh(elapsedTime, totalTime);
