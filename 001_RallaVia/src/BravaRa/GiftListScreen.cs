@@ -250,7 +250,7 @@ namespace BravaRa
 
         public override void UnloadContent()
         {
-            GameClient.giftsScreen = null;
+            GameClient.giftListScreen = null;
 
             base.UnloadContent();
             (Context as MelralixSlotsOnline).SetAd(Config.referenceAdPositionName);
