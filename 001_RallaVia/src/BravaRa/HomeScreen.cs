@@ -583,6 +583,8 @@ namespace BravaRa {
 		/// </summary>
 		public override void UnloadContent() {
 			GameClient.homeScreen = null;
+			RecommendGameManager.Current.Refreshed -= Recommend_Refreshed;
+			RecommendGameManager.Current.Failed -= Recommend_Failed;
 			base.UnloadContent();
 		}
 

@@ -131,7 +131,7 @@ namespace RallaVia
             recommendMenuEntry.Released += new EventHandler<TouchEventArgs>(recommendMenuEntry_Released);
             buttonLayer.AddChild(recommendMenuEntry);
 
-            // These handlers are added to a shared manager and are not removed in UnloadContent.
+            // These handlers are added to a shared manager and removed in UnloadContent.
             RecommendGameManager.Current.Refreshed += Current_Refreshed;
             RecommendGameManager.Current.Failed += new EventHandler<ExceptionEventArgs>(Current_Failed);
             // NextRecommend is asked for after the handlers are attached, so a refresh raised
@@ -181,6 +181,8 @@ namespace RallaVia
 
         public override void UnloadContent()
         {
+            RecommendGameManager.Current.Refreshed -= Current_Refreshed;
+            RecommendGameManager.Current.Failed -= Current_Failed;
             base.UnloadContent();
         }
       

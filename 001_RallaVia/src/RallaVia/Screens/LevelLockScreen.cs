@@ -122,7 +122,7 @@ namespace RallaVia.Screens
             recommendMenuEntry.Released += recommendMenuEntry_Released;
             buttonLayer.AddChild(recommendMenuEntry);
 
-            // Both handlers are attached on every load and are never detached in UnloadContent.
+            // Both handlers are attached on every load and detached in UnloadContent.
             RecommendGameManager.Current.Refreshed += Current_Refreshed;
             RecommendGameManager.Current.Failed += Current_Failed;
 
@@ -226,6 +226,8 @@ namespace RallaVia.Screens
         {
 
             GameClient.levelLockScreen = null;
+            RecommendGameManager.Current.Refreshed -= Current_Refreshed;
+            RecommendGameManager.Current.Failed -= Current_Failed;
             base.UnloadContent();
         }
         public override void Update(TimeSpan elapsedTime, TimeSpan totalTime)

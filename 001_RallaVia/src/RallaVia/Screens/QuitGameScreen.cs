@@ -127,6 +127,7 @@ namespace RallaVia.Screens
         }
         public override void UnloadContent()
         {
+            RecommendGameManager.Current.Refreshed -= Current_Refreshed;
             base.UnloadContent();
         }
         public override void Update(TimeSpan elapsedTime, TimeSpan totalTime)
