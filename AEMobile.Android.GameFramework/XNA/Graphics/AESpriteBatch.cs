@@ -17,8 +17,7 @@ namespace AEMobile.Android.GameFramework.XNA.Graphics
 
         private static readonly FieldInfo BeginCalled = typeof(SpriteBatch).GetField("_beginCalled", BindingFlags.NonPublic | BindingFlags.Instance);
 
-        /// <summary>Ends the batch begun last; as the Android platform's batch did, an End with no batch begun does nothing
-        /// (screens such as MyProfileScreen end their batch twice).</summary>
+        /// <summary>Ends the batch begun last; an End with no batch begun does nothing.</summary>
         public new void End()
         {
             if ((bool)BeginCalled.GetValue(this))
