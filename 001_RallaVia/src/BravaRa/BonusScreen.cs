@@ -205,7 +205,7 @@ namespace BravaRa
                     case TouchLocationState.Moved:
                         for (int i = 0; i < menuEntries.Count; i++)
                         {
-                            MenuEntry itemTemp = menuEntries[i] as MenuEntry;
+                            MenuEntry itemTemp = menuEntries[i];
                             if (itemTemp.IsVisible == true && itemTemp.Type != "Disable")
                             {
                                 Rectangle rectTemp = itemTemp.HitBounds;
@@ -229,7 +229,7 @@ namespace BravaRa
                     case TouchLocationState.Released:
                         for (int i = 0; i < menuEntries.Count; i++)
                         {
-                            MenuEntry itemTemp = menuEntries[i] as MenuEntry;
+                            MenuEntry itemTemp = menuEntries[i];
                             if (itemTemp.HitBounds.Contains(pointTemp))
                             {
                                 // Selection only fires when the finger lifts over an entry that
@@ -296,7 +296,7 @@ namespace BravaRa
 
             for (int i = 0; i < menuEntries.Count; i++)
             {
-                MenuEntry itemTemp = menuEntries[i] as MenuEntry;
+                MenuEntry itemTemp = menuEntries[i];
                 itemTemp.Update(elapsedTime, totalTime);
             }
 

@@ -761,7 +761,7 @@ namespace BravaRa
                 // last, minus the 520 px visible window. For 50 rows of 78 px, that is 49*78 + 78
                 // - 520 = 3380. For 6 rows it is 468 - 520, which is below 0 and is clamped to 0,
                 // so that list cannot scroll.
-                HighScore_Online_Slide_List_Position_Y_Shift_Max = HighScore_Online_Slide_List[HighScore_Online_Slide_List.Count - 1].IntialPosition.Y - HighScore_Online_Slide_List[0].IntialPosition.Y + (Int32)HighScore_Online_Slide_List[HighScore_Online_Slide_List.Count - 1].SlideHeight;
+                HighScore_Online_Slide_List_Position_Y_Shift_Max = HighScore_Online_Slide_List[HighScore_Online_Slide_List.Count - 1].IntialPosition.Y - HighScore_Online_Slide_List[0].IntialPosition.Y + HighScore_Online_Slide_List[HighScore_Online_Slide_List.Count - 1].SlideHeight;
             }
             // 520 is the visible list height used for the scroll limit. It is kept separate from
             // the 200..725 touch band and from the 596 px clip height used in Draw.
@@ -965,7 +965,7 @@ namespace BravaRa
             HighScore_History_Slide_List_Position_Y_Shift_Max = 0;
             if (HighScore_History_Slide_List != null && HighScore_History_Slide_List.Count > 0)
             {
-                HighScore_History_Slide_List_Position_Y_Shift_Max = HighScore_History_Slide_List[HighScore_History_Slide_List.Count - 1].IntialPosition.Y - HighScore_History_Slide_List[0].IntialPosition.Y + (Int32)HighScore_History_Slide_List[HighScore_History_Slide_List.Count - 1].SlideHeight;
+                HighScore_History_Slide_List_Position_Y_Shift_Max = HighScore_History_Slide_List[HighScore_History_Slide_List.Count - 1].IntialPosition.Y - HighScore_History_Slide_List[0].IntialPosition.Y + HighScore_History_Slide_List[HighScore_History_Slide_List.Count - 1].SlideHeight;
             }
             HighScore_History_Slide_List_Position_Y_Shift_Max = HighScore_History_Slide_List_Position_Y_Shift_Max - 520;
             if (HighScore_History_Slide_List_Position_Y_Shift_Max <= 0)
@@ -1163,7 +1163,7 @@ namespace BravaRa
             HighScore_Friends_Slide_List_Position_Y_Shift_Max = 0;
             if (HighScore_Friends_Slide_List != null && HighScore_Friends_Slide_List.Count > 0)
             {
-                HighScore_Friends_Slide_List_Position_Y_Shift_Max = HighScore_Friends_Slide_List[HighScore_Friends_Slide_List.Count - 1].IntialPosition.Y - HighScore_Friends_Slide_List[0].IntialPosition.Y + (Int32)HighScore_Friends_Slide_List[HighScore_Friends_Slide_List.Count - 1].SlideHeight;
+                HighScore_Friends_Slide_List_Position_Y_Shift_Max = HighScore_Friends_Slide_List[HighScore_Friends_Slide_List.Count - 1].IntialPosition.Y - HighScore_Friends_Slide_List[0].IntialPosition.Y + HighScore_Friends_Slide_List[HighScore_Friends_Slide_List.Count - 1].SlideHeight;
             }
             HighScore_Friends_Slide_List_Position_Y_Shift_Max = HighScore_Friends_Slide_List_Position_Y_Shift_Max - 520;
             if (HighScore_Friends_Slide_List_Position_Y_Shift_Max <= 0)

@@ -414,7 +414,7 @@ namespace BravaRa {
 			MyProfileMenuEntry.HitBounds_SetByUser_Flag = true;
 			// The profile hit box spans 326 × 89, wider than the picture, so taps on the name and
 			// chip area also open the profile.
-			MyProfileMenuEntry.HitBounds_SetByUser = new Rectangle(Convert.ToInt32(MyProfileMenuEntry.Position.X) - 53, Convert.ToInt32(MyProfileMenuEntry.Position.Y - 48f), Convert.ToInt32(326), Convert.ToInt32(89));
+			MyProfileMenuEntry.HitBounds_SetByUser = new Rectangle(Convert.ToInt32(MyProfileMenuEntry.Position.X) - 53, Convert.ToInt32(MyProfileMenuEntry.Position.Y - 48f), 326, 89);
 			MyProfileMenuEntry.Selected += MyProfileMenuEntrySelected;
 			AddMenuEntry(MyProfileMenuEntry);
 			// Any failure building the head picture is ignored. HeadPic then stays null, and Draw

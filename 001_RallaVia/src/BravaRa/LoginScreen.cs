@@ -1001,7 +1001,7 @@ namespace BravaRa
             // Draw each menu entry in turn.
             for (int Num_MarkIndex = 0; Num_MarkIndex < menuEntries.Count; Num_MarkIndex++)
             {
-                MenuEntry menuEntry = (MenuEntry)menuEntries[Num_MarkIndex];
+                MenuEntry menuEntry = menuEntries[Num_MarkIndex];
 
                 {
                     menuEntry.Draw(spriteBatch, elapsedTime, totalTime);
@@ -1144,7 +1144,7 @@ namespace BravaRa
                 #region "繪圖彈出視窗"
                 for (int Num_MarkIndex = 0; Num_MarkIndex < menuEntries_Pop.Count; Num_MarkIndex++)
                 {
-                    MenuEntry menuEntry = (MenuEntry)menuEntries_Pop[Num_MarkIndex];
+                    MenuEntry menuEntry = menuEntries_Pop[Num_MarkIndex];
 
                     {
                         menuEntry.Draw(spriteBatch, elapsedTime, totalTime);
@@ -1183,7 +1183,7 @@ namespace BravaRa
                 spriteBatch.Draw(
                 bg_pop_loading,
                 new Vector2(204, 370),
-                new Rectangle(Convert.ToInt32(bg_pop_loading.Width / 8 * loadCurrentTextureNumber), 0, bg_pop_loading.Width / 8, bg_pop_loading.Height),
+                new Rectangle(bg_pop_loading.Width / 8 * loadCurrentTextureNumber, 0, bg_pop_loading.Width / 8, bg_pop_loading.Height),
                 Color.White);
 
                 spriteBatch.End();

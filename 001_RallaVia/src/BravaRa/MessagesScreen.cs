@@ -2418,11 +2418,11 @@ namespace BravaRa
             // passing under the title bar.
             if (Math.Abs(IsMoved_Speed_Message) > 0)
             {
-                spriteBatch.Draw(Message_Title_bg_Shadow, new Vector2(0, MessageSlide_List_IntialPosition.Y - 6), new Rectangle(0, 0, Message_Title_bg_Shadow.Width, Message_Title_bg_Shadow.Height), Color.FromNonPremultiplied(255, 255, 255, 255), 0, new Vector2(0, 0), (float)Config.Scale, SpriteEffects.None, 0);
+                spriteBatch.Draw(Message_Title_bg_Shadow, new Vector2(0, MessageSlide_List_IntialPosition.Y - 6), new Rectangle(0, 0, Message_Title_bg_Shadow.Width, Message_Title_bg_Shadow.Height), Color.FromNonPremultiplied(255, 255, 255, 255), 0, new Vector2(0, 0), Config.Scale, SpriteEffects.None, 0);
             }
-            spriteBatch.Draw(Message_Title_bg, new Vector2(0, 0), new Rectangle(0, 0, Message_Title_bg.Width, Message_Title_bg.Height), Color.FromNonPremultiplied(255, 255, 255, 255), 0, new Vector2(0, 0), (float)Config.Scale, SpriteEffects.None, 0);
+            spriteBatch.Draw(Message_Title_bg, new Vector2(0, 0), new Rectangle(0, 0, Message_Title_bg.Width, Message_Title_bg.Height), Color.FromNonPremultiplied(255, 255, 255, 255), 0, new Vector2(0, 0), Config.Scale, SpriteEffects.None, 0);
 
-            spriteBatch.Draw(Message_Title_Icon, new Vector2(20, 22), new Rectangle(0, 0, Message_Title_Icon.Width, Message_Title_Icon.Height), Color.FromNonPremultiplied(255, 255, 255, 255), 0, new Vector2(0, 0), (float)Config.Scale, SpriteEffects.None, 0);
+            spriteBatch.Draw(Message_Title_Icon, new Vector2(20, 22), new Rectangle(0, 0, Message_Title_Icon.Width, Message_Title_Icon.Height), Color.FromNonPremultiplied(255, 255, 255, 255), 0, new Vector2(0, 0), Config.Scale, SpriteEffects.None, 0);
             spriteBatch.DrawString(Arial_31_Font, "Message", new Vector2(82, 16), Color.FromNonPremultiplied(255, 255, 255, 255), 0, new Vector2(0, 0), 1, SpriteEffects.None, 1.0f);
 
             spriteBatch.End();
@@ -2474,15 +2474,15 @@ namespace BravaRa
                     {
                         if (isSelected)
                         {
-                            spriteBatch.Draw(blank, tempPosition, new Rectangle(0, 0, messageSlide.SlideWidth, messageSlide.SlideHeight), Color_ContentBgSelected, 0.0f, new Vector2(0, 0), (float)Config.Scale, SpriteEffects.None, 0.0f);
+                            spriteBatch.Draw(blank, tempPosition, new Rectangle(0, 0, messageSlide.SlideWidth, messageSlide.SlideHeight), Color_ContentBgSelected, 0.0f, new Vector2(0, 0), Config.Scale, SpriteEffects.None, 0.0f);
                         }
                         else if (isPressed)
                         {
-                            spriteBatch.Draw(blank, tempPosition, new Rectangle(0, 0, messageSlide.SlideWidth, messageSlide.SlideHeight), Color_ContentBgPressed, 0.0f, new Vector2(0, 0), (float)Config.Scale, SpriteEffects.None, 0.0f);
+                            spriteBatch.Draw(blank, tempPosition, new Rectangle(0, 0, messageSlide.SlideWidth, messageSlide.SlideHeight), Color_ContentBgPressed, 0.0f, new Vector2(0, 0), Config.Scale, SpriteEffects.None, 0.0f);
                         }
                         else
                         {
-                            spriteBatch.Draw(blank, tempPosition, new Rectangle(0, 0, messageSlide.SlideWidth, messageSlide.SlideHeight), Color_ContentBgNormal, 0.0f, new Vector2(0, 0), (float)Config.Scale, SpriteEffects.None, 0.0f);
+                            spriteBatch.Draw(blank, tempPosition, new Rectangle(0, 0, messageSlide.SlideWidth, messageSlide.SlideHeight), Color_ContentBgNormal, 0.0f, new Vector2(0, 0), Config.Scale, SpriteEffects.None, 0.0f);
                         }
 
                         if (!isMore && messageItem != null)
@@ -2520,11 +2520,11 @@ namespace BravaRa
 
                             if (!isSelected)
                             {
-                                spriteBatch.Draw(Message_UnSelect, tempPosition + new Vector2(430, 26), new Rectangle(0, 0, Message_UnSelect.Width, Message_UnSelect.Height), Color.White, 0.0f, new Vector2(0, 0), (float)Config.Scale, SpriteEffects.None, 0.0f);
+                                spriteBatch.Draw(Message_UnSelect, tempPosition + new Vector2(430, 26), new Rectangle(0, 0, Message_UnSelect.Width, Message_UnSelect.Height), Color.White, 0.0f, new Vector2(0, 0), Config.Scale, SpriteEffects.None, 0.0f);
                             }
                             else
                             {
-                                spriteBatch.Draw(Message_Select, tempPosition + new Vector2(430, 26), new Rectangle(0, 0, Message_Select.Width, Message_Select.Height), Color.White, 0.0f, new Vector2(0, 0), (float)Config.Scale, SpriteEffects.None, 0.0f);
+                                spriteBatch.Draw(Message_Select, tempPosition + new Vector2(430, 26), new Rectangle(0, 0, Message_Select.Width, Message_Select.Height), Color.White, 0.0f, new Vector2(0, 0), Config.Scale, SpriteEffects.None, 0.0f);
                             }
                         }
 
@@ -2541,7 +2541,7 @@ namespace BravaRa
                         }
 
                         // A 1 px divider line across the bottom of each row.
-                        spriteBatch.Draw(blank, tempPosition + new Vector2(0, messageSlide.SlideHeight - 1), new Rectangle(0, 0, messageSlide.SlideWidth, 1), Color.FromNonPremultiplied(69, 150, 247, 255), 0.0f, new Vector2(0, 0), (float)Config.Scale, SpriteEffects.None, 0.0f);
+                        spriteBatch.Draw(blank, tempPosition + new Vector2(0, messageSlide.SlideHeight - 1), new Rectangle(0, 0, messageSlide.SlideWidth, 1), Color.FromNonPremultiplied(69, 150, 247, 255), 0.0f, new Vector2(0, 0), Config.Scale, SpriteEffects.None, 0.0f);
                     }
                 }
             }

@@ -723,7 +723,7 @@ namespace BravaRa
 			try {
 				Java.IO.FileInputStream inStream = new Java.IO.FileInputStream(f);
 				Java.IO.ByteArrayOutputStream outStream = new Java.IO.ByteArrayOutputStream(1024*1024);
-				byte[] b = new byte[(int)(1024*1024)];
+				byte[] b = new byte[1024*1024];
 				int len;
 				// Read returns -1 at end of file. Each chunk writes only len bytes, so a short
 				// last read adds no stale data.

@@ -246,7 +246,7 @@ namespace BravaRa
             ProfileHeadPic_MenuEntry.HitBounds_SetByUser_Flag = true;
             // The hit box is a 100 x 100 square centred on the head picture: (81 - 50, 143 - 50) =
             // (31, 93).
-            ProfileHeadPic_MenuEntry.HitBounds_SetByUser = new Rectangle((Convert.ToInt32(ProfileHeadPic_MenuEntry.Position.X) - 50), Convert.ToInt32(ProfileHeadPic_MenuEntry.Position.Y - 50), Convert.ToInt32(100), Convert.ToInt32(100));
+            ProfileHeadPic_MenuEntry.HitBounds_SetByUser = new Rectangle((Convert.ToInt32(ProfileHeadPic_MenuEntry.Position.X) - 50), Convert.ToInt32(ProfileHeadPic_MenuEntry.Position.Y - 50), 100, 100);
             ProfileHeadPic_MenuEntry.Selected += ProfileHeadPic_MenuEntry_Selected;
             AddMenuEntry(ProfileHeadPic_MenuEntry);
             // If the user info or the picture setup fails, the screen still loads with the default
@@ -1614,7 +1614,7 @@ namespace BravaRa
             spriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, null, null, Config.MatrixDisplay);
 
             spriteBatch.Draw(Blank, new Vector2(0, 0), new Rectangle(0, 0, 480, 800), Color_Bg, 0, new Vector2(0, 0), Config.Scale, SpriteEffects.None, 0);
-            spriteBatch.Draw(Title_bg, new Vector2(0, 0), new Rectangle(0, 0, (int)Title_bg.Width, (int)Title_bg.Height), Color.FromNonPremultiplied(255, 255, 255, 255), 0, new Vector2(0, 0), Config.Scale, SpriteEffects.None, 0);
+            spriteBatch.Draw(Title_bg, new Vector2(0, 0), new Rectangle(0, 0, Title_bg.Width, Title_bg.Height), Color.FromNonPremultiplied(255, 255, 255, 255), 0, new Vector2(0, 0), Config.Scale, SpriteEffects.None, 0);
             spriteBatch.DrawString(Arial_31_Font, "My Profile", new Vector2(28, 16), Color.FromNonPremultiplied(249, 220, 84, 255), 0, new Vector2(0, 0), 1f, SpriteEffects.None, 1);
 
             #region Profile
@@ -1696,10 +1696,10 @@ namespace BravaRa
             }
             if (icon_follow != null && icon_followed != null && UserInfo_Me != null)
             {
-                spriteBatch.Draw(icon_follow, new Vector2(338, 141), new Rectangle(0, 0, (int)icon_follow.Width, (int)icon_follow.Height), Color.White, 0, new Vector2(icon_follow.Width, icon_follow.Height) / 2, Config.Scale, SpriteEffects.None, 0);
+                spriteBatch.Draw(icon_follow, new Vector2(338, 141), new Rectangle(0, 0, icon_follow.Width, icon_follow.Height), Color.White, 0, new Vector2(icon_follow.Width, icon_follow.Height) / 2, Config.Scale, SpriteEffects.None, 0);
                 spriteBatch.DrawString(Arial_20_Font, UserInfo_Me.FollowingCount.ToString(), new Vector2(338 + 24, 141), Color.White, 0, new Vector2(0, (Arial_20_Font.MeasureString(UserInfo_Me.FollowingCount.ToString()) / 2).Y), 0.8f, SpriteEffects.None, 1);
 
-                spriteBatch.Draw(icon_followed, new Vector2(416, 141), new Rectangle(0, 0, (int)icon_followed.Width, (int)icon_followed.Height), Color.White, 0, new Vector2(icon_followed.Width, icon_followed.Height) / 2, Config.Scale, SpriteEffects.None, 0);
+                spriteBatch.Draw(icon_followed, new Vector2(416, 141), new Rectangle(0, 0, icon_followed.Width, icon_followed.Height), Color.White, 0, new Vector2(icon_followed.Width, icon_followed.Height) / 2, Config.Scale, SpriteEffects.None, 0);
                 spriteBatch.DrawString(Arial_20_Font, UserInfo_Me.FollowedCount.ToString(), new Vector2(416 + 24, 141), Color.White, 0, new Vector2(0, (Arial_20_Font.MeasureString(UserInfo_Me.FollowedCount.ToString()) / 2).Y), 0.8f, SpriteEffects.None, 1);
 
             }
@@ -1732,8 +1732,8 @@ namespace BravaRa
                                 // chips) to the 463 px slide area starting at y 208. Its size is
                                 // scaled by the display factors because the scissor is in device
                                 // pixels, not in the transformed layout units.
-                                Game_ViewPortOuter.X = 0 + Convert.ToInt32(0);
-                                Game_ViewPortOuter.Y = 208 + Convert.ToInt32(0);
+                                Game_ViewPortOuter.X = 0;
+                                Game_ViewPortOuter.Y = 208;
                                 Game_ViewPortOuter.Width = (int)(480 * Config.widthMin);
                                 Game_ViewPortOuter.Height = (int)(463 * AEGame.min);
                                 spriteBatch.GraphicsDevice.ScissorRectangle = Game_ViewPortOuter;
@@ -1787,8 +1787,8 @@ namespace BravaRa
                                 }
                                 spriteBatch.End();
                                 Game_ViewPortOuter = new Rectangle();
-                                Game_ViewPortOuter.X = 0 + Convert.ToInt32(0);
-                                Game_ViewPortOuter.Y = 208 + Convert.ToInt32(0);
+                                Game_ViewPortOuter.X = 0;
+                                Game_ViewPortOuter.Y = 208;
                                 Game_ViewPortOuter.Width = (int)(480 * Config.widthMin);
                                 // The clip for the third entry's "achievement_d" banner is taller,
                                 // extending 318 more scaled units below the slide area.
@@ -1821,7 +1821,7 @@ namespace BravaRa
                                 spriteBatch.End();
 
                                 Game_ViewPortOuter = new Rectangle();
-                                Game_ViewPortOuter.X = 0 + Convert.ToInt32(0);
+                                Game_ViewPortOuter.X = 0;
                                 // The scrolling rows from index 3 onward are clipped to a 350-unit
                                 // band that starts at 318 scaled units. Rows scrolled outside it
                                 // are hidden.
@@ -1952,7 +1952,7 @@ namespace BravaRa
             if (Config.Message_Count > 0)
             {
                 // The unread message badge is drawn only when the count is positive.
-                spriteBatch.Draw(Message_Count_bg, new Vector2(449, 23), new Rectangle(0, 0, (int)Message_Count_bg.Width, (int)Message_Count_bg.Height), Color.White, 0, new Vector2(Message_Count_bg.Width, Message_Count_bg.Height) / 2, Config.Scale * 0.8f, SpriteEffects.None, 0);
+                spriteBatch.Draw(Message_Count_bg, new Vector2(449, 23), new Rectangle(0, 0, Message_Count_bg.Width, Message_Count_bg.Height), Color.White, 0, new Vector2(Message_Count_bg.Width, Message_Count_bg.Height) / 2, Config.Scale * 0.8f, SpriteEffects.None, 0);
                 spriteBatch.DrawString(Arial_18_Font, Config.Message_Count.ToString(), new Vector2(449, 23), Color.FromNonPremultiplied(255, 255, 255, 255), 0, (Arial_18_Font.MeasureString(Config.Message_Count.ToString()) / 2), Config.Scale * 0.8f, SpriteEffects.None, 1);
             }
             #endregion

@@ -1253,7 +1253,7 @@ namespace BravaRa
                     spriteBatch.Draw(
                     bg_pop_loading,
                     new Vector2(204, 449),
-                    new Rectangle(Convert.ToInt32(((bg_pop_loading.Width / 8f) * isPop_Loading_loading_index)), 0, Convert.ToInt32(bg_pop_loading.Width / 8), bg_pop_loading.Height),
+                    new Rectangle(Convert.ToInt32(((bg_pop_loading.Width / 8f) * isPop_Loading_loading_index)), 0, bg_pop_loading.Width / 8, bg_pop_loading.Height),
                     Color.White,
                     0f,
                     new Vector2(0f, 0f),

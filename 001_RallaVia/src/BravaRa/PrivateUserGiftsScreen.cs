@@ -1187,7 +1187,7 @@ namespace BravaRa
                                 // Opened pictures sit 16 pixels below the cell centre to leave
                                 // room for the name above. Closed gifts sit 8 pixels above the
                                 // centre.
-                                spriteBatch.Draw(inAEGameSlide.WebTexture2D_Pic.Logic_Texture2D, new Rectangle((int)(System.Convert.ToInt32(tempVector2.X + inAEGameSlide.SlideWidth / 2)), (int)(System.Convert.ToInt32(tempVector2.Y + inAEGameSlide.SlideHeight / 2 + 16)), inAEGameSlide.WebTexture2D_Pic.Width, inAEGameSlide.WebTexture2D_Pic.Height),
+                                spriteBatch.Draw(inAEGameSlide.WebTexture2D_Pic.Logic_Texture2D, new Rectangle(System.Convert.ToInt32(tempVector2.X + inAEGameSlide.SlideWidth / 2), System.Convert.ToInt32(tempVector2.Y + inAEGameSlide.SlideHeight / 2 + 16), inAEGameSlide.WebTexture2D_Pic.Width, inAEGameSlide.WebTexture2D_Pic.Height),
                                                  new Rectangle(0, 0, inAEGameSlide.WebTexture2D_Pic.Logic_Texture2D.Width, inAEGameSlide.WebTexture2D_Pic.Logic_Texture2D.Height),
                                                  Microsoft.Xna.Framework.Color.White,
                                                  0,
@@ -1196,7 +1196,7 @@ namespace BravaRa
                             }
                             else
                             {
-                                spriteBatch.Draw(inAEGameSlide.WebTexture2D_Pic.Logic_Texture2D, new Rectangle((int)(System.Convert.ToInt32(tempVector2.X + inAEGameSlide.SlideWidth / 2)), (int)(System.Convert.ToInt32(tempVector2.Y + inAEGameSlide.SlideHeight / 2 - 8)), inAEGameSlide.WebTexture2D_Pic.Width, inAEGameSlide.WebTexture2D_Pic.Height),
+                                spriteBatch.Draw(inAEGameSlide.WebTexture2D_Pic.Logic_Texture2D, new Rectangle(System.Convert.ToInt32(tempVector2.X + inAEGameSlide.SlideWidth / 2), System.Convert.ToInt32(tempVector2.Y + inAEGameSlide.SlideHeight / 2 - 8), inAEGameSlide.WebTexture2D_Pic.Width, inAEGameSlide.WebTexture2D_Pic.Height),
                                                  new Rectangle(0, 0, inAEGameSlide.WebTexture2D_Pic.Logic_Texture2D.Width, inAEGameSlide.WebTexture2D_Pic.Logic_Texture2D.Height),
                                                  Microsoft.Xna.Framework.Color.White,
                                                  0,

@@ -248,7 +248,7 @@ namespace BravaRa
             ProfileHeadPic_MenuEntry.WH_Width = 100;
             ProfileHeadPic_MenuEntry.WH_Height = 100;
             ProfileHeadPic_MenuEntry.HitBounds_SetByUser_Flag = true;
-            ProfileHeadPic_MenuEntry.HitBounds_SetByUser = new Rectangle(Convert.ToInt32(ProfileHeadPic_MenuEntry.Position.X) - 50, Convert.ToInt32(ProfileHeadPic_MenuEntry.Position.Y - 50), Convert.ToInt32(100), Convert.ToInt32(100));
+            ProfileHeadPic_MenuEntry.HitBounds_SetByUser = new Rectangle(Convert.ToInt32(ProfileHeadPic_MenuEntry.Position.X) - 50, Convert.ToInt32(ProfileHeadPic_MenuEntry.Position.Y - 50), 100, 100);
             ProfileHeadPic_MenuEntry.Selected += ProfileHeadPic_MenuEntry_Selected;
             this.AddMenuEntry(ProfileHeadPic_MenuEntry);
 

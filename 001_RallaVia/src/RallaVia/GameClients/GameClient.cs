@@ -2089,7 +2089,7 @@ namespace RallaVia.GameClients
                     UserInfo newUserInfo = new UserInfo();
                     newUserInfo.UserID = Convert.ToInt64(dataObject.GetUtfString("u"));
                     newUserInfo.user_SmartFox = smartFox.UserManager.GetUserByName(newUserInfo.UserID.ToString());
-                    newUserInfo.IsMe = Convert.ToBoolean(dataObject.GetBool("isme"));
+                    newUserInfo.IsMe = dataObject.GetBool("isme");
                     newUserInfo.DisplayName = dataObject.GetUtfString("n");
                     newUserInfo.DisplayName_Show = DisplayNameString(null, newUserInfo.DisplayName, 160);
                     newUserInfo.Account = Convert.ToInt32(dataObject.GetDouble("cp"));

@@ -112,7 +112,7 @@ namespace RallaVia.Screens
         float lightTime = 0.5f;
 
         int moveDirection = GameState.fixeded;
-        Vector2 positionPage = new Vector2((float)(430f * Config.widthMin), 0);
+        Vector2 positionPage = new Vector2(430f * Config.widthMin, 0);
         string resourcePath = "Resources";
 
         public ChooseGameScreen()
@@ -1132,7 +1132,7 @@ namespace RallaVia.Screens
             }
             try
             {
-                HttpWebRequest Myrq = (HttpWebRequest)System.Net.WebRequest.CreateHttp(URL);//URL将stirng变成URL格式
+                HttpWebRequest Myrq = System.Net.WebRequest.CreateHttp(URL);//URL将stirng变成URL格式
                 if (tempFile > 0)	//Range：根据文件的大小确定下载的范围，实现暂停功能
                 {
                     // The Range header asks the server only for bytes after those already on disk.
@@ -1153,7 +1153,7 @@ namespace RallaVia.Screens
 
                     byte[] b = new byte[1024];
 
-                    int osize = st.Read(b, 0, (int)b.Length);
+                    int osize = st.Read(b, 0, b.Length);
                     // Progress is an integer percent, so it only moves in whole steps.
                     MobanData.loadjindu[i] = (int)fs.Length * 100 / (int)totalBytes;
                     while (osize > 0)
@@ -1164,7 +1164,7 @@ namespace RallaVia.Screens
 
                         MobanData.loadjindu[i] = (int)fs.Length * 100 / (int)totalBytes;
 
-                        osize = st.Read(b, 0, (int)b.Length);
+                        osize = st.Read(b, 0, b.Length);
                     }
                     // If the stream ended more than 1 KB short of the expected total, the download
                     // is retried from where the file stops.

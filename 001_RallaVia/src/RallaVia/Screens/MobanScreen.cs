@@ -1645,7 +1645,7 @@ namespace RallaVia.Screens
                     isBigAwardEffect = true;
                     // The random index picks one of the AwardScreen variants; its range is
                     // whatever Config.GetRandomNumber returns for (1,4).
-                    Popup(new AwardScreen((int)Config.GetRandomNumber(1,4),machineName));
+                    Popup(new AwardScreen(Config.GetRandomNumber(1,4),machineName));
                 }
 
 
@@ -2278,7 +2278,7 @@ namespace RallaVia.Screens
             // Weighted pick: the draw is compared with a running total. Example: weights [3, 1]
             // give total 4; draws 0 to 2 pick symbol 0 and a draw of 3 picks symbol 1. If the draw
             // is not below the total, the cell keeps its previous symbol.
-            jieguo = (int)Config.GetRandomNumber(0, jieguoSum);
+            jieguo = Config.GetRandomNumber(0, jieguoSum);
             jieguoSum = 0;
             for (int i = 0; i < MobanData.JuanZhou11.Count; i++)
             {
@@ -2297,7 +2297,7 @@ namespace RallaVia.Screens
             {
                 jieguoSum += MobanData.JuanZhou12[i];
             }
-            jieguo = (int)Config.GetRandomNumber(0, jieguoSum);
+            jieguo = Config.GetRandomNumber(0, jieguoSum);
             jieguoSum = 0;
             for (int i = 0; i < MobanData.JuanZhou12.Count; i++)
             {
@@ -2316,7 +2316,7 @@ namespace RallaVia.Screens
             {
                 jieguoSum += MobanData.JuanZhou13[i];
             }
-            jieguo = (int)Config.GetRandomNumber(0, jieguoSum);
+            jieguo = Config.GetRandomNumber(0, jieguoSum);
             jieguoSum = 0;
             for (int i = 0; i < MobanData.JuanZhou13.Count; i++)
             {
@@ -2335,7 +2335,7 @@ namespace RallaVia.Screens
             {
                 jieguoSum += MobanData.JuanZhou21[i];
             }
-            jieguo = (int)Config.GetRandomNumber(0, jieguoSum);
+            jieguo = Config.GetRandomNumber(0, jieguoSum);
             jieguoSum = 0;
             for (int i = 0; i < MobanData.JuanZhou21.Count; i++)
             {
@@ -2358,7 +2358,7 @@ namespace RallaVia.Screens
             {
                 jieguoSum += MobanData.JuanZhou22[i];
             }
-            jieguo = (int)Config.GetRandomNumber(0, jieguoSum);
+            jieguo = Config.GetRandomNumber(0, jieguoSum);
             jieguoSum = 0;
             for (int i = 0; i < MobanData.JuanZhou22.Count; i++)
             {
@@ -2378,7 +2378,7 @@ namespace RallaVia.Screens
             {
                 jieguoSum += MobanData.JuanZhou23[i];
             }
-            jieguo = (int)Config.GetRandomNumber(0, jieguoSum);
+            jieguo = Config.GetRandomNumber(0, jieguoSum);
             jieguoSum = 0;
             for (int i = 0; i < MobanData.JuanZhou23.Count; i++)
             {
@@ -2398,7 +2398,7 @@ namespace RallaVia.Screens
             {
                 jieguoSum += MobanData.JuanZhou31[i];
             }
-            jieguo = (int)Config.GetRandomNumber(0, jieguoSum);
+            jieguo = Config.GetRandomNumber(0, jieguoSum);
             jieguoSum = 0;
             for (int i = 0; i < MobanData.JuanZhou31.Count; i++)
             {
@@ -2417,7 +2417,7 @@ namespace RallaVia.Screens
             {
                 jieguoSum += MobanData.JuanZhou32[i];
             }
-            jieguo = (int)Config.GetRandomNumber(0, jieguoSum);
+            jieguo = Config.GetRandomNumber(0, jieguoSum);
             jieguoSum = 0;
             for (int i = 0; i < MobanData.JuanZhou32.Count; i++)
             {
@@ -2436,7 +2436,7 @@ namespace RallaVia.Screens
             {
                 jieguoSum += MobanData.JuanZhou33[i];
             }
-            jieguo = (int)Config.GetRandomNumber(0, jieguoSum);
+            jieguo = Config.GetRandomNumber(0, jieguoSum);
             jieguoSum = 0;
             for (int i = 0; i < MobanData.JuanZhou33.Count; i++)
             {
@@ -2454,21 +2454,21 @@ namespace RallaVia.Screens
             // equal yuansuLength.
             for (int i = 3; i < ZhuandongJuanzhou1.Length; i++)
             {
-                jieguo = (int)Config.GetRandomNumber(0, ZhuandongJuanzhou1.Length);
+                jieguo = Config.GetRandomNumber(0, ZhuandongJuanzhou1.Length);
                 ZhuandongJuanzhou1[i].Background = yuansu_texture[jieguo];
                 ZhuandongJuanzhou1[i].ID = jieguo;
             }
 
             for (int i = 3; i < ZhuandongJuanzhou2.Length; i++)
             {
-                jieguo = (int)Config.GetRandomNumber(0, ZhuandongJuanzhou2.Length);
+                jieguo = Config.GetRandomNumber(0, ZhuandongJuanzhou2.Length);
                 ZhuandongJuanzhou2[i].Background = yuansu_texture[jieguo];
                 ZhuandongJuanzhou2[i].ID = jieguo;
             }
 
             for (int i = 3; i < ZhuandongJuanzhou3.Length; i++)
             {
-                jieguo = (int)Config.GetRandomNumber(0, ZhuandongJuanzhou3.Length);
+                jieguo = Config.GetRandomNumber(0, ZhuandongJuanzhou3.Length);
                 ZhuandongJuanzhou3[i].Background = yuansu_texture[jieguo];
                 ZhuandongJuanzhou3[i].ID = jieguo;
             }
@@ -2516,21 +2516,21 @@ namespace RallaVia.Screens
             // each spin.
             for (int i = 3; i < ZhuandongJuanzhou1.Length; i++)
             {
-                jieguo = (int)Config.GetRandomNumber(0, ZhuandongJuanzhou1.Length);
+                jieguo = Config.GetRandomNumber(0, ZhuandongJuanzhou1.Length);
                 ZhuandongJuanzhou1[i].Background = yuansu_texture[jieguo];
                 ZhuandongJuanzhou1[i].ID = jieguo;
             }
 
             for (int i = 3; i < ZhuandongJuanzhou2.Length; i++)
             {
-                jieguo = (int)Config.GetRandomNumber(0, ZhuandongJuanzhou2.Length);
+                jieguo = Config.GetRandomNumber(0, ZhuandongJuanzhou2.Length);
                 ZhuandongJuanzhou2[i].Background = yuansu_texture[jieguo];
                 ZhuandongJuanzhou2[i].ID = jieguo;
             }
 
             for (int i = 3; i < ZhuandongJuanzhou3.Length; i++)
             {
-                jieguo = (int)Config.GetRandomNumber(0, ZhuandongJuanzhou3.Length);
+                jieguo = Config.GetRandomNumber(0, ZhuandongJuanzhou3.Length);
                 ZhuandongJuanzhou3[i].Background = yuansu_texture[jieguo];
                 ZhuandongJuanzhou3[i].ID = jieguo;
             }
@@ -3330,7 +3330,7 @@ namespace RallaVia.Screens
                 // Coins move between the player's "Coin" balance and a per-machine money counter:
                 // the stake goes in here and the winnings come out at the end.
                 StateManager.Shared.Set<long>("Coin", StateManager.Shared.Get<long>("Coin") - note);
-                StateManager.Shared.Set<int>(machineName + "Money", (int)(StateManager.Shared.Get<int>(machineName + "Money") + note));
+                StateManager.Shared.Set<int>(machineName + "Money", StateManager.Shared.Get<int>(machineName + "Money") + note);
             }
             else
             {
@@ -3393,7 +3393,7 @@ namespace RallaVia.Screens
             }
             bonusResult = 0;
             StateManager.Shared.Set<long>("Coin", StateManager.Shared.Get<long>("Coin") + winGold);
-            StateManager.Shared.Set<int>(machineName + "Money", (int)(StateManager.Shared.Get<int>(machineName + "Money") - winGold));
+            StateManager.Shared.Set<int>(machineName + "Money", StateManager.Shared.Get<int>(machineName + "Money") - winGold);
         }
 
         //用于稀有中奖判断
