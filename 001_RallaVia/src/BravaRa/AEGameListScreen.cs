@@ -511,10 +511,9 @@ namespace BravaRa
         #region Handle Input
         public override bool HandleInput(InputState input)
         {
-            bool retValue = false;
             bool IsSelectedEntry = false;
             
-            retValue = base.HandleInput(input);
+            bool retValue = base.HandleInput(input);
 
             //Android Touch            
             foreach (TouchLocation location in input.TouchState)

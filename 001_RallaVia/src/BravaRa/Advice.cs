@@ -548,9 +548,7 @@ namespace BravaRa
             }
 
             // Reached only when both indices are in range, so this access cannot throw.
-            advice = CheatTable[playerPositionInCheatTable, dealerPositionInCheatTable];
-
-            return advice;
+            return CheatTable[playerPositionInCheatTable, dealerPositionInCheatTable];
         }
 
         /**

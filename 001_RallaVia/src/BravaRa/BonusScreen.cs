@@ -181,8 +181,7 @@ namespace BravaRa
         /// <returns></returns>
         public override bool HandleInput(AEMobile.Android.GameFramework.Input.InputState input)
         {
-            bool flag = false;
-            flag = base.HandleInput(input);
+            bool flag = base.HandleInput(input);
 
             #region Touch Event
 

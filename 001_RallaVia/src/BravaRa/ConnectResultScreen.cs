@@ -165,9 +165,7 @@ namespace BravaRa
 
         public override bool HandleInput(InputState input)
         {
-            bool flag = false;
-
-            flag = base.HandleInput(input);
+            bool flag = base.HandleInput(input);
 
             TouchCollection tcs = input.TouchState;
             foreach (TouchLocation tc in tcs)

@@ -277,8 +277,7 @@ namespace BravaRa
         /// </summary>
         public override bool HandleInput(InputState input)
         {
-            bool flag = false;
-            flag = base.HandleInput(input);
+            bool flag = base.HandleInput(input);
 
             var touchPanelState = input.TouchState;
 

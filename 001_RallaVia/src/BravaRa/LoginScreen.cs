@@ -347,11 +347,9 @@ namespace BravaRa
         /// </summary>
         public override bool HandleInput(InputState input)
         {
-            bool handled = false;
-
             #region "BaseClass自訂功能"
             // Check for BaseClass Key.
-            handled = base.HandleInput(input);
+            bool handled = base.HandleInput(input);
             #endregion
 
             #region "共用處理"

@@ -169,8 +169,7 @@ namespace BravaRa
         #region Update and Draw
         public override bool HandleInput(InputState input)
         {
-            bool result = false;
-            result = base.HandleInput(input);
+            bool result = base.HandleInput(input);
 
             //check touch
             #region

@@ -570,9 +570,7 @@ namespace BravaRa
 		/// </summary>
 		public override bool HandleInput(InputState input)
 		{
-			bool result = false;
-			
-			result = base.HandleInput(input);
+			bool result = base.HandleInput(input);
 			
 			TouchCollection touches = input.TouchState;
 			foreach (TouchLocation location in touches) {
@@ -688,9 +686,7 @@ namespace BravaRa
 		public void handle(string path)
 		{
 			Java.IO.File file = new Java.IO.File(path);
-			// This buffer is replaced by the result of StreamToBytes on the next line.
-			byte[] bFile = new byte[(int)(1024*1024)];
-			bFile = StreamToBytes(file);
+			byte[] bFile = StreamToBytes(file);
 			if (bFile == null) {
 				return;
 			}
@@ -711,8 +707,7 @@ namespace BravaRa
 		}
 		private System.IO.Stream BytesToStream( byte[] bytes)
 		{
-		    System.IO.Stream stream = new System.IO.MemoryStream(bytes);
-		    return stream;
+		    return new System.IO.MemoryStream(bytes);
 		}
 		/// <summary>
 		/// Reads the whole file in chunks of up to 1 MB. Any exception while opening or reading

@@ -1381,8 +1381,7 @@ namespace BravaRa
         }
         private System.IO.Stream BytesToStream(byte[] bytes)  
         {  
-            System.IO.Stream stream = new System.IO.MemoryStream(bytes);  
-            return stream;  
+            return new System.IO.MemoryStream(bytes);  
         }  
         
         private byte[] StreamToBytes(Java.IO.File f)

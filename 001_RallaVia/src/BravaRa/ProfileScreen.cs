@@ -2272,7 +2272,7 @@ namespace BravaRa
                                         int Threshold = AEGame_Achievements_Temp.Level;
 
                                         //--------------------------內容位置--------------------------
-                                        Vector2 ContentVector2 = TempAEGame_Slide.IntialPosition + new Vector2(-AEGame_Slide_Position_X_Shift, 0) + AEGame_Slide_Temp.IntialPosition; ;
+                                        Vector2 ContentVector2 = TempAEGame_Slide.IntialPosition + new Vector2(-AEGame_Slide_Position_X_Shift, 0) + AEGame_Slide_Temp.IntialPosition;
                                         Vector2 FontIntialPosition = new Vector2(0, 0);
                                         //--------------------------內容現實進度--------------------------
                                         Vector2 Achievement_Progress_IntialPosition = new Vector2(88, 0);
@@ -2339,7 +2339,7 @@ namespace BravaRa
                                         int Threshold = AEGame_Achievements_Temp.Level;
 
                                         //--------------------------內容位置--------------------------
-                                        Vector2 ContentVector2 = TempAEGame_Slide.IntialPosition + new Vector2(-AEGame_Slide_Position_X_Shift, 0) + AEGame_Slide_Temp.IntialPosition; ;
+                                        Vector2 ContentVector2 = TempAEGame_Slide.IntialPosition + new Vector2(-AEGame_Slide_Position_X_Shift, 0) + AEGame_Slide_Temp.IntialPosition;
                                         Vector2 FontIntialPosition = new Vector2(0, 0);
                                         //--------------------------內容現實進度--------------------------
                                         Vector2 Achievement_Progress_IntialPosition = new Vector2(88, 0);
@@ -2378,7 +2378,7 @@ namespace BravaRa
                                         int Threshold = AEGame_Achievements_Temp.Level;
 
                                         //--------------------------內容位置--------------------------
-                                        Vector2 ContentVector2 = TempAEGame_Slide.IntialPosition + new Vector2(-AEGame_Slide_Position_X_Shift, 0) + AEGame_Slide_Temp.IntialPosition; ;
+                                        Vector2 ContentVector2 = TempAEGame_Slide.IntialPosition + new Vector2(-AEGame_Slide_Position_X_Shift, 0) + AEGame_Slide_Temp.IntialPosition;
                                         Vector2 FontIntialPosition = new Vector2(0, 0);
                                         //--------------------------內容現實進度--------------------------
                                         Vector2 Achievement_Progress_IntialPosition = new Vector2(88, 0);

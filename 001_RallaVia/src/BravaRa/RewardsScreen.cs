@@ -384,8 +384,7 @@ namespace BravaRa
 
         public override bool HandleInput(InputState input)
         {
-            bool results = false;
-            results = base.HandleInput(input);
+            bool results = base.HandleInput(input);
 
             //***********************************//
             TouchCollection TouchState = input.TouchState;

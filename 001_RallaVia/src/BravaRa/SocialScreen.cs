@@ -394,8 +394,7 @@ namespace BravaRa
 
         public override Boolean HandleInput(InputState input)
         {
-            bool returnValue = false;
-            returnValue = base.HandleInput(input);
+            bool returnValue = base.HandleInput(input);
 
             TouchCollection touchCollection = input.TouchState;
             foreach (TouchLocation touchLocation in touchCollection)
@@ -404,8 +403,6 @@ namespace BravaRa
                 // display matrix. This puts them in the 480x800 layout space that the button
                 // positions use.
                 Vector2 gestureLocation = Vector2.Transform(touchLocation.Position,
-                                    Matrix.Invert(this.TransformMatrix));
-                gestureLocation = Vector2.Transform(touchLocation.Position,
                                     Matrix.Invert(this.TransformMatrix));
                 Point point = new Point((int)gestureLocation.X, (int)gestureLocation.Y);
 

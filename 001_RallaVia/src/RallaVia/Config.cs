@@ -329,8 +329,7 @@ namespace RallaVia
 
             Random ran = new Random(GetRandomSeed());
             // Upper bound of Next is exclusive, so results run 0 to 100.
-            int random_number = ran.Next(0, 101);
-            return random_number ;
+            return ran.Next(0, 101);
         }
 
         public static int GetRandomNumber(int Min, int Max)

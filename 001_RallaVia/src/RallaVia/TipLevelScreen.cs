@@ -115,7 +115,7 @@ namespace RallaVia
             button_Ok = new Button();
             button_Ok.Name = "OK";
             // Coordinates are in the design space that Config.MatrixDisplay maps to the screen.
-            button_Ok.Position = new Vector2(211, 407); ;
+            button_Ok.Position = new Vector2(211, 407);
             button_Ok.Background = button_yes_texture;
             // OK swaps its own texture on press and release instead of setting BackgroundOn.
             button_Ok.Pressed+= Button_OK_Pressed;

@@ -97,8 +97,7 @@ namespace RallaVia.GameClients
                 if (AEGame_Data_List[i].AEGame_Id == inAEGame_Data_ID)
                 {
                     inIndex = i;
-                    AEGame_Data_Temp = AEGame_Data_List[i];
-                    return AEGame_Data_Temp;
+                    return AEGame_Data_List[i];
                 }
             }
             return AEGame_Data_Temp;
@@ -238,7 +237,7 @@ namespace RallaVia.GameClients
             #region 
             // This cached copy is read but not used as a fallback on this path; it is overwritten
             // once the download succeeds.
-            ServerConfig ServerConfig = StateManager.Shared.Get<ServerConfig>(GAMECENTER_CONFIG_KEY); ;
+            ServerConfig ServerConfig = StateManager.Shared.Get<ServerConfig>(GAMECENTER_CONFIG_KEY);
 
             if (Uri.IsWellFormedUriString(configUrl, UriKind.Absolute))
             {
@@ -264,7 +263,7 @@ namespace RallaVia.GameClients
                             var readerSettings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
                             using (var xmlReader = XmlReader.Create(response.GetResponseStream(), readerSettings))
                             {
-                                ServerConfig = (ServerConfig)xmlSerializer.Deserialize(xmlReader); ;
+                                ServerConfig = (ServerConfig)xmlSerializer.Deserialize(xmlReader);
                             }
 
                             // The fresh config replaces the cached copy under

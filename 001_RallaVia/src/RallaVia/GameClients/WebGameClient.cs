@@ -52,8 +52,7 @@ namespace RallaVia.GameClients
             {
                 if (AEApp_List[i].id == inId)
                 {
-                    rs = AEApp_List[i];
-                    return rs;
+                    return AEApp_List[i];
                 }
             }
 
@@ -240,8 +239,7 @@ namespace RallaVia.GameClients
             {
                 if (AEApp_List[i].id == inAppid)
                 {
-                    rs = AEApp_List[i].als;
-                    return rs;
+                    return AEApp_List[i].als;
                 }
             }
 

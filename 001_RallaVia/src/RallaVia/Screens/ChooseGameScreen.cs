@@ -520,8 +520,7 @@ namespace RallaVia.Screens
 
         Stream BytesToStream(byte[] bytes)
         {
-            Stream stream = new MemoryStream(bytes);
-            return stream;
+            return new MemoryStream(bytes);
         }
 
         byte[] StreamToBytes(Java.IO.File f)

@@ -62,7 +62,7 @@ namespace RallaVia.Screens
 
             button_yes = new Button();
             button_yes.Name = "button_go";
-            button_yes.Position = new Vector2(154, 344); ;
+            button_yes.Position = new Vector2(154, 344);
             button_yes.Background = button_yes_texture;
             // BackgroundOn gives the pressed look, so no press handler is needed here.
             button_yes.BackgroundOn = button_yes_on_texture;

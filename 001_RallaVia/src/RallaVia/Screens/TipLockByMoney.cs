@@ -75,7 +75,7 @@ namespace RallaVia.Screens
             button_yes = new Button();
             button_yes.Name = "button_go";
             // "yes" sits on the right and "no" on the left, both at the same height.
-            button_yes.Position = new Vector2(261, 440); ;
+            button_yes.Position = new Vector2(261, 440);
             button_yes.Background = button_yes_texture;
             button_yes.BackgroundOn = button_yes_on_texture;
             button_yes.Released += button_go_Released;
@@ -83,7 +83,7 @@ namespace RallaVia.Screens
 
             button_no = new Button();
             button_no.Name = "button_no";
-            button_no.Position = new Vector2(68, 440); ;
+            button_no.Position = new Vector2(68, 440);
             button_no.Background = button_no_texture;
             button_no.BackgroundOn = button_no_on_texture;
             button_no.Released += button_notnow_Released;
