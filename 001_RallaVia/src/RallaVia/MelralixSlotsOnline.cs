@@ -99,7 +99,7 @@ namespace RallaVia
         {
             base.Initialize();
             
-            GameService.Initialize(90, 158, false, false);
+            GameService.Initialize(Config.appID, 158, false, false);
             
             PrintScreenHelper.Init();
 

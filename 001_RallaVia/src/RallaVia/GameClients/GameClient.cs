@@ -2130,7 +2130,7 @@ namespace RallaVia.GameClients
                             AEGame_Data tempAEGame_Data = new AEGame_Data();
                             ISFSObject tempSFSObject_aEGame_Data = tempSFSArray_aEGame_Data_List.GetSFSObject(ii);
                             tempAEGame_Data.AEGame_Id = tempSFSObject_aEGame_Data.GetInt("a");
-                            if (tempAEGame_Data.AEGame_Id == 90)
+                            if (tempAEGame_Data.AEGame_Id == Config.appID)
                                 aEGame_Data_3_Top = tempAEGame_Data;
                             tempAEGame_Data.AEGame_PlayState = tempSFSObject_aEGame_Data.GetInt("d");
 

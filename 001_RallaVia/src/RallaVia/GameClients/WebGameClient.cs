@@ -193,9 +193,8 @@ namespace RallaVia.GameClients
                 bool sign = false;
                 for (int i = 0; AEApp_List != null && i < AEApp_List.Count; i++)
                 {
-                    // Adds this game's own entry only when the list lacks it; the check uses 90
-                    // literally instead of Config.appID.
-                    if (AEApp_List[i].id == 90)
+                    // Adds this game's own entry only when the list lacks it.
+                    if (AEApp_List[i].id == Config.appID)
                         sign = true;
                 }
                 if (!sign && AEApp_List != null)
