@@ -1183,7 +1183,7 @@ namespace BravaRa
                                 if (!entry.isSelected && entry.isPressed)
                                 {
                                     input.Clear();
-                                    //   this is fix bug #3 input.Clear ensures no more TouchLocation events come from the same touch
+                                    // input.Clear ensures no more TouchLocation events come from the same touch
                                     OnSelectEntry(j);
                                     break;
                                 }
@@ -1203,7 +1203,7 @@ namespace BravaRa
                                 if (!entry.isSelected && entry.isPressed)
                                 {
                                     input.Clear();
-                                    //   this is fix bug #3 input.Clear ensures no more TouchLocation events come from the same touch
+                                    // input.Clear ensures no more TouchLocation events come from the same touch
                                     OnSelectEntry_Pop(k);
                                     break;
                                 }
