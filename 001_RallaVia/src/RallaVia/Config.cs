@@ -373,9 +373,9 @@ namespace RallaVia
             float otherHypotenuse = Convert.ToSingle(Math.Pow(Math.Pow((point - rectangle_Center).X, 2) + Math.Pow((point - rectangle_Center).Y, 2), 0.5));
             
             //反正切算出弧度值
-            double sin = Math.Atan2(other.X, -other.Y);
+            double angle = Math.Atan2(other.X, -other.Y);
             // Atan2 covers the full circle, so points on every side of the center keep their angle.
-            double exactRotation = sin - rectangle_Rotation;
+            double exactRotation = angle - rectangle_Rotation;
 
             Vector2 new_point = new Vector2(Convert.ToSingle(otherHypotenuse * Math.Sin(exactRotation)), Convert.ToSingle(-otherHypotenuse * Math.Cos(exactRotation)));
             

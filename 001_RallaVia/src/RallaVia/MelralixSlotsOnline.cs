@@ -972,11 +972,11 @@ namespace RallaVia
                 if (!string.IsNullOrEmpty(ShowMessage_Title) &&
                     !Guide.IsVisible)
                 {
-                    Android.App.AlertDialog.Builder xml = new Android.App.AlertDialog.Builder((Android.Content.Context)Game.Activity);
-                    xml.SetTitle(ShowMessage_Title);
-                    xml.SetMessage(ShowMessage_Content);
-                    xml.SetPositiveButton("OK", OkClicked);
-                    xml.Show();
+                    Android.App.AlertDialog.Builder dialogBuilder = new Android.App.AlertDialog.Builder((Android.Content.Context)Game.Activity);
+                    dialogBuilder.SetTitle(ShowMessage_Title);
+                    dialogBuilder.SetMessage(ShowMessage_Content);
+                    dialogBuilder.SetPositiveButton("OK", OkClicked);
+                    dialogBuilder.Show();
                     ShowMessage_Title = "";
                     ShowMessage_Content = "";
                 }
@@ -1216,9 +1216,9 @@ namespace RallaVia
             GameService.moneyMount += (int)gsr.State;
             if (!Guide.IsVisible)
             {
-                Android.App.AlertDialog.Builder xml = new AlertDialog.Builder(Game.Activity).SetTitle("Earn Free Coins!").SetMessage("Congratulations! You earned " + gsr.State.ToString() + " free coins successfully!");
-                xml.SetPositiveButton("OK", OkClicked);
-                xml.Show();
+                Android.App.AlertDialog.Builder dialogBuilder = new AlertDialog.Builder(Game.Activity).SetTitle("Earn Free Coins!").SetMessage("Congratulations! You earned " + gsr.State.ToString() + " free coins successfully!");
+                dialogBuilder.SetPositiveButton("OK", OkClicked);
+                dialogBuilder.Show();
 
                 StateManager.Shared.Set<long>("Coin", StateManager.Shared.Get<long>("Coin") + (int)gsr.State);
             }

@@ -1194,7 +1194,7 @@ namespace RallaVia.GameClients
                 break;
             }
         }
-        public void SendInformationToService(String type, int note, int line, int[] xxx,bool isFreeSpin)
+        public void SendInformationToService(String type, int note, int line, int[] symbols,bool isFreeSpin)
         {
         
             SFSObject sfsObject = new SFSObject();
@@ -1204,7 +1204,7 @@ namespace RallaVia.GameClients
                 case "spintest":
                 sfsObject.PutInt("b", note);//spin
                 sfsObject.PutInt("l", line);
-                sfsObject.PutIntArray("arry", xxx);
+                sfsObject.PutIntArray("arry", symbols);
                 sfsObject.PutBool("s", isFreeSpin);
                 smartFox.Send(new ExtensionRequest(type, sfsObject, smartFox.LastJoinedRoom));
                 break;
@@ -2120,7 +2120,7 @@ namespace RallaVia.GameClients
                     newUserInfo.IsFriend_ToHim = dataObject.GetBool("fb");
                     newUserInfo.Level_ThisGame = Convert.ToInt32(dataObject.GetUtfString("l"));
                     newUserInfo.Level_ThisGame++;
-                    AEGame_Data aEGame_Data_3_Top = null;
+                    AEGame_Data thisGameData = null;
                     List<AEGame_Data> tempAEGame_Data_List = new List<AEGame_Data>();
                     ISFSArray tempSFSArray_aEGame_Data_List = dataObject.GetSFSArray("a");
                     if (tempSFSArray_aEGame_Data_List != null && tempSFSArray_aEGame_Data_List.Count > 0)
@@ -2131,7 +2131,7 @@ namespace RallaVia.GameClients
                             ISFSObject tempSFSObject_aEGame_Data = tempSFSArray_aEGame_Data_List.GetSFSObject(ii);
                             tempAEGame_Data.AEGame_Id = tempSFSObject_aEGame_Data.GetInt("a");
                             if (tempAEGame_Data.AEGame_Id == Config.appID)
-                                aEGame_Data_3_Top = tempAEGame_Data;
+                                thisGameData = tempAEGame_Data;
                             tempAEGame_Data.AEGame_PlayState = tempSFSObject_aEGame_Data.GetInt("d");
 
                             AEGameData_Refresh(tempAEGame_Data);
@@ -2145,10 +2145,10 @@ namespace RallaVia.GameClients
                     {
                         tempAEGame_Data_List = null;
                     }
-                    if (tempAEGame_Data_List != null && aEGame_Data_3_Top != null && tempAEGame_Data_List.Contains(aEGame_Data_3_Top))
+                    if (tempAEGame_Data_List != null && thisGameData != null && tempAEGame_Data_List.Contains(thisGameData))
                     {
-                        tempAEGame_Data_List.Remove(aEGame_Data_3_Top);
-                        tempAEGame_Data_List.Insert(0, aEGame_Data_3_Top);
+                        tempAEGame_Data_List.Remove(thisGameData);
+                        tempAEGame_Data_List.Insert(0, thisGameData);
                     }
                     newUserInfo.AEGame_Data_List = tempAEGame_Data_List;
 
@@ -2979,8 +2979,8 @@ namespace RallaVia.GameClients
 
                 #region result
                 case "result":
-                    int[] xyz;
-                    xyz = dataObject.GetIntArray("d");
+                    int[] symbols;
+                    symbols = dataObject.GetIntArray("d");
                     int win = dataObject.GetInt("w");
                      IntialUserInfo.Account = Convert.ToInt32(dataObject.GetDouble("cp"));
                      int[] typeResult;
@@ -2988,14 +2988,14 @@ namespace RallaVia.GameClients
                      typeResult = dataObject.GetIntArray("type");
 
                      if (screen != null)
-                         screen.AcceptedRearrangeYuanSuAndResult(xyz, win, typeResult);
+                         screen.AcceptedRearrangeYuanSuAndResult(symbols, win, typeResult);
                      break;
                 #endregion
 
                 #region spintest
                 case "spintest":
-                   int[] xyz1;
-                    xyz1 = dataObject.GetIntArray("d");
+                   int[] testSymbols;
+                    testSymbols = dataObject.GetIntArray("d");
                     int win1 = dataObject.GetInt("w");
                      IntialUserInfo.Account = Convert.ToInt32(dataObject.GetDouble("cp"));
                      int[] typeResult1;
@@ -3003,7 +3003,7 @@ namespace RallaVia.GameClients
                      typeResult1 = dataObject.GetIntArray("type");
 
                      if (screen != null)
-                         screen.AcceptedRearrangeYuanSuAndResult(xyz1, win1, typeResult1);
+                         screen.AcceptedRearrangeYuanSuAndResult(testSymbols, win1, typeResult1);
            
 
                         break;

@@ -190,14 +190,14 @@ namespace RallaVia.GameClients
                 lucky.currency_id = "90";
                 lucky.currency_icon = "http://203.0.113.10:9090/uploadFiles/goods/ico_coins.png";
 
-                bool sign = false;
+                bool hasOwnEntry = false;
                 for (int i = 0; AEApp_List != null && i < AEApp_List.Count; i++)
                 {
                     // Adds this game's own entry only when the list lacks it.
                     if (AEApp_List[i].id == Config.appID)
-                        sign = true;
+                        hasOwnEntry = true;
                 }
-                if (!sign && AEApp_List != null)
+                if (!hasOwnEntry && AEApp_List != null)
                     AEApp_List.Add(lucky);
             
             if (AEApp_List != null)

@@ -1131,22 +1131,22 @@ namespace RallaVia.Screens
             }
             try
             {
-                HttpWebRequest Myrq = System.Net.WebRequest.CreateHttp(URL);//URL将stirng变成URL格式
+                HttpWebRequest request = System.Net.WebRequest.CreateHttp(URL);//URL将stirng变成URL格式
                 if (tempFile > 0)	//Range：根据文件的大小确定下载的范围，实现暂停功能
                 {
                     // The Range header asks the server only for bytes after those already on disk.
-                    Myrq.Headers["Range"] = "bytes=" + tempFile + "-";
+                    request.Headers["Range"] = "bytes=" + tempFile + "-";
                 }
-                Myrq.BeginGetResponse((IAsyncResult a) =>
+                request.BeginGetResponse((IAsyncResult a) =>
                 {
-                    WebResponse myrp = Myrq.EndGetResponse(a);
+                    WebResponse response = request.EndGetResponse(a);
 
                     // The total is the bytes still to come plus the bytes already saved. For
                     // example, 300 KB on disk and a 700 KB response give 1000 KB, so progress
                     // starts at 30 %.
-                    long totalBytes = myrp.ContentLength + fs.Length;	//图片大小
+                    long totalBytes = response.ContentLength + fs.Length;	//图片大小
 
-                    Stream st = myrp.GetResponseStream();
+                    Stream st = response.GetResponseStream();
 
                     long responseLength = fs.Length;	//图片已下载数量
 

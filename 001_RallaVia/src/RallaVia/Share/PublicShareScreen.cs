@@ -888,7 +888,7 @@ namespace RallaVia.Share
                     Text = tempText;
                 string drawText = Text;
                 if (StringMaxWidth.HasValue)
-                    drawText = K8GetStrLength(Text, StringMaxWidth.Value, "...");
+                    drawText = Truncate(Text, StringMaxWidth.Value, "...");
                 DrawText = toLineString(drawText);
             }
             else
@@ -958,7 +958,7 @@ namespace RallaVia.Share
         /// Truncates to len characters and appends the given suffix. Strings of len characters or
         /// fewer come back unchanged.
         /// </summary>
-        private string K8GetStrLength(string str, int len, string normal)
+        private string Truncate(string str, int len, string normal)
         {
             string strTemp = string.Empty;
             int iLen = str.Length;

@@ -52,7 +52,7 @@ namespace Slots.paytable
         /// <returns></returns>
         public bool IsContain(int[] bipaizhi)
         {
-            int isMatch = 0;
+            int matchCount = 0;
             List<int> matchedIndexes = new List<int>();
             for (int i = 0; i < value.Count; i++)
             {
@@ -63,12 +63,12 @@ namespace Slots.paytable
                     if (!isContain(j, matchedIndexes) && value[i] == bipaizhi[j])
                     {
                         matchedIndexes.Add(j);
-                        isMatch++;
+                        matchCount++;
                         break;
                     }
                 }
             }
-            if (isMatch == bipaizhi.Length - 1)
+            if (matchCount == bipaizhi.Length - 1)
             {
                 return true;
             }
@@ -157,24 +157,24 @@ namespace Slots.paytable
         /// <returns></returns>
         public List<int> IsCanContain(List<int> sourceNumber, int note)
         {
-            int isHaveWNN = 0;
+            int wildCount = 0;
             for (int z = 0; z < sourceNumber.Count; z++)
             {
                 // The value 99 is counted as a wild symbol and lowers the number of matches a row
                 // needs.
                 if (sourceNumber[z] == 99)
                 {
-                    isHaveWNN++;
+                    wildCount++;
                 }
             }
             List<int> numberList = new List<int>();
-            int isMatch = 0;
+            int matchCount = 0;
             List<int> matchedIndexes = new List<int>();
             //轮询
             for (int i = 0; i < paytable.Count; i++)
             {
                 //每次不相同则还原为0
-                isMatch = 0;
+                matchCount = 0;
                 matchedIndexes.Clear();
                 for (int j = 0; j < sourceNumber.Count; j++)
                 {
@@ -183,7 +183,7 @@ namespace Slots.paytable
                         if (!isContain(k, matchedIndexes) && sourceNumber[j] == paytable[i][k])
                         {
                             matchedIndexes.Add(k);
-                            isMatch++;
+                            matchCount++;
                             // Records the index in sourceNumber, not the paytable position, so
                             // callers get the winning symbol slots.
                             numberList.Add(j);
@@ -193,7 +193,7 @@ namespace Slots.paytable
                 }
                 // Also accepts a row when every non-wild symbol matched; with two 99 entries among
                 // five symbols, three matches are enough.
-                if (isMatch == paytable[i].Length - 1 || isMatch == sourceNumber.Count - isHaveWNN)
+                if (matchCount == paytable[i].Length - 1 || matchCount == sourceNumber.Count - wildCount)
                 {
                     // A matched row whose award for this bet is zero yields an empty list, the
                     // same as no match.
