@@ -28,7 +28,7 @@ namespace Server
         private readonly Func<string, bool> isMachine;
         private readonly byte[] blankPng = BlankPng(64, 64);
 
-        /// <param name="root">The repository root (holds 001_RallaVia/Content and 001_RallaVia/Assets/Xml).</param>
+        /// <param name="root">The repository root (holds RallaVia/Content and RallaVia/Assets/Xml).</param>
         public HttpProxy(string root, Func<string, bool> isMachine)
         {
             this.root = root;
@@ -109,7 +109,7 @@ namespace Server
         /// the form the client's MelralixSlotsOnline.Decrypt reads. Each entry is a blank placeholder texture.</summary>
         private byte[] Pack(string machine)
         {
-            byte[] blank = File.ReadAllBytes(Path.Combine(root, "001_RallaVia", "Content", "Textures", "vampire", "background1.xnb"));
+            byte[] blank = File.ReadAllBytes(Path.Combine(root, "RallaVia", "Content", "Textures", "vampire", "background1.xnb"));
             byte[] zip;
             using (MemoryStream ms = new MemoryStream())
             {
@@ -136,7 +136,7 @@ namespace Server
         /// (an absent LightType or BackgroundType brings every variant).</summary>
         private IEnumerable<string> PackFiles(string machine)
         {
-            XElement xml = XElement.Load(Path.Combine(root, "001_RallaVia", "Assets", "Xml", machine + ".xml"));
+            XElement xml = XElement.Load(Path.Combine(root, "RallaVia", "Assets", "Xml", machine + ".xml"));
             Func<string, string> setting = name => xml.Descendants(name).Select(e => (string)e.Attribute("n")).LastOrDefault();
             int symbols = int.Parse(setting("YuansuLength") ?? "10", CultureInfo.InvariantCulture);
             string light = setting("LightType"), background = setting("BackgroundType");

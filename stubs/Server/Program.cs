@@ -30,11 +30,11 @@ namespace Server
             Thread.Sleep(Timeout.Infinite);
         }
 
-        /// <summary>The nearest folder at or above start that holds 001_RallaVia.</summary>
+        /// <summary>The nearest folder at or above start that holds RallaVia/Assets.</summary>
         private static string FindRoot(string start)
         {
             for (DirectoryInfo dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
-                if (Directory.Exists(Path.Combine(dir.FullName, "001_RallaVia"))) return dir.FullName;
+                if (Directory.Exists(Path.Combine(dir.FullName, "RallaVia", "Assets"))) return dir.FullName;
             return null;
         }
     }

@@ -216,11 +216,11 @@ namespace Server.Game
             return e.Attribute(attribute) == null ? 999 : Int(e, attribute);
         }
 
-        /// <summary>The game's Assets folder (Xml/&lt;machine&gt;.xml): RALLAVIA_ASSETS, else 001_RallaVia/Assets above the program or working folder.</summary>
+        /// <summary>The game's Assets folder (Xml/&lt;machine&gt;.xml): RALLAVIA_ASSETS, else RallaVia/Assets above the program or working folder.</summary>
         private static string AssetsFolder()
         {
             string folder = Environment.GetEnvironmentVariable("RALLAVIA_ASSETS");
-            return string.IsNullOrEmpty(folder) ? FindUp(Path.Combine("001_RallaVia", "Assets")) : folder;
+            return string.IsNullOrEmpty(folder) ? FindUp(Path.Combine("RallaVia", "Assets")) : folder;
         }
 
         internal sealed class MachineData
