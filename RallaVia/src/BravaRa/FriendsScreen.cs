@@ -1682,7 +1682,7 @@ namespace BravaRa
                 {
                     if (IsMoved_Speed_Friends_Play > 0)
                     {
-                        IsMoved_Speed_Friends_Play -= Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                        IsMoved_Speed_Friends_Play -= elapsedTime.Milliseconds * 0.001f * 200f;
                         if (IsMoved_Speed_Friends_Play < 0)
                         {
                             IsMoved_Speed_Friends_Play = 0;
@@ -1690,13 +1690,13 @@ namespace BravaRa
                     }
                     if (IsMoved_Speed_Friends_Play < 0)
                     {
-                        IsMoved_Speed_Friends_Play += Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                        IsMoved_Speed_Friends_Play += elapsedTime.Milliseconds * 0.001f * 200f;
                         if (IsMoved_Speed_Friends_Play > 0)
                         {
                             IsMoved_Speed_Friends_Play = 0;
                         }
                     }
-                    Friends_Play_Slide_Position_Y_Shift += Convert.ToSingle(IsMoved_Speed_Friends_Play * elapsedTime.Milliseconds * 0.001f);
+                    Friends_Play_Slide_Position_Y_Shift += IsMoved_Speed_Friends_Play * elapsedTime.Milliseconds * 0.001f;
                     // Past the top, the fling is stopped and the list springs back at 200 px/s,
                     // clamped exactly at 0.
                     if (Friends_Play_Slide_Position_Y_Shift < 0)
@@ -1705,7 +1705,7 @@ namespace BravaRa
                         {
                             IsMoved_Speed_Friends_Play = 0;
                         }
-                        Friends_Play_Slide_Position_Y_Shift += Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                        Friends_Play_Slide_Position_Y_Shift += elapsedTime.Milliseconds * 0.001f * 200f;
                         if (Friends_Play_Slide_Position_Y_Shift > 0)
                         {
                             Friends_Play_Slide_Position_Y_Shift = 0;
@@ -1718,7 +1718,7 @@ namespace BravaRa
                         {
                             IsMoved_Speed_Friends_Play = 0;
                         }
-                        Friends_Play_Slide_Position_Y_Shift -= Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                        Friends_Play_Slide_Position_Y_Shift -= elapsedTime.Milliseconds * 0.001f * 200f;
                         if(Friends_Play_Slide_Position_Y_Shift < Friends_Play_Slide_Position_Y_Shift_Max)
                         {
                             Friends_Play_Slide_Position_Y_Shift = Friends_Play_Slide_Position_Y_Shift_Max;
@@ -1793,7 +1793,7 @@ namespace BravaRa
                 {
                     if (IsMoved_Speed_Friends_Invite > 0)
                     {
-                        IsMoved_Speed_Friends_Invite -= Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                        IsMoved_Speed_Friends_Invite -= elapsedTime.Milliseconds * 0.001f * 200f;
                         if (IsMoved_Speed_Friends_Invite < 0)
                         {
                             IsMoved_Speed_Friends_Invite = 0;
@@ -1801,20 +1801,20 @@ namespace BravaRa
                     }
                     if (IsMoved_Speed_Friends_Invite < 0)
                     {
-                        IsMoved_Speed_Friends_Invite += Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                        IsMoved_Speed_Friends_Invite += elapsedTime.Milliseconds * 0.001f * 200f;
                         if (IsMoved_Speed_Friends_Invite > 0)
                         {
                             IsMoved_Speed_Friends_Invite = 0;
                         }
                     }
-                    Friends_Invite_Slide_Position_Y_Shift += Convert.ToSingle(IsMoved_Speed_Friends_Invite * elapsedTime.Milliseconds * 0.001f);
+                    Friends_Invite_Slide_Position_Y_Shift += IsMoved_Speed_Friends_Invite * elapsedTime.Milliseconds * 0.001f;
                     if (Friends_Invite_Slide_Position_Y_Shift < 0)
                     {
                         if (IsMoved_Speed_Friends_Invite < 0)
                         {
                             IsMoved_Speed_Friends_Invite = 0;
                         }
-                        Friends_Invite_Slide_Position_Y_Shift += Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                        Friends_Invite_Slide_Position_Y_Shift += elapsedTime.Milliseconds * 0.001f * 200f;
                         if (Friends_Invite_Slide_Position_Y_Shift > 0)
                         {
                             Friends_Invite_Slide_Position_Y_Shift = 0;
@@ -1826,7 +1826,7 @@ namespace BravaRa
                         {
                             IsMoved_Speed_Friends_Invite = 0;
                         }
-                        Friends_Invite_Slide_Position_Y_Shift -= Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                        Friends_Invite_Slide_Position_Y_Shift -= elapsedTime.Milliseconds * 0.001f * 200f;
                         if (Friends_Invite_Slide_Position_Y_Shift < Friends_Invite_Slide_Position_Y_Shift_Max)
                         {
                             Friends_Invite_Slide_Position_Y_Shift = Friends_Invite_Slide_Position_Y_Shift_Max;

@@ -1050,7 +1050,7 @@ namespace BravaRa
             {
                 if (IsMoved_Speed_Gift > 0)
                 {
-                    IsMoved_Speed_Gift -= Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                    IsMoved_Speed_Gift -= elapsedTime.Milliseconds * 0.001f * 200f;
                     if (IsMoved_Speed_Gift < 0f)
                     {
                         IsMoved_Speed_Gift = 0f;
@@ -1058,7 +1058,7 @@ namespace BravaRa
                 }
                 if (IsMoved_Speed_Gift < 0)
                 {
-                    IsMoved_Speed_Gift += Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                    IsMoved_Speed_Gift += elapsedTime.Milliseconds * 0.001f * 200f;
                     if (IsMoved_Speed_Gift > 0f)
                     {
                         IsMoved_Speed_Gift = 0f;
@@ -1066,7 +1066,7 @@ namespace BravaRa
                 }
 
                 //列表平移量更新
-                Gift_Slide_List_Position_Y_Shift += Convert.ToSingle(IsMoved_Speed_Gift * elapsedTime.Milliseconds * 0.001f);
+                Gift_Slide_List_Position_Y_Shift += IsMoved_Speed_Gift * elapsedTime.Milliseconds * 0.001f;
                 // When the list is past the top, inward speed is kept but outward speed is
                 // dropped. The list then returns at 200 px/s and stops exactly at 0.
                 if (Gift_Slide_List_Position_Y_Shift < 0f)
@@ -1075,7 +1075,7 @@ namespace BravaRa
                     {
                         IsMoved_Speed_Gift = 0f;
                     }
-                    Gift_Slide_List_Position_Y_Shift += Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                    Gift_Slide_List_Position_Y_Shift += elapsedTime.Milliseconds * 0.001f * 200f;
                     if (Gift_Slide_List_Position_Y_Shift > 0f)
                     {
                         Gift_Slide_List_Position_Y_Shift = 0f;
@@ -1089,7 +1089,7 @@ namespace BravaRa
                     {
                         IsMoved_Speed_Gift = 0f;
                     }
-                    Gift_Slide_List_Position_Y_Shift -= Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                    Gift_Slide_List_Position_Y_Shift -= elapsedTime.Milliseconds * 0.001f * 200f;
                     if (Gift_Slide_List_Position_Y_Shift < Gift_Slide_List_Position_Y_Shift_Max)
                     {
                         Gift_Slide_List_Position_Y_Shift = Gift_Slide_List_Position_Y_Shift_Max;

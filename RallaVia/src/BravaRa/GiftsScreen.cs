@@ -720,7 +720,7 @@ namespace BravaRa
                 // overshooting. A 1600 px/s fling stops after 8 seconds.
                 if (IsMoved_Speed_Gifts > 0)
                 {
-                    IsMoved_Speed_Gifts -= Convert.ToSingle((elapsedTime.Milliseconds * 0.001f) * 200f);
+                    IsMoved_Speed_Gifts -= (elapsedTime.Milliseconds * 0.001f) * 200f;
                     if (IsMoved_Speed_Gifts < 0)
                     {
                         IsMoved_Speed_Gifts = 0;
@@ -728,7 +728,7 @@ namespace BravaRa
                 }
                 if (IsMoved_Speed_Gifts < 0)
                 {
-                    IsMoved_Speed_Gifts += Convert.ToSingle((elapsedTime.Milliseconds * 0.001f) * 200f);
+                    IsMoved_Speed_Gifts += (elapsedTime.Milliseconds * 0.001f) * 200f;
                     if (IsMoved_Speed_Gifts > 0)
                     {
                         IsMoved_Speed_Gifts = 0;
@@ -736,7 +736,7 @@ namespace BravaRa
                 }
                 // Inertia moves the offset by speed times frame time. For example, 800 px/s over
                 // 16 ms moves it 12.8 px.
-                Gifts_Slide_List_Position_Y_Shift += Convert.ToSingle(IsMoved_Speed_Gifts * elapsedTime.Milliseconds * 0.001f);
+                Gifts_Slide_List_Position_Y_Shift += IsMoved_Speed_Gifts * elapsedTime.Milliseconds * 0.001f;
                 // Past the top, any upward speed is dropped and the offset eases back to 0 at 200
                 // px/s. It is clamped so it never passes 0.
                 if (Gifts_Slide_List_Position_Y_Shift < 0)
@@ -745,7 +745,7 @@ namespace BravaRa
                     {
                         IsMoved_Speed_Gifts = 0;
                     }
-                    Gifts_Slide_List_Position_Y_Shift += Convert.ToSingle((elapsedTime.Milliseconds * 0.001f) * 200f);
+                    Gifts_Slide_List_Position_Y_Shift += (elapsedTime.Milliseconds * 0.001f) * 200f;
                     if (Gifts_Slide_List_Position_Y_Shift > 0)
                     {
                         Gifts_Slide_List_Position_Y_Shift = 0;
@@ -759,7 +759,7 @@ namespace BravaRa
                     {
                         IsMoved_Speed_Gifts = 0;
                     }
-                    Gifts_Slide_List_Position_Y_Shift -= Convert.ToSingle((elapsedTime.Milliseconds * 0.001f) * 200f);
+                    Gifts_Slide_List_Position_Y_Shift -= (elapsedTime.Milliseconds * 0.001f) * 200f;
                     if (Gifts_Slide_List_Position_Y_Shift < Gifts_Slide_List_Position_Y_Shift_Max)
                     {
                         Gifts_Slide_List_Position_Y_Shift = Gifts_Slide_List_Position_Y_Shift_Max;

@@ -1349,27 +1349,27 @@ namespace BravaRa {
 			// s. Hitting either edge kills outward speed and springs back toward the 0..Max range.
 			if (IsReleased_Lobby_User || !Lobby_User_Slide_Position_Y_Shift_Enable) {
 				if (IsMoved_Speed_Lobby_User > 0f) {
-					IsMoved_Speed_Lobby_User -= Convert.ToSingle(elapsedTime.Milliseconds*0.001f*200f);
+					IsMoved_Speed_Lobby_User -= elapsedTime.Milliseconds*0.001f*200f;
 					if (IsMoved_Speed_Lobby_User < 0f)
 						IsMoved_Speed_Lobby_User = 0.0f;
 				}
 				if (IsMoved_Speed_Lobby_User < 0f) {
-					IsMoved_Speed_Lobby_User += Convert.ToSingle(elapsedTime.Milliseconds*0.001f*200f);
+					IsMoved_Speed_Lobby_User += elapsedTime.Milliseconds*0.001f*200f;
 					if (IsMoved_Speed_Lobby_User > 0f)
 						IsMoved_Speed_Lobby_User = 0.0f;
 				}
-				Lobby_User_Slide_Position_Y_Shift += Convert.ToSingle(IsMoved_Speed_Lobby_User*elapsedTime.Milliseconds*0.001f);
+				Lobby_User_Slide_Position_Y_Shift += IsMoved_Speed_Lobby_User*elapsedTime.Milliseconds*0.001f;
 				if (Lobby_User_Slide_Position_Y_Shift < 0f) {
 					if (IsMoved_Speed_Lobby_User < 0f)
 						IsMoved_Speed_Lobby_User = 0.0f;
-					Lobby_User_Slide_Position_Y_Shift += Convert.ToSingle(elapsedTime.Milliseconds*0.001f*200f);
+					Lobby_User_Slide_Position_Y_Shift += elapsedTime.Milliseconds*0.001f*200f;
 					if (Lobby_User_Slide_Position_Y_Shift > 0f)
 						Lobby_User_Slide_Position_Y_Shift = 0.0f;
 				}
 				if (Lobby_User_Slide_Position_Y_Shift > Lobby_User_Slide_Position_Y_Shift_Max) {
 					if (IsMoved_Speed_Lobby_User > 0f)
 						IsMoved_Speed_Lobby_User = 0.0f;
-					Lobby_User_Slide_Position_Y_Shift -= Convert.ToSingle(elapsedTime.Milliseconds*0.001f*200f);
+					Lobby_User_Slide_Position_Y_Shift -= elapsedTime.Milliseconds*0.001f*200f;
 					if (Lobby_User_Slide_Position_Y_Shift < Lobby_User_Slide_Position_Y_Shift_Max)
 						Lobby_User_Slide_Position_Y_Shift = Lobby_User_Slide_Position_Y_Shift_Max;
 				}

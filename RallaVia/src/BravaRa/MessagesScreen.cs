@@ -2333,7 +2333,7 @@ namespace BravaRa
                 if (IsMoved_Speed_Message > 0)
                 {
                     // After release, the fling slows by 200 px/s each second until it stops.
-                    IsMoved_Speed_Message = IsMoved_Speed_Message - Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200);
+                    IsMoved_Speed_Message = IsMoved_Speed_Message - elapsedTime.Milliseconds * 0.001f * 200;
                     if (IsMoved_Speed_Message < 0)
                     {
                         IsMoved_Speed_Message = 0;
@@ -2341,14 +2341,14 @@ namespace BravaRa
                 }
                 if (IsMoved_Speed_Message < 0)
                 {
-                    IsMoved_Speed_Message = IsMoved_Speed_Message + Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200);
+                    IsMoved_Speed_Message = IsMoved_Speed_Message + elapsedTime.Milliseconds * 0.001f * 200;
                     if (IsMoved_Speed_Message > 0)
                     {
                         IsMoved_Speed_Message = 0;
                     }
                 }
 
-                MessageSlide_List_Position_Y_Shift = MessageSlide_List_Position_Y_Shift + Convert.ToSingle(IsMoved_Speed_Message * elapsedTime.Milliseconds * 0.001f);
+                MessageSlide_List_Position_Y_Shift = MessageSlide_List_Position_Y_Shift + IsMoved_Speed_Message * elapsedTime.Milliseconds * 0.001f;
                 // Past the top, a fling moving further out stops, and the list springs back at 200
                 // px/s until the shift is 0.
                 if (MessageSlide_List_Position_Y_Shift < 0)
@@ -2358,7 +2358,7 @@ namespace BravaRa
                         IsMoved_Speed_Message = 0;
                     }
 
-                    MessageSlide_List_Position_Y_Shift = MessageSlide_List_Position_Y_Shift + Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200);
+                    MessageSlide_List_Position_Y_Shift = MessageSlide_List_Position_Y_Shift + elapsedTime.Milliseconds * 0.001f * 200;
                     if (MessageSlide_List_Position_Y_Shift > 0)
                     {
                         MessageSlide_List_Position_Y_Shift = 0;
@@ -2373,7 +2373,7 @@ namespace BravaRa
                         IsMoved_Speed_Message = 0;
                     }
 
-                    MessageSlide_List_Position_Y_Shift = MessageSlide_List_Position_Y_Shift - Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200);
+                    MessageSlide_List_Position_Y_Shift = MessageSlide_List_Position_Y_Shift - elapsedTime.Milliseconds * 0.001f * 200;
                     if (MessageSlide_List_Position_Y_Shift < MessageSlide_List_Position_Y_Shift_Max)
                     {
                         MessageSlide_List_Position_Y_Shift = MessageSlide_List_Position_Y_Shift_Max;

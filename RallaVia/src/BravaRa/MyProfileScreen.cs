@@ -1463,7 +1463,7 @@ namespace BravaRa
                         // elapsedTime.Milliseconds is only the milliseconds component, 0..999. A
                         // frame of a second or longer therefore moves less than its real duration
                         // would suggest.
-                        AEGame_Slide_Position_X_Shift = AEGame_Slide_Position_X_Shift + Convert.ToSingle(488 * elapsedTime.Milliseconds * 0.001f);
+                        AEGame_Slide_Position_X_Shift = AEGame_Slide_Position_X_Shift + 488 * elapsedTime.Milliseconds * 0.001f;
                         if (AEGame_Slide_Select.IntialPosition.X - AEGame_Slide_Position_X_Shift <= 0)
                         {
                             AEGame_Slide_Position_X_Shift = AEGame_Slide_Select.IntialPosition.X;
@@ -1471,7 +1471,7 @@ namespace BravaRa
                     }
                     if (AEGame_Slide_Select.IntialPosition.X - AEGame_Slide_Position_X_Shift < 0)
                     {
-                        AEGame_Slide_Position_X_Shift = AEGame_Slide_Position_X_Shift - Convert.ToSingle(488 * elapsedTime.Milliseconds * 0.001f);
+                        AEGame_Slide_Position_X_Shift = AEGame_Slide_Position_X_Shift - 488 * elapsedTime.Milliseconds * 0.001f;
                         if (AEGame_Slide_Select.IntialPosition.X - AEGame_Slide_Position_X_Shift >= 0)
                         {
                             AEGame_Slide_Position_X_Shift = AEGame_Slide_Select.IntialPosition.X;
@@ -1556,17 +1556,17 @@ namespace BravaRa
                         // from either sign. It is never pushed past zero.
                         if (AEGame_Slide_item.IsMoved_Speed_AEGame_Achievements > 0)
                         {
-                            AEGame_Slide_item.IsMoved_Speed_AEGame_Achievements = AEGame_Slide_item.IsMoved_Speed_AEGame_Achievements - Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                            AEGame_Slide_item.IsMoved_Speed_AEGame_Achievements = AEGame_Slide_item.IsMoved_Speed_AEGame_Achievements - elapsedTime.Milliseconds * 0.001f * 200f;
                             if (AEGame_Slide_item.IsMoved_Speed_AEGame_Achievements < 0)
                                 AEGame_Slide_item.IsMoved_Speed_AEGame_Achievements = 0;
                         }
                         if (AEGame_Slide_item.IsMoved_Speed_AEGame_Achievements < 0)
                         {
-                            AEGame_Slide_item.IsMoved_Speed_AEGame_Achievements = AEGame_Slide_item.IsMoved_Speed_AEGame_Achievements + Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                            AEGame_Slide_item.IsMoved_Speed_AEGame_Achievements = AEGame_Slide_item.IsMoved_Speed_AEGame_Achievements + elapsedTime.Milliseconds * 0.001f * 200f;
                             if (AEGame_Slide_item.IsMoved_Speed_AEGame_Achievements > 0)
                                 AEGame_Slide_item.IsMoved_Speed_AEGame_Achievements = 0;
                         }
-                        AEGame_Slide_item.AEGame_Achievements_Slide_Position_Y_Shift = AEGame_Slide_item.AEGame_Achievements_Slide_Position_Y_Shift + Convert.ToSingle(AEGame_Slide_item.IsMoved_Speed_AEGame_Achievements * elapsedTime.Milliseconds * 0.001f);
+                        AEGame_Slide_item.AEGame_Achievements_Slide_Position_Y_Shift = AEGame_Slide_item.AEGame_Achievements_Slide_Position_Y_Shift + AEGame_Slide_item.IsMoved_Speed_AEGame_Achievements * elapsedTime.Milliseconds * 0.001f;
 
                         // When the list has overscrolled past the top, any upward fling is stopped
                         // and the list springs back at 200 px/s until the shift reaches 0.
@@ -1574,7 +1574,7 @@ namespace BravaRa
                         {
                             if (AEGame_Slide_item.IsMoved_Speed_AEGame_Achievements < 0)
                                 AEGame_Slide_item.IsMoved_Speed_AEGame_Achievements = 0;
-                            AEGame_Slide_item.AEGame_Achievements_Slide_Position_Y_Shift = AEGame_Slide_item.AEGame_Achievements_Slide_Position_Y_Shift + Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                            AEGame_Slide_item.AEGame_Achievements_Slide_Position_Y_Shift = AEGame_Slide_item.AEGame_Achievements_Slide_Position_Y_Shift + elapsedTime.Milliseconds * 0.001f * 200f;
                             if (AEGame_Slide_item.AEGame_Achievements_Slide_Position_Y_Shift > 0)
                                 AEGame_Slide_item.AEGame_Achievements_Slide_Position_Y_Shift = 0;
                         }
@@ -1585,7 +1585,7 @@ namespace BravaRa
                         {
                             if (AEGame_Slide_item.IsMoved_Speed_AEGame_Achievements > 0)
                                 AEGame_Slide_item.IsMoved_Speed_AEGame_Achievements = 0;
-                            AEGame_Slide_item.AEGame_Achievements_Slide_Position_Y_Shift = AEGame_Slide_item.AEGame_Achievements_Slide_Position_Y_Shift - Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                            AEGame_Slide_item.AEGame_Achievements_Slide_Position_Y_Shift = AEGame_Slide_item.AEGame_Achievements_Slide_Position_Y_Shift - elapsedTime.Milliseconds * 0.001f * 200f;
                             if (AEGame_Slide_item.AEGame_Achievements_Slide_Position_Y_Shift < AEGame_Slide_item.AEGame_Achievements_Slide_Position_Y_Shift_Max)
                                 AEGame_Slide_item.AEGame_Achievements_Slide_Position_Y_Shift = AEGame_Slide_item.AEGame_Achievements_Slide_Position_Y_Shift_Max;
                         }

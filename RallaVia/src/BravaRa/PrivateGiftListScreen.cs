@@ -886,7 +886,7 @@ namespace BravaRa
                 if (IsMoved_Speed_PrivateGift > 0)
                 {
                     // The fling loses 200 px/s every second. A 1600 px/s fling stops after 8 s.
-                    IsMoved_Speed_PrivateGift = IsMoved_Speed_PrivateGift - Convert.ToSingle((elapsedTime.Milliseconds * 0.001f) * 200);
+                    IsMoved_Speed_PrivateGift = IsMoved_Speed_PrivateGift - (elapsedTime.Milliseconds * 0.001f) * 200;
                     if (IsMoved_Speed_PrivateGift < 0)
                     {
                         IsMoved_Speed_PrivateGift = 0;
@@ -894,7 +894,7 @@ namespace BravaRa
                 }
                 if (IsMoved_Speed_PrivateGift < 0)
                 {
-                    IsMoved_Speed_PrivateGift = IsMoved_Speed_PrivateGift + Convert.ToSingle((elapsedTime.Milliseconds * 0.001f) * 200);
+                    IsMoved_Speed_PrivateGift = IsMoved_Speed_PrivateGift + (elapsedTime.Milliseconds * 0.001f) * 200;
                     if (IsMoved_Speed_PrivateGift > 0)
                     {
                         IsMoved_Speed_PrivateGift = 0;
@@ -902,13 +902,13 @@ namespace BravaRa
                 }
                 // Position advances by speed × seconds. At 520 px/s and 16 ms per frame, that is
                 // about 8.3 px per frame.
-                PrivateGift_Slide_List_Position_Y_Shift = PrivateGift_Slide_List_Position_Y_Shift + Convert.ToSingle(IsMoved_Speed_PrivateGift * elapsedTime.Milliseconds * 0.001f);
+                PrivateGift_Slide_List_Position_Y_Shift = PrivateGift_Slide_List_Position_Y_Shift + IsMoved_Speed_PrivateGift * elapsedTime.Milliseconds * 0.001f;
                 // Above the top, outward speed is killed and the list returns toward 0 at 200 px/s
                 // without passing it.
                 if (PrivateGift_Slide_List_Position_Y_Shift < 0)
                 {
                     if (IsMoved_Speed_PrivateGift < 0) { IsMoved_Speed_PrivateGift = 0; }
-                    PrivateGift_Slide_List_Position_Y_Shift = PrivateGift_Slide_List_Position_Y_Shift + Convert.ToSingle((elapsedTime.Milliseconds * 0.001f) * 200);
+                    PrivateGift_Slide_List_Position_Y_Shift = PrivateGift_Slide_List_Position_Y_Shift + (elapsedTime.Milliseconds * 0.001f) * 200;
                     if (PrivateGift_Slide_List_Position_Y_Shift > 0)
                     {
                         PrivateGift_Slide_List_Position_Y_Shift = 0;
@@ -922,7 +922,7 @@ namespace BravaRa
                     {
                         IsMoved_Speed_PrivateGift = 0;
                     }
-                    PrivateGift_Slide_List_Position_Y_Shift = PrivateGift_Slide_List_Position_Y_Shift - Convert.ToSingle((elapsedTime.Milliseconds * 0.001f) * 200);
+                    PrivateGift_Slide_List_Position_Y_Shift = PrivateGift_Slide_List_Position_Y_Shift - (elapsedTime.Milliseconds * 0.001f) * 200;
                     if (PrivateGift_Slide_List_Position_Y_Shift < PrivateGift_Slide_List_Position_Y_Shift_Max)
                     {
                         PrivateGift_Slide_List_Position_Y_Shift = PrivateGift_Slide_List_Position_Y_Shift_Max;

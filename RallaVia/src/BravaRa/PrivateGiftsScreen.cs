@@ -922,7 +922,7 @@ namespace BravaRa
                     // On release, the speed decays by 200 px/s every second toward zero and is
                     // clamped so it never changes sign. For example, 1000 px/s coasts for 5
                     // seconds.
-                    IsMoved_Speed_PrivateGifts -= Convert.ToSingle((elapsedTime.Milliseconds * 0.001f) * 200.0f);
+                    IsMoved_Speed_PrivateGifts -= (elapsedTime.Milliseconds * 0.001f) * 200.0f;
                     if (IsMoved_Speed_PrivateGifts < 0.0f)
                     {
                         IsMoved_Speed_PrivateGifts = 0.0f;
@@ -930,7 +930,7 @@ namespace BravaRa
                 }
                 if (IsMoved_Speed_PrivateGifts < 0.0f)
                 {
-                    IsMoved_Speed_PrivateGifts += Convert.ToSingle((elapsedTime.Milliseconds * 0.001f) * 200.0f);
+                    IsMoved_Speed_PrivateGifts += (elapsedTime.Milliseconds * 0.001f) * 200.0f;
                     if (IsMoved_Speed_PrivateGifts > 0.0f)
                     {
                         IsMoved_Speed_PrivateGifts = 0.0f;
@@ -939,7 +939,7 @@ namespace BravaRa
                 #endregion
 
                 #region PrivateGifts_Slide_List
-                PrivateGifts_Slide_List_Position_Y_Shift += Convert.ToSingle(IsMoved_Speed_PrivateGifts * elapsedTime.Milliseconds * 0.001f);
+                PrivateGifts_Slide_List_Position_Y_Shift += IsMoved_Speed_PrivateGifts * elapsedTime.Milliseconds * 0.001f;
                 // Past the top (shift below 0), upward speed is stopped and the list moves back
                 // down at 200 px/s until it is exactly 0.
                 if (PrivateGifts_Slide_List_Position_Y_Shift < 0.0f)
@@ -950,7 +950,7 @@ namespace BravaRa
                         IsMoved_Speed_PrivateGifts = 0.0f;
                     }
 
-                    PrivateGifts_Slide_List_Position_Y_Shift += Convert.ToSingle((elapsedTime.Milliseconds * 0.001f) * 200.0f);
+                    PrivateGifts_Slide_List_Position_Y_Shift += (elapsedTime.Milliseconds * 0.001f) * 200.0f;
                     if (PrivateGifts_Slide_List_Position_Y_Shift > 0.0f)
                     {
                         PrivateGifts_Slide_List_Position_Y_Shift = 0.0f;
@@ -966,7 +966,7 @@ namespace BravaRa
                         IsMoved_Speed_PrivateGifts = 0.0f;
                     }
 
-                    PrivateGifts_Slide_List_Position_Y_Shift -= Convert.ToSingle((elapsedTime.Milliseconds * 0.001f) * 200.0f);
+                    PrivateGifts_Slide_List_Position_Y_Shift -= (elapsedTime.Milliseconds * 0.001f) * 200.0f;
                     if (PrivateGifts_Slide_List_Position_Y_Shift < PrivateGifts_Slide_List_Position_Y_Shift_Max)
                     {
                         PrivateGifts_Slide_List_Position_Y_Shift = PrivateGifts_Slide_List_Position_Y_Shift_Max;

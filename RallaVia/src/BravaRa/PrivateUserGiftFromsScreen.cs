@@ -855,7 +855,7 @@ namespace BravaRa
             {
                 if (IsMoved_Speed_GiftFroms > 0)
                 {
-                    IsMoved_Speed_GiftFroms -= Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                    IsMoved_Speed_GiftFroms -= elapsedTime.Milliseconds * 0.001f * 200f;
                     if (IsMoved_Speed_GiftFroms < 0)
                     {
                         IsMoved_Speed_GiftFroms = 0;
@@ -863,14 +863,14 @@ namespace BravaRa
                 }
                 if (IsMoved_Speed_GiftFroms < 0)
                 {
-                    IsMoved_Speed_GiftFroms += Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                    IsMoved_Speed_GiftFroms += elapsedTime.Milliseconds * 0.001f * 200f;
                     if (IsMoved_Speed_GiftFroms > 0)
                     {
                         IsMoved_Speed_GiftFroms = 0;
                     }
                 }
 
-                GiftFroms_Slide_List_Position_Y_Shift += Convert.ToSingle(IsMoved_Speed_GiftFroms * elapsedTime.Milliseconds * 0.001f);
+                GiftFroms_Slide_List_Position_Y_Shift += IsMoved_Speed_GiftFroms * elapsedTime.Milliseconds * 0.001f;
                 // Past the top, any speed moving further out is stopped, and the shift moves back
                 // toward 0 at 200 px/s. It is clamped so it never goes past 0.
                 if (GiftFroms_Slide_List_Position_Y_Shift < 0)
@@ -879,7 +879,7 @@ namespace BravaRa
                     {
                         IsMoved_Speed_GiftFroms = 0;
                     }
-                    GiftFroms_Slide_List_Position_Y_Shift += Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                    GiftFroms_Slide_List_Position_Y_Shift += elapsedTime.Milliseconds * 0.001f * 200f;
                     if (GiftFroms_Slide_List_Position_Y_Shift > 0)
                     {
                         GiftFroms_Slide_List_Position_Y_Shift = 0;
@@ -892,7 +892,7 @@ namespace BravaRa
                     {
                         IsMoved_Speed_GiftFroms = 0;
                     }
-                    GiftFroms_Slide_List_Position_Y_Shift -= Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                    GiftFroms_Slide_List_Position_Y_Shift -= elapsedTime.Milliseconds * 0.001f * 200f;
                     if (GiftFroms_Slide_List_Position_Y_Shift < GiftFroms_Slide_List_Position_Y_Shift_Max)
                     {
                         GiftFroms_Slide_List_Position_Y_Shift = GiftFroms_Slide_List_Position_Y_Shift_Max;

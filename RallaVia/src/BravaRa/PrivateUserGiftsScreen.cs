@@ -974,7 +974,7 @@ namespace BravaRa
             {
                 if (IsMoved_Speed_PrivateUserGift > 0)
                 {
-                    IsMoved_Speed_PrivateUserGift -= Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                    IsMoved_Speed_PrivateUserGift -= elapsedTime.Milliseconds * 0.001f * 200f;
                     if (IsMoved_Speed_PrivateUserGift < 0)
                     {
                         IsMoved_Speed_PrivateUserGift = 0;
@@ -982,13 +982,13 @@ namespace BravaRa
                 }
                 if (IsMoved_Speed_PrivateUserGift < 0)
                 {
-                    IsMoved_Speed_PrivateUserGift += Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                    IsMoved_Speed_PrivateUserGift += elapsedTime.Milliseconds * 0.001f * 200f;
                     if (IsMoved_Speed_PrivateUserGift > 0)
                     {
                         IsMoved_Speed_PrivateUserGift = 0;
                     }
                 }
-                PrivateUserGift_Slide_List_Position_Y_Shift += Convert.ToSingle(IsMoved_Speed_PrivateUserGift * elapsedTime.Milliseconds * 0.001f);
+                PrivateUserGift_Slide_List_Position_Y_Shift += IsMoved_Speed_PrivateUserGift * elapsedTime.Milliseconds * 0.001f;
                 if (PrivateUserGift_Slide_List_Position_Y_Shift < 0)
                 {
                     if (IsMoved_Speed_PrivateUserGift < 0)
@@ -996,7 +996,7 @@ namespace BravaRa
                         IsMoved_Speed_PrivateUserGift = 0;
                     }
 
-                    PrivateUserGift_Slide_List_Position_Y_Shift += Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                    PrivateUserGift_Slide_List_Position_Y_Shift += elapsedTime.Milliseconds * 0.001f * 200f;
                     if (PrivateUserGift_Slide_List_Position_Y_Shift > 0)
                     {
                         PrivateUserGift_Slide_List_Position_Y_Shift = 0;
@@ -1009,7 +1009,7 @@ namespace BravaRa
                         IsMoved_Speed_PrivateUserGift = 0;
                     }
 
-                    PrivateUserGift_Slide_List_Position_Y_Shift -= Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 200f);
+                    PrivateUserGift_Slide_List_Position_Y_Shift -= elapsedTime.Milliseconds * 0.001f * 200f;
                     if (PrivateUserGift_Slide_List_Position_Y_Shift < PrivateUserGift_Slide_List_Position_Y_Shift_Max)
                     {
                         PrivateUserGift_Slide_List_Position_Y_Shift = PrivateUserGift_Slide_List_Position_Y_Shift_Max;

@@ -1873,7 +1873,7 @@ namespace BravaRa
                 {
                     if (AEGame_Slide_Select.IntialPosition.X - AEGame_Slide_Position_X_Shift > 0)
                     {
-                        AEGame_Slide_Position_X_Shift += Convert.ToSingle(488 * elapsedTime.Milliseconds * 0.001f);
+                        AEGame_Slide_Position_X_Shift += 488 * elapsedTime.Milliseconds * 0.001f;
                         if (AEGame_Slide_Select.IntialPosition.X - AEGame_Slide_Position_X_Shift <= 0)
                         {
                             AEGame_Slide_Position_X_Shift = AEGame_Slide_Select.IntialPosition.X;
@@ -1881,7 +1881,7 @@ namespace BravaRa
                     }
                     if (AEGame_Slide_Select.IntialPosition.X - AEGame_Slide_Position_X_Shift < 0)
                     {
-                        AEGame_Slide_Position_X_Shift -= Convert.ToSingle(488 * elapsedTime.Milliseconds * 0.001f);
+                        AEGame_Slide_Position_X_Shift -= 488 * elapsedTime.Milliseconds * 0.001f;
                         if (AEGame_Slide_Select.IntialPosition.X - AEGame_Slide_Position_X_Shift >= 0)
                         {
                             AEGame_Slide_Position_X_Shift = AEGame_Slide_Select.IntialPosition.X;
@@ -1997,7 +1997,7 @@ namespace BravaRa
                     {
                         if (AEGame_Slide_Temp.IsMoved_Speed_AEGame_Achievements > 0)
                         {
-                            AEGame_Slide_Temp.IsMoved_Speed_AEGame_Achievements -= Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 1000 * 0.2f);
+                            AEGame_Slide_Temp.IsMoved_Speed_AEGame_Achievements -= elapsedTime.Milliseconds * 0.001f * 1000 * 0.2f;
                             if (AEGame_Slide_Temp.IsMoved_Speed_AEGame_Achievements < 0)
                             {
                                 AEGame_Slide_Temp.IsMoved_Speed_AEGame_Achievements = 0;
@@ -2005,13 +2005,13 @@ namespace BravaRa
                         }
                         if (AEGame_Slide_Temp.IsMoved_Speed_AEGame_Achievements < 0)
                         {
-                            AEGame_Slide_Temp.IsMoved_Speed_AEGame_Achievements += Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 1000 * 0.2f);
+                            AEGame_Slide_Temp.IsMoved_Speed_AEGame_Achievements += elapsedTime.Milliseconds * 0.001f * 1000 * 0.2f;
                             if (AEGame_Slide_Temp.IsMoved_Speed_AEGame_Achievements > 0)
                             {
                                 AEGame_Slide_Temp.IsMoved_Speed_AEGame_Achievements = 0;
                             }
                         }
-                        AEGame_Slide_Temp.AEGame_Achievements_Slide_Position_Y_Shift += Convert.ToSingle(AEGame_Slide_Temp.IsMoved_Speed_AEGame_Achievements * elapsedTime.Milliseconds * 0.001f);
+                        AEGame_Slide_Temp.AEGame_Achievements_Slide_Position_Y_Shift += AEGame_Slide_Temp.IsMoved_Speed_AEGame_Achievements * elapsedTime.Milliseconds * 0.001f;
                         // Past the top, an upward fling is cancelled and the list eases back to 0
                         // at 200 px per second.
                         if (AEGame_Slide_Temp.AEGame_Achievements_Slide_Position_Y_Shift < 0)
@@ -2020,7 +2020,7 @@ namespace BravaRa
                             {
                                 AEGame_Slide_Temp.IsMoved_Speed_AEGame_Achievements = 0;
                             }
-                            AEGame_Slide_Temp.AEGame_Achievements_Slide_Position_Y_Shift += Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 1000 * 0.2f);
+                            AEGame_Slide_Temp.AEGame_Achievements_Slide_Position_Y_Shift += elapsedTime.Milliseconds * 0.001f * 1000 * 0.2f;
                             if (AEGame_Slide_Temp.AEGame_Achievements_Slide_Position_Y_Shift > 0)
                             {
                                 AEGame_Slide_Temp.AEGame_Achievements_Slide_Position_Y_Shift = 0;
@@ -2034,7 +2034,7 @@ namespace BravaRa
                             {
                                 AEGame_Slide_Temp.IsMoved_Speed_AEGame_Achievements = 0;
                             }
-                            AEGame_Slide_Temp.AEGame_Achievements_Slide_Position_Y_Shift -= Convert.ToSingle(elapsedTime.Milliseconds * 0.001f * 1000 * 0.2f);
+                            AEGame_Slide_Temp.AEGame_Achievements_Slide_Position_Y_Shift -= elapsedTime.Milliseconds * 0.001f * 1000 * 0.2f;
                             if (AEGame_Slide_Temp.AEGame_Achievements_Slide_Position_Y_Shift < AEGame_Slide_Temp.AEGame_Achievements_Slide_Position_Y_Shift_Max)
                             {
 

@@ -592,7 +592,7 @@ namespace BravaRa
                 // Momentum decays by 200 units per second squared toward zero, never crossing it.
                 if (IsMoved_Speed > 0)
                 {
-                    IsMoved_Speed -= Convert.ToSingle((200) * (elapsedTime.Milliseconds * 0.001f));
+                    IsMoved_Speed -= (200) * (elapsedTime.Milliseconds * 0.001f);
 
                     if (IsMoved_Speed < 0)
                     {
@@ -603,7 +603,7 @@ namespace BravaRa
 
                 if (IsMoved_Speed < 0)
                 {
-                    IsMoved_Speed += Convert.ToSingle((200) * (elapsedTime.Milliseconds * 0.001f));
+                    IsMoved_Speed += (200) * (elapsedTime.Milliseconds * 0.001f);
                     if (IsMoved_Speed > 0)
                     {
                         IsMoved_Speed = 0;
@@ -611,7 +611,7 @@ namespace BravaRa
                 }
 
 
-                Button_List_Position_Y_Shift += Convert.ToSingle((IsMoved_Speed) * (elapsedTime.Milliseconds * 0.001f));
+                Button_List_Position_Y_Shift += (IsMoved_Speed) * (elapsedTime.Milliseconds * 0.001f);
 
                 // Past the top, any further upward drift is stopped and the shift springs back at
                 // 200 units per second until it is clamped at 0.
@@ -621,7 +621,7 @@ namespace BravaRa
                     {
                         IsMoved_Speed = 0;
                     }
-                    Button_List_Position_Y_Shift += Convert.ToSingle((200) * (elapsedTime.Milliseconds * 0.001f));
+                    Button_List_Position_Y_Shift += (200) * (elapsedTime.Milliseconds * 0.001f);
 
                     if (Button_List_Position_Y_Shift > 0)
                     {
@@ -638,7 +638,7 @@ namespace BravaRa
                         IsMoved_Speed = 0;
                     }
 
-                    Button_List_Position_Y_Shift -= Convert.ToSingle((200) * (elapsedTime.Milliseconds * 0.001f));
+                    Button_List_Position_Y_Shift -= (200) * (elapsedTime.Milliseconds * 0.001f);
                     if (Button_List_Position_Y_Shift < Button_List_Position_Y_Shift_Max)
                     {
                         Button_List_Position_Y_Shift = Button_List_Position_Y_Shift_Max;
