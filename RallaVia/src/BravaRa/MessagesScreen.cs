@@ -1201,7 +1201,7 @@ namespace BravaRa
             ProfileScreen nextScreen_FindPoker = new ProfileScreen();
             // The profile screen opens as a pop-up, so Back returns here.
             nextScreen_FindPoker.IsScreenPopUp = true;
-            nextScreen_FindPoker.AEUserID = Convert.ToInt64(messageItem.SenderId);
+            nextScreen_FindPoker.AEUserID = messageItem.SenderId;
             Popup(nextScreen_FindPoker);
         }
 

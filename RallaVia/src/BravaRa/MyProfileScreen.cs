@@ -1649,7 +1649,7 @@ namespace BravaRa
             int Level = 0;
             try
             {
-                Level = Convert.ToInt32(UserInfo_Me.Level_User);
+                Level = UserInfo_Me.Level_User;
             }
             catch (Exception ex)
             {

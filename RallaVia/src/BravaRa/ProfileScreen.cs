@@ -2129,7 +2129,7 @@ namespace BravaRa
             try
             {
                 if(userInfo_Player!=null)
-                Lv = Convert.ToInt32(userInfo_Player.Level_User);
+                Lv = userInfo_Player.Level_User;
             }
             catch (Exception ex)
             {
