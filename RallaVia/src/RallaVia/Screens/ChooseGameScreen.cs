@@ -776,8 +776,8 @@ namespace RallaVia.Screens
                 if (loadSprite[i] != null)
                 {
                     // The loading bar width follows percent/100 of the texture width, updated each
-                    // frame from the shared progress list.
-                    loadSprite[i].FrameSize = new Point((int)(loading_sprite_texture.Width * (MobanData.loadjindu[i] / 100f)), loading_sprite_texture.Height);
+                    // frame from the shared progress list, which is kept by machine index.
+                    loadSprite[i].FrameSize = new Point((int)(loading_sprite_texture.Width * (MobanData.loadjindu[loaded_machine[i]] / 100f)), loading_sprite_texture.Height);
                 }
             }
             // Once a machine's download finishes, its overlay and bar are hidden rather than
@@ -1051,7 +1051,7 @@ namespace RallaVia.Screens
                 catch (Exception ex)
                 {
                     //刷新失败
-                    if (!Config.resource_download[loaded_machine[(int)e.UserState]])
+                    if (!Config.resource_download[(int)e.UserState])
                     {
                         Popup(new TipReloadScreen());
                         System.Net.WebClient client = new System.Net.WebClient();
