@@ -743,10 +743,10 @@ namespace BravaRa
                 Config.IsDialyBonus = true;
 
                 #region "綁定舊帳號"
-                // After a successful bundle the session continues under the older id. The id is
-                // overwritten before it is copied into GameClient and UserInfo, so all three hold
-                // OldId.
-                GameService.user.Id = GameService.user.OldId.ToString();
+                // After a successful bundle the session continues under the older id (OldId, or
+                // OldId2 when there is no OldId). The id is overwritten before it is copied into
+                // GameClient and UserInfo, so all three hold it.
+                GameService.user.Id = (GameService.user.OldId > 0 ? GameService.user.OldId : GameService.user.OldId2).ToString();
 
                 // A new GameClient starts from a cleared id and user info, so it is made before
                 // they are set for the new session.

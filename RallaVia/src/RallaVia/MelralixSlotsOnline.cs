@@ -585,14 +585,14 @@ namespace RallaVia
         {
             if (GameServiceResult.Error == null)
             {
-                Config.AEUserID = Convert.ToInt32(GameService.user.OldId);
+                Config.AEUserID = Convert.ToInt32(GameService.user.OldId != 0 ? GameService.user.OldId : GameService.user.OldId2);
                 Config.IsFaceBookLogin = false;
                 Config.IsFaceBookLogin_OtherScreen = false;
                 Config.IsFaceBookLogined = true;
                 Config.IsDialyBonus = true;
 
                 //End-CompleteLogin
-                GameService.user.Id = GameService.user.OldId.ToString();
+                GameService.user.Id = (GameService.user.OldId != 0 ? GameService.user.OldId : GameService.user.OldId2).ToString();
                 GameClient.AEUserID = Convert.ToInt32(GameService.user.Id);
                 GameClient.IntialUserInfo = new UserInfo();
                 GameClient.IntialUserInfo.UserID = Convert.ToInt64(GameService.user.Id);
