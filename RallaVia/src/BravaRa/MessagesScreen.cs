@@ -1207,7 +1207,7 @@ namespace BravaRa
 
         /// <summary>
         /// For a game invitation, the app record is looked up by the item's BookMark. If it exists,
-        /// the store page is opened; otherwise the user is told it is unavailable.
+        /// its store page (the record's url) is opened; otherwise the user is told it is unavailable.
         /// </summary>
         public void MessageLayer_List_Download(MessageSlide inMessageLayer)
         {
@@ -1226,7 +1226,7 @@ namespace BravaRa
 
             if (aeApp_Updata != null)
             {
-                Intent i = Intent.ParseUri("market://details?id=com.example.games.coinmania", 0);
+                Intent i = Intent.ParseUri(aeApp_Updata.url, 0);
                 Game.Activity.StartActivity(i);
             }
             else
