@@ -177,11 +177,9 @@ namespace BravaRa
             // 读取网络图片
             if (this.IsOnline && !String.IsNullOrEmpty(this.LogicUrl))
             {
-                // Online images load on a separate thread so the cache read and the download start
-                // do not block the caller.
-                new System.Threading.Thread(()=>{
-                    this.GetTexture2D_LocalServer();
-                }).Start();
+                // Online images load on the caller's (game) thread, as the controls and textures
+                // they change are read there; only a download, when nothing is cached, runs apart.
+                this.GetTexture2D_LocalServer();
             }
         }
 
